@@ -1,0 +1,9 @@
+namespace TelreLix.Domain.Model
+{
+    public interface IAttribute
+    {
+        string Name { get; set; }
+        ITypeDefinition TypeDefinition { get; set; }
+
+    }
+}

@@ -1,0 +1,4 @@
+namespace TelreLix.Domain.RelationshipViolation
+{
+    public enum RuleResult { OK, NOK, NA }
+}

@@ -1,0 +1,9 @@
+using TelreLix.Domain.Model;
+
+namespace TelreLix.Service.AstWalker.Utility
+{
+    public interface ITypeFactory
+    {
+        ITypeDefinition Create();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace SolutionDiagnostic.TestAnalyzer.Accessors
+{
+    internal abstract class Access
+    {
+        public Dictionary<string, IEnumerable<string>> Dictionary { get; private set; }
+        public abstract void InitDictionary(Microsoft.CodeAnalysis.SemanticModel sem, Microsoft.CodeAnalysis.SyntaxTree tree);
+        protected Access()
+        {
+            Dictionary = new Dictionary<string, IEnumerable<string>>();
+        }
+        protected void ClearDictionary()
+        {
+            Dictionary.Clear();
+        }
+    }
+}

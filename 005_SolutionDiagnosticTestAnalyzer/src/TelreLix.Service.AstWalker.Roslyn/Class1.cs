@@ -1,0 +1,6 @@
+namespace TelreLix.Service.AstWalker.Roslyn
+{
+    public class Class1
+    {
+    }
+}

@@ -1,0 +1,5 @@
+namespace TelreLix.Tools.CoverageReportParser {
+  public interface ICoveredElement {
+    void Accept(ICoverageVisitor visitor);
+  }
+}

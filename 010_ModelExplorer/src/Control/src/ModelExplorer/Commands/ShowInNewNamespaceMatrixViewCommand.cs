@@ -1,0 +1,29 @@
+using TelreLix.Domain.Model;
+using TelreLix.UI.Common.Globals;
+using TelreLix.UI.Common.ViewModel;
+
+namespace TelreLix.UI.Control.ModelExplorer.Commands
+{
+    public class ShowInNewNamespaceMatrixViewCommand : AbstractCommand
+    {
+        private readonly ICodeModelElement codeModelElement;
+
+        public ShowInNewNamespaceMatrixViewCommand(ICodeModelElement codeModelElement)
+        {
+            this.codeModelElement = codeModelElement;
+        }
+
+        public override bool CanExecute(object parameter)
+        {
+            return this.codeModelElement is INamespaceDefinition || this.codeModelElement is ISystemDefinition;
+        }
+
+        public override void Execute(object parameter)
+        {
+            if (this.codeModelElement is INamespaceDefinition || this.codeModelElement is ISystemDefinition)
+            {
+                EventService.OpenNewNamespaceMatrixEvent.Publish(this, this.codeModelElement);
+            }
+        }
+    }
+}

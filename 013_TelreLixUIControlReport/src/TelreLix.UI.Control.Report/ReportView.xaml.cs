@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Windows.Controls;
+using TelreLix.Domain.CodeModel;
+using TelreLix.Domain.Model;
+using TelreLix.UI.Common.Contracts;
+using TelreLix.UI.Control.PyramidalOverview;
+
+namespace TelreLix.UI.Control.Report
+{
+    public partial class ReportView : UserControl, IDocumentPaneContract, ICodeModelElementLoader
+    {
+        public ReportView()
+        {
+            InitializeComponent();
+            var panel = new PyramidalOverviewPanel();
+            PyramidalPresenter.Content = panel;
+        }
+
+        public string TitleToolTip
+        {
+            get { return null; }
+        }
+
+        public bool FollowEvents
+        {
+            get { return false; }
+            set { }
+        }
+
+        public string ContentId
+        {
+            get { return typeof(ReportView).FullName; }
+        }
+
+        public string Title
+        {
+            get { return "Report"; }
+        }
+
+        public string IconUri
+        {
+            get { return null; }
+        }
+
+        public object ToolPaneHeaderControls
+        {
+            get { return null; }
+        }
+
+        public void LoadCodeModelElement(ICodeModelElement element)
+        {
+            var codeModel = element as ICodeModel;
+            if (codeModel != null)
+            {
+                try
+                {
+                    var firstSystem = codeModel.Systems.FirstOrDefault();
+
+                    if (firstSystem != null)
+                        HeaderTextBlock.Text = string.Format("CodeModel {0}", firstSystem.Name);
+                    else
+                        HeaderTextBlock.Text = "CodeModel Loaded";
+
+                    string reportString = BuildReport(firstSystem);
+
+                    ReportTextBlock.Text = reportString;
+
+                }
+                catch (Exception)
+                {
+                }
+            }
+            else
+            {
+                HeaderTextBlock.Text = "CodeModel is Null";
+            }
+        }
+
+        private string BuildReport(ISystemDefinition firstSystem)
+        {
+            List<MetricValue> metricValues =
+                firstSystem.AllMetrics2.ToList();
+
+            StringBuilder sb = new StringBuilder();
+            foreach (var metricValue in metricValues)
+            {
+                sb.AppendLine(string.Format("{0}: {1}", 
+                    metricValue.Definition.Name, metricValue.ValueAsString));
+            }
+
+            return sb.ToString();
+        }
+    }
+}
