@@ -30,7 +30,9 @@ namespace TelreLix.Domain.CodeModel
         /// <summary>
         /// Other sources.
         /// </summary>
-        Other
+        Other,
+        Decompiled = Generated,
+        AstVisitor = Pure
     }
 
     /// <summary>
@@ -43,7 +45,9 @@ namespace TelreLix.Domain.CodeModel
         Java,
         C_PLUS_PLUS,
         C,
-        Other
+        Other,
+        CSharp = CS,
+        ProgrammingLanguage = CS
     }
 
     /// <summary>
@@ -60,7 +64,19 @@ namespace TelreLix.Domain.CodeModel
         Duplications,
         SCM,
         Other,
-        Internal
+        Internal,
+        Size = SizeAndComplexity,
+        ARITHMETICAL = SizeAndComplexity,
+        Coupling = CouplingAndInheritance,
+        PATHANALYSING = CouplingAndInheritance,
+        Slice = Duplications,
+        Duplication = Duplications,
+        SETANALYSING = Duplications,
+        TestCoverage = Test,
+        Coverage = Test,
+        QUALITYANALYSIS = Test,
+        NumberOfAssociations = Internal,
+        ABSOLUTE = Internal
     }
 
     /// <summary>
@@ -71,7 +87,21 @@ namespace TelreLix.Domain.CodeModel
         Float,
         Integer,
         Percentage,
-        Boolean
+        Boolean,
+        Physical = Integer,
+        Propperty = Integer,
+        Additive = Integer,
+        MetricTotalComplexity = Integer,
+        Derived = Float,
+        MetricAverage = Float,
+        Aggregative = Float,
+        Complexity = Float,
+        BytecodeDependent = Float,
+        UNKNOWN = Float,
+        Dynamic = Percentage,
+        Coverage = Percentage,
+        MetricRatio = Percentage,
+        Ratio = Percentage
     }
 
     /// <summary>
@@ -88,6 +118,19 @@ namespace TelreLix.Domain.CodeModel
         Field, 
         LocalField,
         MethodDependency, 
-        Unspecified
+        Unspecified,
+        Project = CodeModel,
+        Projects = CodeModel,
+        Global = CodeModel,
+        Root = System,
+        Solution = System,
+        SYSTEM = System,
+        NameSpace = Namespace,
+        Package = Namespace,
+        NAMESPACE = Namespace,
+        Class = Type,
+        CLASS = Type,
+        Leaf = Method,
+        UNKNOWN = Unspecified
     }
 }

@@ -1,6 +1,4 @@
 using TelreLix.Domain.CodeModel;
-using TelreLix.Domain.Model.Dependency;
-using TelreLix.Domain.Relationship;
 using System.Collections.Generic;
 
 namespace TelreLix.Domain.Model

@@ -1,4 +1,3 @@
-using TelreLix.Domain.Metric;
 
 namespace TelreLix.Domain.Model
 {

@@ -44,5 +44,9 @@ namespace TelreLix.Domain.Model
         /// Mask
         /// </summary>
         Mask = 0x000f,
+        Internal = Assembly,
+        Protected = Family,
+        ProtectedAndInternal = FamilyAndAssembly,
+        Unknown = Other,
     }
 }

@@ -44,6 +44,13 @@ namespace TelreLix.Domain.Model
         /// <summary>
         /// Function Pointer, not supported (^^ generic function pointers ...) for now!
         /// </summary>
-        FunctionPointer = 0x00c9
+        FunctionPointer = 0x00c9,
+        /// <summary>
+        /// Any other kind of type
+        /// </summary>
+        Other,
+        Structure = Struct,
+        COMObject = ComObject,
+        INTERFACE = Interface
     }
 }

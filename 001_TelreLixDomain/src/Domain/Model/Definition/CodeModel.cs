@@ -4,7 +4,6 @@ namespace TelreLix.Domain.Model.Definition
     using System.Collections.Generic;
     using System.Runtime.Serialization;
 
-    using TelreLix.Domain.Visitor;
 
     [DataContract(IsReference = true)]
     public class CodeModel : AbstractCodeModelElement, ICodeModel

@@ -3,7 +3,6 @@ namespace TelreLix.Domain.Model.Definition
     using System;
     using System.Collections.Generic;
 
-    using TelreLix.Domain.Visitor;
 
     public class FieldDefinition : AbstractCodeModelElement, IFieldDefinition
     {

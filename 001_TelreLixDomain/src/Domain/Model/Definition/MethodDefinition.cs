@@ -5,7 +5,6 @@ namespace TelreLix.Domain.Model.Definition
     using System.Linq;
     using System.Runtime.Serialization;
 
-    using TelreLix.Domain.Visitor;
 
     [DataContract(IsReference = true)]
     public class MethodDefinition : AbstractCodeModelElement, IMethodDefinition

@@ -7,7 +7,6 @@ namespace TelreLix.Domain.Model.Definition
 
     using log4net;
 
-    using TelreLix.Domain.Visitor;
 
     [DataContract(IsReference = true)]
     public class NamespaceDefinition : AbstractCodeModelElement, INamespaceDefinition
@@ -202,11 +201,11 @@ namespace TelreLix.Domain.Model.Definition
 
             result.Add(new MetricDetail() { ShortName = "NOC", LongName = "Number of Classes", ValueAsString = this.NumberOfClasses.ToString(), });
 
-            result.Add(new MetricDetail() { ShortName = "NOC", LongName = "Number of Enums", ValueAsString = this.NumberOfEnums.ToString(), });
+            result.Add(new MetricDetail() { ShortName = "NOE", LongName = "Number of Enums", ValueAsString = this.NumberOfEnums.ToString(), });
 
-            result.Add(new MetricDetail() { ShortName = "NOC", LongName = "Number of Delegates", ValueAsString = this.NumberOfDelegates.ToString(), });
+            result.Add(new MetricDetail() { ShortName = "NOD", LongName = "Number of Delegates", ValueAsString = this.NumberOfDelegates.ToString(), });
 
-            result.Add(new MetricDetail() { ShortName = "NOC", LongName = "Number of Interfaces", ValueAsString = this.NumberOfInterfaces.ToString(), });
+            result.Add(new MetricDetail() { ShortName = "NOI", LongName = "Number of Interfaces", ValueAsString = this.NumberOfInterfaces.ToString(), });
 
             result.Add(new MetricDetail() { ShortName = "NOS", LongName = "Number of Structs", ValueAsString = this.NumberOfStructs.ToString(), });
 
@@ -224,9 +223,8 @@ namespace TelreLix.Domain.Model.Definition
 
             result.Add(new MetricDetail() { ShortName = "TNOI", LongName = "Total Number of Interfaces", ValueAsString = this.TotalNumberOfInterfaces.ToString(), });
 
-            result.Add(new MetricDetail() { ShortName = "TNOS", LongName = "Total Number of Structs", ValueAsString = this.TotalNumberOfStructs.ToString(), });
+            result.Add(new MetricDetail() { ShortName = "TNOST", LongName = "Total Number of Structs", ValueAsString = this.TotalNumberOfStructs.ToString(), });
 
-            result.Add(new MetricDetail() { ShortName = "NOOC", LongName = "Number Of Operation Calls", ValueAsString = this.NumberofOperationCalls.ToString(), });
 
             result.Add(new MetricDetail() { ShortName = "TCON", LongName = "Total Complexity Of Namespace", ValueAsString = this.TotalComplexityOfNamespace.ToString(), });
 

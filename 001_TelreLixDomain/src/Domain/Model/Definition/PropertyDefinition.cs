@@ -2,7 +2,6 @@ namespace TelreLix.Domain.Model.Definition
 {
     using System.Collections.Generic;
 
-    using TelreLix.Domain.Visitor;
 
     public class PropertyDefinition : AbstractCodeModelElement, IPropertyDefinition
     {

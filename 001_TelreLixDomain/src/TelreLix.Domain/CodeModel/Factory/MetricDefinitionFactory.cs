@@ -50,10 +50,14 @@ namespace TelreLix.Domain.CodeModel.Factory
                                                                  MetricDimension dimension,
                                                                  string defaultValue)
         {
-            var templayer = layer;
-            if (templayer == MetricLayer.Unspecified)
-                templayer = MetricLayer.Type;
-            var definitionsOfLayer = GetDefinitionsOfLayer(templayer);
+            if (layer == MetricLayer.Unspecified)
+            {
+                MetricDefinition result = null;
+                foreach (var eachLayer in new[] { MetricLayer.CodeModel, MetricLayer.System, MetricLayer.Namespace, MetricLayer.Type })
+                    result = CreateDefinitionWithoutException(abbreviation, concatenatedName, name, description, eachLayer, type, dimension, defaultValue);
+                return result;
+            }
+            var definitionsOfLayer = GetDefinitionsOfLayer(layer);
             if (definitionsOfLayer.ContainsKey(abbreviation))
                 return definitionsOfLayer[abbreviation];
             return CreateDefinition(abbreviation, concatenatedName, name, description, layer, type, dimension, defaultValue);
@@ -71,10 +75,10 @@ namespace TelreLix.Domain.CodeModel.Factory
             dict.Add(abbreviation, definition);
         }
 
-        public MetricDefinition CreateDefinition(string abbreviation, string name, string description, MetricLayer layer,
-                                                 MetricType type, MetricDimension dimension, string defaultValue)
+        public MetricDefinition CreateDefinition(string name, string description, string explanation, MetricLayer metricLayer,
+                                                 MetricType metricType, MetricDimension metricDimension, string range)
         {
-            return CreateDefinition(abbreviation, name, name, description, layer, type, dimension, defaultValue);
+            return CreateDefinition(name, description, description, explanation, metricLayer, metricType, metricDimension, range);
         }
 
         public MetricDefinition CreateDefinitionWithoutException(string abbreviation, string name, string description,

@@ -565,7 +565,7 @@ namespace TelreLix.Domain.Model.Definition
             details.Add(
                     new MetricDetail()
                     {
-                        ShortName = "NOPM",
+                        ShortName = "NOPRA",
                         LongName = "Number Of Private Attributes",
                         ValueAsString = NumberOfPrivateAttributes+""
                     }

@@ -125,6 +125,12 @@ metricLayer: MetricLayer.Type, metricType: MetricType.Physical, metricDimension:
             metricDefinitionFactory.CreateDefinition(name: "WOC", description: "Weight of class", explanation: "TODO",
 metricLayer: MetricLayer.Type, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
 
+            metricDefinitionFactory.CreateDefinition(name: "TCC", description: "Tight Class Cohesion", explanation: "TODO",
+metricLayer: MetricLayer.Type, metricType: MetricType.Derived, metricDimension: MetricDimension.Coupling, range: "0");
+
+            metricDefinitionFactory.CreateDefinition(name: "WNOS", description: "Weighted Number Of Statements", explanation: "TODO",
+metricLayer: MetricLayer.Type, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
+
             metricDefinitionFactory.CreateDefinition(name: "NOMA", description: "Number Of Methods Added", explanation: "TODO",
 metricLayer: MetricLayer.Type, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
 
@@ -177,6 +183,18 @@ metricLayer: MetricLayer.Type, metricType: MetricType.Dynamic, metricDimension: 
 
             metricDefinitionFactory.CreateDefinition(name: "NODC", description: "Number Of Direct Children", explanation: "TODO",
 metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
+
+            metricDefinitionFactory.CreateDefinition(name: "NORC", description: "Number Of Root Classes", explanation: "TODO",
+metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
+
+            metricDefinitionFactory.CreateDefinition(name: "TNODC", description: "Total Number Of Direct Children", explanation: "The total number of direct children including those of nested namespaces",
+    metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
+
+            metricDefinitionFactory.CreateDefinition(name: "TNORC", description: "Total Number Of Root Classes", explanation: "The total number of root classes including those of nested namespaces",
+    metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
+
+            metricDefinitionFactory.CreateDefinition(name: "TSOHOIORC", description: "Total Sum Of Height Of Inheritance Of Root Classes", explanation: "The total sum of the heights of inheritance of the root classes including those of nested namespaces",
+    metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");
 
             metricDefinitionFactory.CreateDefinition(name: "NOOC", description: "Number Of Operation Calls", explanation: "TODO",
 metricLayer: MetricLayer.NameSpace, metricType: MetricType.Physical, metricDimension: MetricDimension.Size, range: "0");

@@ -40,9 +40,9 @@ namespace TelreLix.Domain.Model.Definition {
 
 		public override void AddBidirectional(ICodeModelElement element) {
 			if (element is INamespaceDefinition) {
-				AddNamespace(element as NamespaceDefinition);
+				AddNamespace(element as INamespaceDefinition);
 			} else {
-				throw new ArgumentException(string.Format("ICodeModelElement {0} of type {1} can not be added to a NamespaceDefinition", element.ToString(), element.GetType().FullName));
+				throw new ArgumentException(string.Format("ICodeModelElement {0} of type {1} can not be added to a SystemDefinition", element.ToString(), element.GetType().FullName));
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace TelreLix.Domain.Model.Definition {
 			metricDetail.Add(new MetricDetail() { ShortName = "TNOE", LongName = "Total Number of Enums", ValueAsString = TotalNumberOfEnums.ToString() });
 			metricDetail.Add(new MetricDetail() { ShortName = "TNOD", LongName = "Total Number of Delegates", ValueAsString = TotalNumberOfDelegates.ToString() });
 			metricDetail.Add(new MetricDetail() { ShortName = "TNOI", LongName = "Total Number of Interfaces", ValueAsString = TotalNumberOfInterfaces.ToString() });
-			metricDetail.Add(new MetricDetail() { ShortName = "TNOS", LongName = "Total Number of Structs", ValueAsString = TotalNumberOfStructs.ToString() });
+			metricDetail.Add(new MetricDetail() { ShortName = "TNOST", LongName = "Total Number of Structs", ValueAsString = TotalNumberOfStructs.ToString() });
 
 			metricDetail.Add(new MetricDetail() { ShortName = "TNOM", LongName = "Total Number of Methods", ValueAsString = TotalNumberOfMethods.ToString() });
 			metricDetail.Add(new MetricDetail() { ShortName = "TCOS", LongName = "Total Complexity Of System", ValueAsString = TotalComplexity.ToString() });

@@ -5,7 +5,7 @@ using TelreLix.Domain.Model.Definition;
 using System;
 using System.Text;
 
-namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Visitor
+namespace TelreLix.Domain.CalculatedMetrics
 {
     public class CalculateMetricsVisitor : AbstractCodeModelVisitor
     {
@@ -161,7 +161,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Visitor
 
             int weightedNumberOfStatements = classDefinition.Metrics.WeigthedNumberOfStatements;
             int weightedMethodCount = classDefinition.Metrics.WeightedMethodCount;
-            classDefinition.Metrics.AverageMethodWeight = (classDefinition.Metrics.NumberOfMethods != 0) ? classDefinition.Metrics.WeightedMethodCount / classDefinition.Metrics.NumberOfMethods : 0;
+            classDefinition.Metrics.AverageMethodWeight = (classDefinition.Metrics.NumberOfMethods != 0) ? (float)classDefinition.Metrics.WeightedMethodCount / classDefinition.Metrics.NumberOfMethods : 0;
             int couplingBetweenObjectsClass = classDefinition.Metrics.CouplingBetweenObjectClasses;
             float weigthOfClass = classDefinition.Metrics.WeightOfClass;
             int nocond = classDefinition.Metrics.WeightNumberOfConditionals;

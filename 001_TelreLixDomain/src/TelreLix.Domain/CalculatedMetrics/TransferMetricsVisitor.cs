@@ -3,14 +3,14 @@ using log4net;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.Domain.Model;
 
-namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
+namespace TelreLix.Domain.CalculatedMetrics
 {
-    public class TransferMetricsVisitorHold : AbstractCodeModelVisitor
+    public class TransferMetricsVisitor : AbstractCodeModelVisitor
     {
         /// <summary>
         /// Logger, logs information about the class.
         /// </summary>
-        private static readonly ILog LOGGER = LogManager.GetLogger(typeof(TransferMetricsVisitorHold));
+        private static readonly ILog LOGGER = LogManager.GetLogger(typeof(TransferMetricsVisitor));
 
         public override void Visit(ICodeModel codemodel)
         {
