@@ -14,6 +14,9 @@ using log4net.Repository.Hierarchy;
 using log4net.Repository;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
+using TelreLix.Domain.CodeModel.Factory;
+using TelreLix.Service.AstWalker.MetricProfile;
+using TelreLix.Service.AstWalker.Utility;
 
 namespace TelreLix.Service.AstWalker.ICSharpCode {
     public class AstCodeModelProducer : ICodeModelProducer {
@@ -64,6 +67,11 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                                           ParseTypeDefinitionInformer typeInformer,
                                           ParseMethodDefinitionInformer methodInformer) {
             DateTime startTime = DateTime.Now;
+            this.namespaceInformer = namespaceInformer;
+            MetricDefinitionFactory.GetFactory().ClearFactory();
+            new MetricDefinitions();
+            TypeTable.Clear();
+            NamespaceTable.Clear();
 
             SystemDefinition system = new SystemDefinition(model);
             system.Name = systemName;
@@ -76,8 +84,6 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
             if (codeModelInformer != null) {
                 codeModelInformer(this, "Start anlysis at " + startTime.ToShortTimeString() + " ...");
             }
-
-            var visitor = new AstVisitor(model, systemName, language, namespaceInformer, typeInformer, methodInformer, generateSource);
 
             foreach (var assemblyPath in assemblyContainer.AssemblyPaths) {
                 try {

@@ -9,6 +9,7 @@ using TelreLix.Service.AstWalker.Utility;
 using System.Reflection;
 using log4net;
 using TelreLix.Domain.CodeModel;
+using TypeDefinition = System.Reflection.Metadata.TypeDefinition;
 
 namespace TelreLix.Service.AstWalker.ICSharpCode {
     public class TypeCreator : AbstractModelArtifactCreator {
@@ -171,7 +172,7 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
         }
 
         public bool IsStruct(TypeDefinition typeDefinition) {
-            return false;
+            return IsValueType(typeDefinition) && !IsEnum(typeDefinition);
         }
 
         private bool IsAbstract(TypeDefinition typeDefinition) {
@@ -183,7 +184,7 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
         }
 
         private bool IsStatic(TypeDefinition typeDefinition) {
-            return false;
+            return IsAbstract(typeDefinition) && IsSealed(typeDefinition);
         }
 
         private void SetSuperType(TypeDefinition typeDefinition, ITypeDefinition currentTypeDefinition) {
@@ -204,6 +205,7 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                     superClass = FindOrCreateType(typeSpec);
                 }
                 LOGGER.Debug("Type '" + currentTypeDefinition.FullQualifiedName + "' is derived from '" + superClass?.FullQualifiedName + "'");
+                superClass.Metrics.NumberOfChildren++;
                 currentTypeDefinition.BaseClass = superClass;
                 superClass.AddDerivedType(currentTypeDefinition);
             }

@@ -43,7 +43,7 @@ namespace TelreLix.Service.AstWalker.Utility
         }
 
 
-        internal static void Clear()
+        public static void Clear()
         {
             knownNamespaces.Clear();
         }

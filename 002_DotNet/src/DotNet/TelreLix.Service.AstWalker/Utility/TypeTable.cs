@@ -86,7 +86,7 @@ namespace TelreLix.Service.AstWalker.Utility
 
 
         // this is needed only for testing
-        internal static void Clear()
+        public static void Clear()
         {
             knownTypes.Clear();
         }
