@@ -69,7 +69,7 @@ namespace TelreLix.Service.AstWalker.Cci.Definition
                 sb.Append("<T>");
             }
             sb.Append("( ");
-            foreach (FieldDefinition p in method.Parameters)
+            foreach (ParameterDefinition p in method.Parameters)
             {
                 sb.Append(p.Type.FullQualifiedName);
                 sb.Append(" ");

@@ -1,9 +1,7 @@
 using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.CodeModel.Factory;
-using TelreLix.Domain.Metrics.Control;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
-using TelreLix.Service.AstWalker.Cci.Accessor;
 using System;
 using System.Linq;
 
@@ -65,6 +63,8 @@ namespace TelreLix.Service.AstWalker.Cci.MetricProfile
 
             mdf.CreateDefinition("WOC", "Weight of class", "TODO", MetricLayer.Type, MetricType.MetricAverage,MetricDimension.ARITHMETICAL, "0");
             mdf.CreateDefinition("NOMA", "Number Of Methods Added", "TODO", MetricLayer.Type, MetricType.MetricAverage,MetricDimension.ARITHMETICAL, "0");
+            mdf.CreateDefinition("TCC", "Tight Class Cohesion", "TODO", MetricLayer.Type, MetricType.MetricAverage, MetricDimension.PATHANALYSING, "0");
+            mdf.CreateDefinition("WNOS", "Weighted Number Of Statements", "TODO", MetricLayer.Type, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
 
             mdf.CreateDefinition("NCLOC", "Non Commenting Lines Of Code", "TODO",  MetricLayer.Type, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
             mdf.CreateDefinition("LC", "Line Coverage", "TODO",  MetricLayer.Type, MetricType.MetricRatio, MetricDimension.QUALITYANALYSIS, "0");
@@ -98,6 +98,10 @@ namespace TelreLix.Service.AstWalker.Cci.MetricProfile
 
             #region subtree metrics
             mdf.CreateDefinition("NODC", "Number Of Direct Children", "TODO", MetricLayer.Namespace, MetricType.MetricAverage,MetricDimension.ARITHMETICAL, "0");
+            mdf.CreateDefinition("NORC", "Number Of Root Classes", "TODO", MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
+            mdf.CreateDefinition("TNODC", "Total Number Of Direct Children", "The total number of direct children including those of nested namespaces", MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
+            mdf.CreateDefinition("TNORC", "Total Number Of Root Classes", "The total number of root classes including those of nested namespaces", MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
+            mdf.CreateDefinition("TSOHOIORC", "Total Sum Of Height Of Inheritance Of Root Classes", "The total sum of the heights of inheritance of the root classes including those of nested namespaces", MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
             mdf.CreateDefinition("NOOC", "Number Of Operation Calls", "TODO", MetricLayer.Namespace, MetricType.MetricAverage,MetricDimension.ARITHMETICAL, "0");
             mdf.CreateDefinition("TNOC", "Total Number Of Classes", "The total number of classes including classes of nested namespaces",  MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");
             mdf.CreateDefinition("TNOI", "Total Number Of Interfaces", "The total number of interfaces including interfaces of nested namespaces",  MetricLayer.Namespace, MetricType.MetricAverage, MetricDimension.ARITHMETICAL, "0");

@@ -23,13 +23,15 @@ public abstract class AbstractModelArtifactCreator
       else if (typeMemberVisibility == TypeMemberVisibility.Public)
          return MemberVisibility.Public;
       else if (typeMemberVisibility == TypeMemberVisibility.Assembly)
-         return MemberVisibility.Internal;
+         return MemberVisibility.Assembly;
       else if (typeMemberVisibility == TypeMemberVisibility.Default)
          return MemberVisibility.Default;
       else if (typeMemberVisibility == TypeMemberVisibility.Family)
-         return MemberVisibility.Protected;
+         return MemberVisibility.Family;
       else if (typeMemberVisibility == TypeMemberVisibility.FamilyAndAssembly)
-         return MemberVisibility.ProtectedAndInternal;
+         return MemberVisibility.FamilyAndAssembly;
+      else if (typeMemberVisibility == TypeMemberVisibility.FamilyOrAssembly)
+         return MemberVisibility.FamilyOrAssembly;
       else if (typeMemberVisibility == TypeMemberVisibility.Other)
          return MemberVisibility.Other;
       else

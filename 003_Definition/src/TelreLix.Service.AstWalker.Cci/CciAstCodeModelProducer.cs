@@ -3,11 +3,13 @@ using Microsoft.Cci.ILToCodeModel;
 using Microsoft.Cci.MutableCodeModel;
 using Microsoft.Cci.PeReader;
 using TelreLix.Domain.CalculatedMetrics;
+using TelreLix.Domain.CodeModel.Factory;
 using TelreLix.Domain.CodeModel.Config;
 using TelreLix.Domain.CodeModel.Visitor;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.AstWalker.Cci.Definition;
+using TelreLix.Service.AstWalker.Cci.MetricProfile;
 using System;
 using System.IO;
 
@@ -63,6 +65,9 @@ public class CciAstCodeModelProducer : ICodeModelProducer
         {
             codeModelInformer(this, "Start anlysis at " + startzeit.ToShortTimeString() + " ...");
         }
+
+        MetricDefinitionFactory.GetFactory().ClearFactory();
+        new CciMetricDefinitions();
 
         MetadataReaderHost host = null;
         if (this.portableAssemblies)

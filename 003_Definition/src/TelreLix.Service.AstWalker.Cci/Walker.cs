@@ -24,7 +24,6 @@ namespace TelreLix.Service.AstWalker.Cci {
         private ParseMethodDefinitionInformer methodInformer;
         private bool generateSource;
         private Domain.Model.ICodeModel model;
-        private WalkerUtilities walkerUtilities;
         private NamespaceCreator namespaceCreator;
         private TypeCreator typeCreator;
         private MethodCreator methodCreator;
