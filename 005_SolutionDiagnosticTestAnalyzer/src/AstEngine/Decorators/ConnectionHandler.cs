@@ -67,6 +67,10 @@ namespace SolutionDiagnostic.Helper
                     return ConnectGenericTypeToSystem(typeParameterSymbol);
                 case INamedTypeSymbol namedTypeSymbol:
                     return ConnectNamedTypeToSystem(namedTypeSymbol);
+                case IArrayTypeSymbol arrayTypeSymbol:
+                    return ConnectTypeToSystem(arrayTypeSymbol.ElementType);
+                case IPointerTypeSymbol pointerTypeSymbol:
+                    return ConnectTypeToSystem(pointerTypeSymbol.PointedAtType);
             }
 
             Console.WriteLine(string.Format("Symbol {0} unknown what to do...", symbol));
@@ -199,15 +203,16 @@ namespace SolutionDiagnostic.Helper
             if (propertySymbol.GetMethod == null)
                 return null;
 
-            internalTypeDefinition.NumberOfAccessorMethods++;
-
             propertySymbol = SymbolConverter<IPropertySymbol>.GetSymbol(propertySymbol);
             var propertyDefinition = Builder.GetPropertyDefinitionOrCreateNew(propertySymbol);
+            var isNewGetter = propertyDefinition.Getter == null;
+            if (isNewGetter)
+                internalTypeDefinition.NumberOfAccessorMethods++;
 
             var getterMethodSymbol = SymbolConverter<IMethodSymbol>.GetSymbol(propertySymbol.GetMethod);
             var getterMethodDefinition = ConnectMethodToSystem(getterMethodSymbol);
             propertyDefinition.AddGetMethodDefinition(getterMethodDefinition);
-            if (getterMethodDefinition.IsPublic)
+            if (isNewGetter && getterMethodDefinition.IsPublic)
             {
                 internalTypeDefinition.NumberOfPublicAccessorMethods++;
             }
@@ -224,13 +229,15 @@ namespace SolutionDiagnostic.Helper
             if (propertySymbol.SetMethod == null)
                 return null;
 
-            internalTypeDefinition.NumberOfAccessorMethods++;
             propertySymbol = SymbolConverter<IPropertySymbol>.GetSymbol(propertySymbol);
             var propertyDefinition = Builder.GetPropertyDefinitionOrCreateNew(propertySymbol);
+            var isNewSetter = propertyDefinition.Setter == null;
+            if (isNewSetter)
+                internalTypeDefinition.NumberOfAccessorMethods++;
 
             var setterMethodSymbol = SymbolConverter<IMethodSymbol>.GetSymbol(propertySymbol.SetMethod);
             var internalSetterMethodDefinition = ConnectMethodToSystem(setterMethodSymbol);
-            if (internalSetterMethodDefinition.IsPublic)
+            if (isNewSetter && internalSetterMethodDefinition.IsPublic)
             {
                 internalTypeDefinition.NumberOfPublicAccessorMethods++;
             }

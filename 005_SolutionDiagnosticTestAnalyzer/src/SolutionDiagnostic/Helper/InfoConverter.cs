@@ -14,6 +14,14 @@ namespace SolutionDiagnostic.Helper
                     return MemberVisibility.Public;
                 case Accessibility.Private:
                     return MemberVisibility.Private;
+                case Accessibility.Internal:
+                    return MemberVisibility.Internal;
+                case Accessibility.Protected:
+                    return MemberVisibility.Protected;
+                case Accessibility.ProtectedAndInternal:
+                    return MemberVisibility.ProtectedAndInternal;
+                case Accessibility.ProtectedOrInternal:
+                    return MemberVisibility.FamilyOrAssembly;
                 default:
                     return MemberVisibility.Unknown;
             }

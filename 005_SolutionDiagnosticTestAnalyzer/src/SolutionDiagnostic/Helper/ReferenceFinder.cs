@@ -10,7 +10,7 @@ namespace SolutionDiagnostic.Helper
         {
             var currentNode = (SyntaxNode)node;
             var semModel = compilation.GetSemanticModel(currentNode.SyntaxTree);
-            while (!(currentNode is NamespaceDeclarationSyntax))
+            while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode.Parent != null)
             {
                 currentNode = currentNode.Parent;
                 var symbol = semModel?.GetDeclaredSymbol(currentNode);
@@ -25,7 +25,7 @@ namespace SolutionDiagnostic.Helper
         {
             var currentNode = (SyntaxNode)node;
             var semModel = compilation.GetSemanticModel(currentNode.SyntaxTree);
-            while (!(currentNode is NamespaceDeclarationSyntax))
+            while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode != null)
             {
                 var symbol = semModel?.GetSymbolInfo(currentNode).Symbol ?? semModel?.GetDeclaredSymbol(currentNode);
                 if (symbol is ITypeSymbol)
@@ -40,7 +40,7 @@ namespace SolutionDiagnostic.Helper
         {
             var currentNode = (SyntaxNode)node;
             var semModel = compilation.GetSemanticModel(currentNode.SyntaxTree);
-            while (!(currentNode is NamespaceDeclarationSyntax))
+            while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode.Parent != null)
             {
                 currentNode = currentNode.Parent;
                 var symbol = semModel.GetSymbolInfo(currentNode).Symbol ?? semModel.GetDeclaredSymbol(currentNode);
@@ -55,7 +55,7 @@ namespace SolutionDiagnostic.Helper
         {
             var currentNode = (SyntaxNode)node;
             var semModel = compilation.GetSemanticModel(currentNode.SyntaxTree);
-            while (!(currentNode is NamespaceDeclarationSyntax))
+            while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode.Parent != null)
             {
                 currentNode = currentNode.Parent;
                 ISymbol symbol;
@@ -77,7 +77,7 @@ namespace SolutionDiagnostic.Helper
         {
             var currentNode = (SyntaxNode)node;
             var semModel = compilation?.GetSemanticModel(currentNode.SyntaxTree);
-            while (!(currentNode is NamespaceDeclarationSyntax))
+            while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode.Parent != null)
             {
                 currentNode = currentNode.Parent;
                 var symbol = semModel?.GetDeclaredSymbol(currentNode);

@@ -332,7 +332,7 @@ namespace TelreLix.Service.AstWalker.Roslyn.Visitor
             classDefinition.Metrics.AverageMethodWeight =
                 (classDefinition.Metrics
                         .NumberOfMethods != 0)
-                    ? (int)(classDefinition.Metrics
+                    ? ((float)classDefinition.Metrics
                         .WeightedMethodCount / classDefinition.Metrics
                         .NumberOfMethods)
                     : 0;

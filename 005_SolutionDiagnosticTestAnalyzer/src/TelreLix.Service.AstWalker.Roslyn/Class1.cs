@@ -1,6 +1,0 @@
-namespace TelreLix.Service.AstWalker.Roslyn
-{
-    public class Class1
-    {
-    }
-}
