@@ -129,6 +129,11 @@ namespace TelreLix.Domain.CodeModel.Factory
 
         public const string CODEMODEL_TOTAL_COMPLEXITY = "TC";
 
+        public const MetricDimension INFO_IMPACT = MetricDimension.SizeAndComplexity;
+        public const MetricDimension CAUSE_IMPACT = MetricDimension.CouplingAndInheritance;
+        public const MetricDimension INFO_POSITIV_SEVERITY = MetricDimension.Test;
+        public const MetricDimension INFO_NEGATIV_SEVERITY = MetricDimension.Duplications;
+
         private TelreLixDefinitions()
         {
         }

@@ -59,7 +59,7 @@ namespace TelreLix.Service.ImportExport.Famix.Exporter.Utility
 				this.Visit(nestedType);
 			}
 
-            foreach (var genericType in typeDefinition.GenericTypeInstances)
+            foreach (var genericType in typeDefinition.GenericInstances)
             {
                 this.Visit(genericType);
             }
@@ -93,7 +93,7 @@ namespace TelreLix.Service.ImportExport.Famix.Exporter.Utility
 
             if (methodDefinition.IsGeneric == true)
             {
-                foreach (var genericParam in methodDefinition.GenericParameters)
+                foreach (var genericParam in methodDefinition.GenericTypeParameters)
                 {
                     if (genericParam.FamixId == 0)
                         genericParam.FamixId = FamixIdGenerator.GetNextFamixId();
@@ -106,7 +106,7 @@ namespace TelreLix.Service.ImportExport.Famix.Exporter.Utility
 			fieldDefinition.FamixId = FamixIdGenerator.GetNextFamixId();
 		}
 
-		private void VisitParameters(IList<IParameterDefinition> parameters)
+		private void VisitParameters(ICollection<IParameterDefinition> parameters)
 		{
 			foreach (var param in parameters)
 			{

@@ -31,13 +31,13 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                 this.Type = TypeType.INTERFACE;
             }
 
-            this.WeigthedNumberOfStatements = Famix3Parser.GetIntFromContentString("WLOC", typeDefinitionContent, 0);
-            this.WeigthedNumberOfStatements = Famix3Parser.GetIntFromContentString("WLOC", typeDefinitionContent, 0);
+            this.NonCommentingLinesOfCode = Famix3Parser.GetIntFromContentString("WLOC", typeDefinitionContent, 0);
+            this.WeigthedNumberOfStatements = Famix3Parser.GetIntFromContentString("WNOS", typeDefinitionContent, 0);
             this.WeightNumberOfConditionals = Famix3Parser.GetIntFromContentString("WNOCond", typeDefinitionContent, 0);
             this.WeightOfClass = Famix3Parser.GetFloatFromContentString("WOC", typeDefinitionContent, 0);
             this.WeightedMethodCount = Famix3Parser.GetIntFromContentString("WMC", typeDefinitionContent, 0);
             this.TightClassCohesion = Famix3Parser.GetFloatFromContentString("TCC", typeDefinitionContent, 0);
-            this.NumberOfAccessorMethods = Famix3Parser.GetIntFromContentString("WMC", typeDefinitionContent, 0);
+            this.NumberOfAccessorMethods = Famix3Parser.GetIntFromContentString("NOAM", typeDefinitionContent, 0);
             this.NumberOfPublicAttributes = Famix3Parser.GetIntFromContentString("NOPA", typeDefinitionContent, 0);
             this.AverageMethodWeight = Famix3Parser.GetFloatFromContentString("AMW", typeDefinitionContent, 0);
             this.NumberOfMethods = Famix3Parser.GetIntFromContentString("NOM", typeDefinitionContent, 0);

@@ -43,7 +43,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			ExportMethodDependencies(codemodel);
 			writer.WriteLine(")");
 
-			writer.WriteLine("(LOC {0})", codemodel.TypeGroup.Sum(t => t.GetFloatMetricValue("LOC")));
+			writer.WriteLine("(LOC {0})", codemodel.TypeGroup.Sum(t => t.GetFloatMetricValue("LOC")).ToString(enUsCultureInfo));
 			writer.WriteLine("(NOC {0})", codemodel.TypeGroup.Count);
 			writer.WriteLine("(NOP {0})", codemodel.NamespaceGroup.Count);
 			writer.WriteLine("(sourceLanguage '{0}')", codemodel.SourceLanguage);
@@ -199,7 +199,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t({0} {1})", "BrainClass", classDefinition.IsDataClass ? "true" : "false");
 			writer.WriteLine("\t({0} {1})", "RefusedParentBequest", classDefinition.IsDataClass ? "true" : "false");
 			writer.WriteLine("\t({0} {1})", "TraditionBreaker", classDefinition.IsDataClass ? "true" : "false");
-			writer.WriteLine("\t(WLOC {0}.00)", classDefinition.GetFloatMetricValue("LOC"));
+			writer.WriteLine("\t(WLOC {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.GetFloatMetricValue("LOC")));
 			writer.WriteLine("\t(WNOS {0}.0)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.WeigthedNumberOfStatements);
 			writer.WriteLine("\t(WNOCond {0}.0)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.WeightNumberOfConditionals);
 			writer.WriteLine("\t(WNOCmts 0.0)");
@@ -207,20 +207,20 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t(ATFD 0.00)");
 			writer.WriteLine("\t(WMC {0}.00)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.WeightedMethodCount);
 			writer.WriteLine("\t(TCC {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.Metrics.TightClassCohesion));
-			writer.WriteLine("\t(NMA {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.Metrics.TightClassCohesion));
+			writer.WriteLine("\t(NMA {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.Metrics.NumberOfMethodsAdded));
 			writer.WriteLine("\t(CRIX 0.00)");
 			writer.WriteLine("\t(NOAM {0}.00)", classDefinition.Metrics.NumberOfPublicAccessorMethods);
 			writer.WriteLine("\t(NOPA {0}.0)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.NumberOfPublicAttributes);
 			writer.WriteLine("\t(BUR 0.00)");
 			writer.WriteLine("\t(BOvR 0.00)");
-			writer.WriteLine("\t(AMW {0})", classDefinition.IsInterface ? 0 : classDefinition.Metrics.AverageMethodWeight);
+			writer.WriteLine("\t(AMW {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.IsInterface ? 0 : classDefinition.Metrics.AverageMethodWeight));
 			writer.WriteLine("\t(NOM {0}.00)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.NumberOfMethods);
 			writer.WriteLine("\t(NAS 0.00)");
 			writer.WriteLine("\t(PNAS 0.00)");
 			writer.WriteLine("\t(NProtM 0.00)");
 			writer.WriteLine("\t(IDUPLINES {0}.00)", classDefinition.Metrics.NumberOfLinesOfCodeDuplicatedInternally);
 			writer.WriteLine("\t(EDUPLINES {0}.00)", classDefinition.Metrics.NumberOfLinesOfCodeDuplicatedExternally);
-			writer.WriteLine("\t(LOC {0}.00)", classDefinition.GetFloatMetricValue("LOC"));
+			writer.WriteLine("\t(LOC {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.GetFloatMetricValue("LOC")));
 			writer.WriteLine(")");
 		}
 
@@ -363,7 +363,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t(ATFD 0.00)");
 			writer.WriteLine("\t(LAA 0.00)");
 			writer.WriteLine("\t(FDP 0.00)");
-			writer.WriteLine("\t(LOC {0}.00)", methodDefinition.GetFloatMetricValue(TelreLixDefinitions.METHOD_LINES_OF_CODE));
+			writer.WriteLine("\t(LOC {0})", string.Format(enUsCultureInfo, "{0:F2}", methodDefinition.GetFloatMetricValue(TelreLixDefinitions.METHOD_LINES_OF_CODE)));
 			writer.WriteLine("\t(MAXNESTING {0}.00)", methodDefinition.Metrics.MaximumNesting);
 			writer.WriteLine("\t(NOAV 0.00)");
 			writer.WriteLine("\t(IDUPLINES {0}.00)", methodDefinition.Metrics.NumberOfLinesOfCodeDuplicatedInternally);
@@ -373,7 +373,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			ExportMemberAccesses(methodDefinition.AccessedMembers, methodDefinition.FamixId);
 		}
 		// private outputs
-		private void ExportMemberAccesses(IList<IFieldDefinition> accessedMembers, int methodId)
+		private void ExportMemberAccesses(ICollection<IFieldDefinition> accessedMembers, int methodId)
 		{
 			foreach (IFieldDefinition _fieldDef in accessedMembers)
 			{
@@ -392,7 +392,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			}
 		}
 
-		private void ExportParameters(IList<IParameterDefinition> parameters, int methodID)
+		private void ExportParameters(ICollection<IParameterDefinition> parameters, int methodID)
 		{
 			foreach (IParameterDefinition p in parameters)
 			{
@@ -405,7 +405,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			}
 		}
 
-		private void ExportLocalVariables(IList<ILocalVariableDefinition> localVariables, int methodID)
+		private void ExportLocalVariables(ICollection<ILocalVariableDefinition> localVariables, int methodID)
 		{
 			foreach (ILocalVariableDefinition localVariable in localVariables)
 			{

@@ -1,4 +1,5 @@
 using TelreLix;
+using TelreLix.Domain.CodeModel.Factory;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.Model;
@@ -43,6 +44,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
         {
             var nameSpace =new FamixImportNamespaceDefinition();
             nameSpace.FullQualifiedName = famixData.RetrieveStringValueOrEmpty("name");
+            nameSpace.Name = nameSpace.FullQualifiedName.Substring(nameSpace.FullQualifiedName.LastIndexOf('.') + 1);
             nameSpace.FamixId = famixData.MSEId;
             return nameSpace;
         }
@@ -241,7 +243,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
 			typeDefinition.SetMetricValue("NOC", (float)famixData.RetrieveMetricValueOrDefaultValue("NOCHLD"));
 			typeDefinition.SetMetricValue("NOPRA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPRTA"));
 			typeDefinition.SetMetricValue("NOPRM",(float) famixData.RetrieveMetricValueOrDefaultValue("NOPRTM"));
-			typeDefinition.SetMetricValue("NOPA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPUBA"));
+			typeDefinition.SetMetricValue("NOPA", (float)famixData.RetrieveMetricValueOrDefaultValue(famixData.Attributes.ContainsKey("NOPUBA") ? "NOPUBA" : "NOPA"));
 			typeDefinition.SetMetricValue("NOPM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPUBM"));
 			
 		}
@@ -287,7 +289,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             fielDefinition.Type= (ITypeDefinition)famixData.CodeModelElementFromRefDict("declaredType");
             fielDefinition.IsStatic = famixData.RetrieveMetricBoolValueOrFalse("hasClassScope");
             fielDefinition.Visibility = famixData.RetrieveMemberVisibility();
-            fielDefinition.EnclosingType.AddFieldDefinition(fielDefinition);
+            fielDefinition.EnclosingType.AddFieldDefinitionWithTypeDependency(fielDefinition);
             return fielDefinition;
         }
         public IParameterDefinition CreateFamixParameter()
@@ -395,7 +397,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             var clonedFamixTypeDefinition = (FamixImportTypeDefinition)parameterizableClassBuilder.Clone();
 
             //now save the typedefinition as generic type argument. We need to set it to null because multiple typedefinitions required
-            parameterizableClassBuilder.GenericTypeInstances.Add(typeDefinition);
+            parameterizableClassBuilder.GenericInstances.Add(typeDefinition);
 
             //set the defined attribute to true;
             clonedFamixTypeDefinition.IsGenericTypeInstance = true;
@@ -433,7 +435,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             method.Metrics.CyclomaticComplexity = famixData.RetrieveMetricValueOrDefaultValue("CYCLO");
             
             // at least the length metrics
-            method.Metrics.NumberOfStatements = famixData.RetrieveMetricValueOrDefaultValue("LOC");
+            method.SetMetricValue(TelreLixDefinitions.METHOD_LINES_OF_CODE, famixData.RetrieveMetricValueOrDefaultValue("LOC"));
             method.Metrics.MaximumNesting= famixData.RetrieveMetricValueOrDefaultValue("MAXNESTING");
             method.Metrics.NumberOfLinesOfCodeDuplicatedInternally = famixData.RetrieveMetricValueOrDefaultValue("IDUPLINES");
             method.Metrics.NumberOfLinesOfCodeDuplicatedExternally = famixData.RetrieveMetricValueOrDefaultValue("EDUPLINES");

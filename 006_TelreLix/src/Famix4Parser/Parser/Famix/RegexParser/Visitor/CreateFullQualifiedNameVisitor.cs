@@ -2,6 +2,7 @@ using System;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using log4net;
+using TelreLix.Domain.CalculatedMetrics;
 
 namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Visitor
 {
@@ -12,7 +13,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Visitor
         /// <summary>
         /// Logger, logs information about the class.
         /// </summary>
-        private static readonly ILog LOGGER = LogManager.GetLogger(typeof(TransferMetricsVisitorHold));
+        private static readonly ILog LOGGER = LogManager.GetLogger(typeof(TransferMetricsVisitor));
 
         public override void Visit(ICodeModel codemodel)
         {

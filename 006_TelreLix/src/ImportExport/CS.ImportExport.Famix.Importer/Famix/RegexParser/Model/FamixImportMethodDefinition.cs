@@ -61,6 +61,11 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Model
       if (GetFloatMetricValue("CC") == 0) {
         SetMetricValue("CC", Famix3Parser.GetIntFromContentString("CYCLO", typeDefinitionContent, 0));
       }
+      NumberOfStatements = (int)GetFloatMetricValue("NOS");
+      CyclomaticComplexity = (int)GetFloatMetricValue("CC");
+      MaximumNesting = (int)GetFloatMetricValue("MN");
+      NumberOfLinesOfCodeDuplicatedInternally = (int)GetFloatMetricValue("NODUPLI");
+      NumberOfLinesOfCodeDuplicatedExternally = (int)GetFloatMetricValue("NODUPLE");
     }
     }
 }

@@ -25,7 +25,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
         public const string namespaceDefPattern = @"\(FAMIX.Namespace(\s*\((\w|\W|\s)*?\)\s*)*?\)";
 
         public const string ID_PATTERN = @"\(id:\s*\d*\s*\)";
-        public const string NAME_PATTERN = @"\(name\s*(\w|\W|\s)*?\s*\)";
+        public const string NAME_PATTERN = @"\(name\s*'(\w|\W|\s)*?'\s*\)";
         public const string GENRIC_VALUE_PATTERN_START = @"\(";
         public const string GENRIC_VALUE_PATTERN_END = @"\s*(\w|\W|\s)*?\s*\)";
         public const string ID_PATTERN2 = @"\(id:\s*\d*\s*\)\s*";
@@ -77,7 +77,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
         public ICodeModel Parse(string mseModel)
         {
             MetricDefinitionFactory.GetFactory().ClearFactory();
-            new Famix3MetricDefinitions();
+            new Famix3MetricDefinitions(String.Empty);
 
             var namespaceDefinitions = GetNamespaceDefinitionsFromModel(mseModel);
             var typeDefinitions = GetTypeDefinitionsFromModel(mseModel);
@@ -219,7 +219,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
             try
             {
                 var nameString = Regex.Match(contentString, NAME_PATTERN).ToString().Trim();
-                var cleanedName = nameString.Replace("(", "").Replace(")", "").Replace("name", "").Trim();
+                var cleanedName = nameString.Substring("(name".Length, nameString.Length - "(name".Length - 1).Trim();
                 return cleanedName.Replace("'", "");
             }
             catch (Exception e)
@@ -239,7 +239,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                 var name = match.ToString().Trim();
                 try
                 {
-                    var cleanedValue = name.Replace("(", "").Replace(")", "").Replace(key, "").Trim();
+                    var cleanedValue = name.Substring(key.Length + 1, name.Length - key.Length - 2).Trim();
                     return bool.Parse(cleanedValue);
                 }
                 catch (Exception e)
@@ -264,7 +264,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                 var name = match.ToString().Trim();
                 try
                 {
-                    var cleanedValue = name.Replace("(", "").Replace(")", "").Replace(key, "").Trim();
+                    var cleanedValue = name.Substring(key.Length + 1, name.Length - key.Length - 2).Trim();
                     return cleanedValue;
                 }
                 catch (Exception e)
@@ -289,7 +289,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                 var name = match.ToString().Trim();
                 try
                 {
-                    var cleanedValue = name.Replace("(", "").Replace(")", "").Replace(key, "").Trim();
+                    var cleanedValue = name.Substring(key.Length + 1, name.Length - key.Length - 2).Trim();
                     return float.Parse(cleanedValue, enUsCultureInfo);
                 }
                 catch (Exception e)
@@ -357,7 +357,13 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                     var found = typeDefinitions.TryGetValue((int)methodDefinition.ParentTypeId, out classDefinition);
                     if (found)
                     {
-                        classDefinition.AddMethodDefinition(methodDefinition);
+                        classDefinition.Methods.Add(methodDefinition);
+                        methodDefinition.EnclosingType = classDefinition;
+                        FamixImportTypeDefinition returnType = null;
+                        if (methodDefinition.DeclaredTypeId != null && typeDefinitions.TryGetValue((int)methodDefinition.DeclaredTypeId, out returnType))
+                        {
+                            methodDefinition.ReturnType = returnType;
+                        }
                         classDefinition.Owner.AddMethodToMethodGroup(methodDefinition);
                     }
                     else
@@ -548,8 +554,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                     {
                         if (superclassDef.IsInterface && !subclassDef.IsInterface)
                         {
-                            superclassDef.AddImplementingType(subclassDef);
-                            subclassDef.AddImplementedInterface(superclassDef);
+                            superclassDef.AddImplementingTypeBidirectional(subclassDef);
                         }
                         else
                         {

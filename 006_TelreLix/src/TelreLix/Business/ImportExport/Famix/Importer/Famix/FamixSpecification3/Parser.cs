@@ -4,6 +4,7 @@ using TelreLix.Famix.Importer.Implemenetation;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.Model;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3;
 using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
+using TelreLix.Domain.CodeModel.Factory;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using System;
@@ -79,7 +80,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
         {
             get
             {
-                return null;
+                return parserStatus;
             }
         }
 
@@ -100,12 +101,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
         /// </summary>        
         public void Wire()
         {
-            CodeModel codeModel = new FamixImportCodeModel();
-            SystemDefinition systemDefinition = new FamixImportSystemDefinition(codeModel);
-            systemDefinition.Name = this.Source;
-            codeModel.AddSystemDefinition(systemDefinition);
-
-            this.Wire(codeModel, systemDefinition);
+            this.Wire(this.CodeModel, (SystemDefinition)this.CodeModel.Systems.First());
         }
 
         /// <summary>
@@ -204,7 +200,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
                 }
             }
 
-            foreach (var aBuilder in this.mseBuildersNoId)
+            foreach (var aBuilder in this.mseBuildersNoId.Concat(idDictonary.Values))
             {
                 if (aBuilder.ElementName.Equals("FAMIX.Access"))
                 {
@@ -250,11 +246,20 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
 
         public void Parse()
         {
+            CodeModel codeModel = new FamixImportCodeModel();
+            SystemDefinition systemDefinition = new FamixImportSystemDefinition(codeModel);
+            systemDefinition.Name = this.Source;
+            codeModel.AddSystemDefinition(systemDefinition);
+            parsedAndWiredCodeModel = codeModel;
+
             this.Parse(this.CodeModel);
         }
 
         private void Parse(ICodeModel model)
         {                        
+            MetricDefinitionFactory.GetFactory().ClearFactory();
+            new Famix3MetricProfile();
+
             this.parserStatus.Source = this.Source;
 
             this.MSELexer = new Lexer();

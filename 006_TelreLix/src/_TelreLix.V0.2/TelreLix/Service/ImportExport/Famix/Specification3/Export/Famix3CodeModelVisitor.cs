@@ -99,7 +99,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		public override void Visit(ISystemDefinition system) {
 			
 			String systemName = system.Name;
-			if(systemName.Contains("\\")) {
+			if(!String.IsNullOrEmpty(systemName) && systemName.Contains("\\")) {
 				systemName = system.Name.Substring(system.Name.LastIndexOf("\\") + 1);
 			}
 			
@@ -225,7 +225,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// <param name="classDefinition">Class definition.</param>
 		private void ExportGenericTypeInstance(ITypeDefinition classDefinition) {
 			
-			foreach (ITypeDefinition typeInstance in classDefinition.GenericTypeInstances) {
+			foreach (ITypeDefinition typeInstance in classDefinition.GenericInstances) {
 				writer.WriteLine("(FAMIX.ParameterizedType");
 				writer.WriteLine("\t(id: {0})", typeInstance.FamixId);
 				writer.WriteLine("\t(parameterizableClass (ref: {0}))", classDefinition.FamixId);
@@ -352,7 +352,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			writer.WriteLine("\t(DataClass {0})", typeDefinition.IsDataClass ? "true" : "false");
 			
 			// metrics
-			writer.WriteLine("\t(WLOC {0}.00)", typeDefinition.GetFloatMetricValue("LOC", 0));
+			writer.WriteLine("\t(WLOC {0})", String.Format(enUsCultureInfo, "{0:F2}", typeDefinition.GetFloatMetricValue("LOC", 0)));
 			writer.WriteLine("\t(WNOS {0}.0)", (typeDefinition.IsInterface ? 0 : typeDefinition.Metrics.WeigthedNumberOfStatements));
 			writer.WriteLine("\t(WNOCond {0}.0)", (typeDefinition.IsInterface ? 0 : typeDefinition.Metrics.WeightNumberOfConditionals));
 			writer.WriteLine("\t(WOC {0})", String.Format(enUsCultureInfo, "{0:F2}", Double.IsNaN(typeDefinition.Metrics.WeightOfClass) ? 0 : typeDefinition.Metrics.WeightOfClass));
@@ -368,7 +368,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			writer.WriteLine("\t(NProtM {0}.00)", typeDefinition.Methods.Count(m => !m.IsPublic) );
 			writer.WriteLine("\t(IDUPLINES {0}.00)", typeDefinition.Metrics.NumberOfLinesOfCodeDuplicatedInternally );
 			writer.WriteLine("\t(EDUPLINES {0}.00)", typeDefinition.Metrics.NumberOfLinesOfCodeDuplicatedExternally );
-			writer.WriteLine("\t(LOC {0}.00)", typeDefinition.GetFloatMetricValue("LOC", 0) );
+			writer.WriteLine("\t(LOC {0})", String.Format(enUsCultureInfo, "{0:F2}", typeDefinition.GetFloatMetricValue("LOC", 0)) );
 			
 			writer.WriteLine(")");
 		}
@@ -622,7 +622,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 					writer.WriteLine("\t(hasClassScope true)" );
 				}
 				
-				ExportVisibility(fieldDefinition.Visibility);
+				writer.WriteLine("\t(modifiers {0})", ExportVisibility(fieldDefinition.Visibility).Trim());
 				writer.WriteLine("\t(isFinal {0})", fieldDefinition.IsReadOnly ? "true" : "false");
 				
 				writer.WriteLine("\t(NMAV 0.0)");
@@ -667,7 +667,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			writer.WriteLine("\t(NOS {0}.0)", methodDefinition.Metrics.NumberOfStatements);
 			writer.WriteLine("\t(NOCond {0}.0)", methodDefinition.Metrics.NumberOfConditionals);
 			writer.WriteLine("\t(CYCLO {0}.0)", methodDefinition.Metrics.CyclomaticComplexity);
-			writer.WriteLine("\t(LOC {0}.00)", methodDefinition.GetFloatMetricValue(TelreLixDefinitions.METHOD_LINES_OF_CODE, 0));
+			writer.WriteLine("\t(LOC {0})", String.Format(enUsCultureInfo, "{0:F2}", methodDefinition.GetFloatMetricValue(TelreLixDefinitions.METHOD_LINES_OF_CODE, 0)));
 			writer.WriteLine("\t(MAXNESTING {0}.00)", methodDefinition.Metrics.MaximumNesting );
 			writer.WriteLine("\t(IDUPLINES {0}.00)", methodDefinition.Metrics.NumberOfLinesOfCodeDuplicatedInternally );
 			writer.WriteLine("\t(EDUPLINES {0}.00)", methodDefinition.Metrics.NumberOfLinesOfCodeDuplicatedExternally );
@@ -677,7 +677,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			ExportFamixMethodFileLocation(methodDefinition, methodFileAnchorId);
 			
 			// Export generating type parameters
-			ExportGenericParameters(methodDefinition.GenericParameters, methodDefinition.FamixId);
+			ExportGenericParameters(methodDefinition.GenericTypeParameters, methodDefinition.FamixId);
 			
 			// iterate the visitor over the parameter list
 			ExportParameters(methodDefinition.Parameters, methodDefinition.FamixId);
@@ -712,7 +712,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// </summary>
 		/// <param name="accessedMembers">Accessed members.</param>
 		/// <param name="methodId">Method identifier.</param>
-		private void ExportMemberAccesses(IList<IFieldDefinition> accessedMembers, int methodId) {
+		private void ExportMemberAccesses(ICollection<IFieldDefinition> accessedMembers, int methodId) {
 			
 			foreach (IFieldDefinition member in accessedMembers) {
 				writer.WriteLine( "(FAMIX.Access" );
@@ -728,7 +728,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// </summary>
 		/// <param name="parameters">List of parameters</param>
 		/// <param name="methodID">Method identifier.</param>
-		private void ExportGenericParameters(IList<ITypeDefinition> parameters, int methodID) {
+		private void ExportGenericParameters(ICollection<ITypeDefinition> parameters, int methodID) {
 			foreach (ITypeDefinition parameter in parameters) {
 				ExportFamixClassOfGenericMethod(parameter, methodID);
 			}
@@ -756,7 +756,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// </summary>
 		/// <param name="parameters">List of parameters</param>
 		/// <param name="methodID">Method identifier.</param>
-		private void ExportParameters(IList<IParameterDefinition> parameters, int methodID) {
+		private void ExportParameters(ICollection<IParameterDefinition> parameters, int methodID) {
 			foreach (IParameterDefinition parameter in parameters) {
 				writer.WriteLine( "(FAMIX.Parameter" );
 				writer.WriteLine("\t(id: {0})", parameter.FamixId);
@@ -775,7 +775,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// </summary>
 		/// <param name="accessedParameters">Parameters which are accessed invlude read and writes</param>
 		/// <param name="methodId">Method identifier.</param>
-		private void ExportParameterAccesses(IList<IParameterDefinition> accessedParameters, int methodId) {
+		private void ExportParameterAccesses(ICollection<IParameterDefinition> accessedParameters, int methodId) {
 			foreach (IParameterDefinition localVariable in accessedParameters) {
 				writer.WriteLine( "(FAMIX.Access" );
 				writer.WriteLine("\t(id: {0})", FamixIdGenerator.GetNextFamixId());
@@ -790,7 +790,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// </summary>
 		/// <param name="localVariables">List of local variables</param>
 		/// <param name="methodID">Method identifier.</param>
-		private void ExportLocalVariables(IList<ILocalVariableDefinition> localVariables, int methodID) {
+		private void ExportLocalVariables(ICollection<ILocalVariableDefinition> localVariables, int methodID) {
 			foreach (ILocalVariableDefinition localVariable in localVariables) {
 				writer.WriteLine( "(FAMIX.LocalVariable" );
 				writer.WriteLine("\t(id: {0})", localVariable.FamixId);

@@ -24,6 +24,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
       _Factory.CreateDefinition("NODUPLE", "Number Of Lines Of Code Duplicated Externally", "TODO", MetricLayer.Method, MetricType.Additive, MetricDimension.Duplication, "0");
       _Factory.CreateDefinition("LC", "Line Coverage", "TODO", MetricLayer.Method, MetricType.Ratio, MetricDimension.Coverage, "0");
       _Factory.CreateDefinition("BC", "Branch Coverage", "TODO", MetricLayer.Method, MetricType.Ratio, MetricDimension.Coverage, "0");
+      _Factory.CreateDefinition("LOC", "physical lines of code in method", "TODO", MetricLayer.Method, MetricType.Additive, MetricDimension.Size, "0");
       #endregion
 
       #region Class Metrics
