@@ -65,9 +65,9 @@ namespace TelreLix.Tools.CoverageReportParser {
           LOGGER.ErrorFormat("No matching method found for covered method '{0}' in TypeDefinition '{1}'", method.Name, currentTypeDefinition.FullQualifiedName);
         } else { // 1 < amount => Mehrere Methodendefinitionen -> Überladene Methode, daher weitersuchen und passende Methode finden
 
-          int parameterlistStart = (method.Name.IndexOf(",")) + 1;
-          string paramlist = method.Name.Substring(parameterlistStart);
-          var parts = paramlist.Split(',');
+          int parameterlistStart = (method.Name.IndexOf("(")) + 1;
+          string paramlist = method.Name.Substring(parameterlistStart).TrimEnd(')');
+          var parts = paramlist.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
           int parameterlistCount = parts.Count();
 
           var overloadedMethoddefinition = methoddefinition.Where(m => m.Parameters.Count == parameterlistCount);

@@ -53,6 +53,8 @@ namespace TelreLix.Tools.CoverageReportParser {
         foreach (var clazz in classesEnumeration) {
           var c = ParseClass(clazz);
           m.AddCoveredClasses(c);
+          allCoverage += c.LineCoverage;
+          allBranchCoverage += c.BranchCoverage;
         }
 
 
