@@ -1,0 +1,6 @@
+namespace TelreLix.UI.Common.Services
+{
+    public interface IApplicationEventService
+    {
+    }
+}
