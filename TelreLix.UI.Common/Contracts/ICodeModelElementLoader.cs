@@ -1,0 +1,9 @@
+namespace TelreLix.UI.Common.Contracts
+{
+    using TelreLix.Domain.Model;
+
+    public interface ICodeModelElementLoader
+    {
+        void LoadCodeModelElement(ICodeModelElement codeModelElement);
+    }
+}

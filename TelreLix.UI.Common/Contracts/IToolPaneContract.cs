@@ -1,0 +1,6 @@
+namespace TelreLix.UI.Common.Contracts
+{
+    public interface IToolPaneContract : IPaneContract
+    {
+    }
+}

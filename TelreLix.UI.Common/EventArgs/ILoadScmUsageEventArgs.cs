@@ -1,0 +1,6 @@
+namespace TelreLix.UI.Common.EventArgs
+{
+    public interface ILoadScmUsageEventArgs : IApplicationEventArgs
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelreLix.UI.Common.EventArgs
+{
+    public interface IParseEventArgs : IApplicationEventArgs
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace TelreLix.UI.Common.EventArgs
+{
+    public interface IStringDataEventArgs : IApplicationEventArgs
+    {
+        string Name { get; }
+    }
+}

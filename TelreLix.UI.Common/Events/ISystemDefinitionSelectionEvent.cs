@@ -1,0 +1,13 @@
+namespace TelreLix.UI.Common.Events
+{
+    using System;
+    using TelreLix.Domain.Model;
+    using TelreLix.UI.Common.EventArgs;
+
+    public interface ISystemDefinitionSelectionEvent
+    {
+        void Subscribe(Action<ISystemDefinitionEventArgs> action);
+
+        void Publish(object sender, ISystemDefinition systemDefinition);
+    }
+}

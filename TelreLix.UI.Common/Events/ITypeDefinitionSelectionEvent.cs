@@ -1,0 +1,13 @@
+namespace TelreLix.UI.Common.Events
+{
+    using System;
+    using TelreLix.Domain.Model;
+    using TelreLix.UI.Common.EventArgs;
+
+    public interface ITypeDefinitionSelectionEvent
+    {
+        void Subscribe(Action<ITypeDefinitionEventArgs> action);
+
+        void Publish(object sender, ITypeDefinition typeDefinition);
+    }
+}

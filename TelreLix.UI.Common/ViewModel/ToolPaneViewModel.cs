@@ -1,0 +1,6 @@
+namespace TelreLix.UI.Common.ViewModel
+{
+    public class ToolPaneViewModel : PaneViewModel
+    {
+    }
+}
