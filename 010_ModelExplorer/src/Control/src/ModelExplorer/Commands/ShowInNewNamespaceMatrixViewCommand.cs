@@ -1,5 +1,5 @@
 using TelreLix.Domain.Model;
-using TelreLix.UI.Common.Globals;
+using static TelreLix.UI.Common.Globals;
 using TelreLix.UI.Common.ViewModel;
 
 namespace TelreLix.UI.Control.ModelExplorer.Commands

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using TelreLix.Domain.Model;
-using TelreLix.UI.Common.Globals;
+using static TelreLix.UI.Common.Globals;
 using TelreLix.UI.Common.ViewModel;
 
 namespace TelreLix.UI.Control.ModelExplorer.ViewModels

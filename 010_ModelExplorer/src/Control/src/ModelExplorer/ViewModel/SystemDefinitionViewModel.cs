@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using TelreLix.Domain.Model;
-using TelreLix.UI.Common.Globals;
+using static TelreLix.UI.Common.Globals;
 
 namespace TelreLix.UI.Control.ModelExplorer.ViewModels
 {

@@ -1,4 +1,4 @@
-using TelreLix.UI.Common.Globals;
+using static TelreLix.UI.Common.Globals;
 using TelreLix.UI.Common.ViewModel;
 
 namespace TelreLix.UI.Control.ModelExplorer.ViewModels
