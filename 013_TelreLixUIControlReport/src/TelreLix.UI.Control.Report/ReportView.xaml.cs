@@ -64,7 +64,9 @@ namespace TelreLix.UI.Control.Report
                     else
                         HeaderTextBlock.Text = "CodeModel Loaded";
 
-                    string reportString = BuildReport(firstSystem);
+                    ((PyramidalOverviewPanel)PyramidalPresenter.Content).ModelLoaded(codeModel);
+
+                    string reportString = firstSystem != null ? BuildReport(firstSystem) : string.Empty;
 
                     ReportTextBlock.Text = reportString;
 
