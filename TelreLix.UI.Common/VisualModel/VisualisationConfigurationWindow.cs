@@ -1,0 +1,79 @@
+namespace TelreLix.UI.Common.VisualModel
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Controls.Primitives;
+    using System.Windows.Data;
+    using TelreLix.UI.Common.VisualModel.Model;
+
+    /// <summary>A dialog that edits a visual model configuration in place; OK keeps the edits (DialogResult true), Cancel drops them.</summary>
+    public class VisualisationConfigurationWindow : Window
+    {
+        private readonly StackPanel rows = new StackPanel { Margin = new Thickness(8) };
+        private VisualModelConfiguration configuration;
+
+        public VisualisationConfigurationWindow()
+        {
+            Title = "Visualisation Configuration";
+            SizeToContent = SizeToContent.WidthAndHeight;
+            ResizeMode = ResizeMode.NoResize;
+            WindowStartupLocation = WindowStartupLocation.CenterOwner;
+
+            AddRow(BoundCheckBox("Area by metric", "CanVisualizeTypeArea"), BoundTextBox("TypeAreaMetricName", "CanVisualizeTypeArea"));
+            AddRow(BoundCheckBox("Height by metric", "CanVisualizeTypeHeight"), BoundTextBox("TypeHeightMetricName", "CanVisualizeTypeHeight"));
+            AddRow(BoundCheckBox("Width by metric", "CanVisualizeTypeWidth"), BoundTextBox("TypeWidthMetricName", "CanVisualizeTypeWidth"));
+            foreach (string kind in new[] { "Class", "Interface", "Struct", "Enum", "Delegate" })
+            {
+                AddRow(new Label { Content = kind + " colour by metric", Width = 160 }, BoundTextBox(kind + "Configuration.SelectedMetricName", null),
+                    BoundCheckBox("or fixed colour", kind + "Configuration.UseFixedColor"));
+            }
+            AddRow(BoundCheckBox("Couplings", "CanVisualizeCouplings"), BoundCheckBox("Base types", "ShowBaseTypes"), BoundCheckBox("Derived types", "ShowDerivedTypes"));
+            AddRow(BoundCheckBox("Efferent", "ShowEfferentCouplings"), BoundCheckBox("Afferent", "ShowAfferentCouplings"), BoundCheckBox("Violations", "ShowViolations"));
+            AddRow(new Label { Content = "Line thickness", Width = 160 }, BoundTextBox("LineThickness", null));
+
+            Button ok = new Button { Content = "OK", IsDefault = true, Width = 80, Margin = new Thickness(4) };
+            ok.Click += (sender, e) => DialogResult = true;
+            AddRow(ok, new Button { Content = "Cancel", IsCancel = true, Width = 80, Margin = new Thickness(4) });
+            Content = rows;
+        }
+
+        public void SetConfiguration(VisualModelConfiguration configuration)
+        {
+            this.configuration = configuration;
+            DataContext = configuration;
+        }
+
+        public VisualModelConfiguration GetConfiguration()
+        {
+            return configuration;
+        }
+
+        private void AddRow(params UIElement[] elements)
+        {
+            StackPanel row = new StackPanel { Orientation = Orientation.Horizontal, Margin = new Thickness(2) };
+            foreach (UIElement element in elements)
+            {
+                row.Children.Add(element);
+            }
+            rows.Children.Add(row);
+        }
+
+        private static CheckBox BoundCheckBox(string text, string path)
+        {
+            CheckBox checkBox = new CheckBox { Content = text, Width = 160, VerticalAlignment = VerticalAlignment.Center };
+            checkBox.SetBinding(ToggleButton.IsCheckedProperty, new Binding(path));
+            return checkBox;
+        }
+
+        private static TextBox BoundTextBox(string path, string enabledPath)
+        {
+            TextBox textBox = new TextBox { Width = 100, Margin = new Thickness(4, 0, 4, 0) };
+            textBox.SetBinding(TextBox.TextProperty, new Binding(path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            if (enabledPath != null)
+            {
+                textBox.SetBinding(IsEnabledProperty, new Binding(enabledPath));
+            }
+            return textBox;
+        }
+    }
+}
