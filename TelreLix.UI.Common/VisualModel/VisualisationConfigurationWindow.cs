@@ -32,7 +32,11 @@ namespace TelreLix.UI.Common.VisualModel
             AddRow(new Label { Content = "Line thickness", Width = 160 }, BoundTextBox("LineThickness", null));
 
             Button ok = new Button { Content = "OK", IsDefault = true, Width = 80, Margin = new Thickness(4) };
-            ok.Click += (sender, e) => DialogResult = true;
+            ok.Click += (sender, e) =>
+            {
+                ok.Focus(); // writes back the text box being edited
+                DialogResult = true;
+            };
             AddRow(ok, new Button { Content = "Cancel", IsCancel = true, Width = 80, Margin = new Thickness(4) });
             Content = rows;
         }
@@ -68,7 +72,7 @@ namespace TelreLix.UI.Common.VisualModel
         private static TextBox BoundTextBox(string path, string enabledPath)
         {
             TextBox textBox = new TextBox { Width = 100, Margin = new Thickness(4, 0, 4, 0) };
-            textBox.SetBinding(TextBox.TextProperty, new Binding(path) { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            textBox.SetBinding(TextBox.TextProperty, new Binding(path));
             if (enabledPath != null)
             {
                 textBox.SetBinding(IsEnabledProperty, new Binding(enabledPath));
