@@ -82,6 +82,23 @@ namespace WPFExtensions.Controls
             TranslateY = (ActualHeight - height * Zoom) / 2;
         }
 
+        // the content keeps its full size at the top left corner; the transform and the clip do the rest
+        protected override Size MeasureOverride(Size constraint)
+        {
+            base.MeasureOverride(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            return new Size();
+        }
+
+        protected override Size ArrangeOverride(Size arrangeBounds)
+        {
+            if (VisualChildrenCount > 0)
+            {
+                var child = (UIElement)GetVisualChild(0);
+                child.Arrange(new Rect(child.DesiredSize));
+            }
+            return arrangeBounds;
+        }
+
         protected override void OnContentChanged(object oldContent, object newContent)
         {
             base.OnContentChanged(oldContent, newContent);

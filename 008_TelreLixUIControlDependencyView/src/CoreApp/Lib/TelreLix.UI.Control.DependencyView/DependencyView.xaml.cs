@@ -10,9 +10,9 @@ using TelreLix.UI.Common;
 using TelreLix.UI.Common.Contracts;
 using TelreLix.UI.Common.EventArgs;
 using TelreLix.UI.Common.ViewModel;
-using GraphSharp.Algorithms.Layout;
+using GraphShape.Algorithms.Layout;
 using GraphSharp.Controls;
-using QuickGraph;
+using QuikGraph;
 using TelreLix.UI.Control.DependencyView.Graph;
 using TelreLix.Domain.Model;
 
@@ -167,7 +167,7 @@ namespace TelreLix.UI.Control.DependencyView
         {
             Graph = new CodeModelGraph(true);
 
-            layoutAlgorithmTypes.Add("EfficientSugiyama");
+            layoutAlgorithmTypes.Add("Sugiyama");
             layoutAlgorithmTypes.Add("Tree");
             LayoutAlgorithmType = "Tree";
         }

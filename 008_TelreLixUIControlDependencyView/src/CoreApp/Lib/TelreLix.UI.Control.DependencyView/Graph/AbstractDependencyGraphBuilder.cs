@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using GraphSharp.Algorithms.Layout;
-using GraphSharp.Algorithms.Layout.Simple.Hierarchical;
-using GraphSharp.Algorithms.Layout.Simple.Tree;
+using GraphShape.Algorithms.Layout;
 using TelreLix.Domain.Model;
 
 namespace TelreLix.UI.Control.DependencyView.Graph
@@ -35,20 +33,14 @@ namespace TelreLix.UI.Control.DependencyView.Graph
                         SpanningTreeGeneration = SpanningTreeGeneration.BFS,
                         Direction = LayoutDirection.BottomToTop,
                         LayerGap = 200,
-                        OptimizeWidthAndHeight = false
                     };
                 }
-                else if (this.LayoutAlgorithmType == "EfficientSugiyama")
+                else if (this.LayoutAlgorithmType == "Sugiyama")
                 {
                     return new SugiyamaLayoutParameters
                     {
-                        VerticalGap = 1000,
-                        HorizontalGap = 300,
-                        PositionCalculationMethod = PositionCalculationMethodTypes.IndexBased,
-                        BaryCenteringByPosition = true,
-                        Phase1IterationCount = 12,
-                        Phase2IterationCount = 12,
-                        Prompting = SugiyamaLayoutParameters.PromptingConstraintType.Compulsory
+                        LayerGap = 1000,
+                        SliceGap = 300,
                     };
                 }
                 else

@@ -1,0 +1,11 @@
+using QuikGraph;
+
+namespace TelreLix.UI.Control.DependencyView.Graph
+{
+    public class CodeModelGraph : BidirectionalGraph<CodeModelVertex, CodeModelEdge>
+    {
+        public CodeModelGraph(bool allowParallelEdges)
+            : base(allowParallelEdges)
+        { }
+    }
+}
