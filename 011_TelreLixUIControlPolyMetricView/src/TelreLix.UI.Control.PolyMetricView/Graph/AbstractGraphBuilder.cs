@@ -1,7 +1,5 @@
 using System;
-using GraphSharp.Algorithms.Layout;
-using GraphSharp.Algorithms.Layout.Simple.Hierarchical;
-using GraphSharp.Algorithms.Layout.Simple.Tree;
+using GraphShape.Algorithms.Layout;
 using TelreLix.Domain.Model;
 using TelreLix.UI.Common.VisualModel.Model;
 using TelreLix.UI.Control.MetricTreemap;
@@ -39,21 +37,15 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
                         SpanningTreeGeneration = SpanningTreeGeneration.DFS,
                         Direction = LayoutDirection.BottomToTop,
                         LayerGap = 20,
-                        OptimizeWidthAndHeight = false,
                     };
                     return parameters;
                 }
-                if (LayoutAlgorithmType == "EfficientSugiyama")
+                if (LayoutAlgorithmType == "Sugiyama")
                 {
                     var parameters = new SugiyamaLayoutParameters
                     {
-                        VerticalGap = 100,
-                        HorizontalGap = 100,
-                        PositionCalculationMethod = PositionCalculationMethodTypes.IndexBased,
-                        BaryCenteringByPosition = true,
-                        Phase1IterationCount = 12,
-                        Phase2IterationCount = 12,
-                        Prompting = SugiyamaLayoutParameters.PromptingConstraintType.Compulsory,
+                        LayerGap = 100,
+                        SliceGap = 100,
                     };
                     return parameters;
                 }

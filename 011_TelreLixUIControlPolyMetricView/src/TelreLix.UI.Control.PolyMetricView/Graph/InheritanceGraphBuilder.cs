@@ -1,6 +1,5 @@
 using System.Linq;
-using GraphSharp.Algorithms.Layout.Simple.Tree;
-using GraphSharp.Algorithms.Layout;
+using GraphShape.Algorithms.Layout;
 using TelreLix.Domain.Model;
 using TelreLix.UI.Common.VisualModel.Model;
 using TelreLix.UI.Control.MetricTreemap;

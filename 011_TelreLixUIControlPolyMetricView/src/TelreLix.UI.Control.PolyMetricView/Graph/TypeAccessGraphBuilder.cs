@@ -7,7 +7,7 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
 {
     class TypeAccessGraphBuilder : AbstractGraphBuilder
     {
-        private string layoutAlgorithmType = "EfficientSugiyama";
+        private string layoutAlgorithmType = "Sugiyama";
 
         internal TypeAccessGraphBuilder(VisualModelConfiguration visualModelConfiguration)
             : base(visualModelConfiguration)

@@ -17,8 +17,8 @@ using TelreLix.UI.Common;
 using TelreLix.UI.Common.Extensions;
 using TelreLix.UI.Common.VisualModel;
 using TelreLix.UI.Common.VisualModel.Model;
-using GraphSharp.Algorithms.Layout;
-using QuickGraph;
+using GraphShape.Algorithms.Layout;
+using QuikGraph;
 
 namespace TelreLix.UI.Control.PolyMetricView
 {
@@ -194,6 +194,7 @@ namespace TelreLix.UI.Control.PolyMetricView
                 if (selectedCodeModelVertex != null)
                 {
                     selectedCodeModelVertex.IsSelected = false;
+                    selectedCodeModelVertex = null;
                 }
             }
         }

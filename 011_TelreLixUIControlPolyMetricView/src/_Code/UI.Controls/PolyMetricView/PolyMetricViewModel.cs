@@ -1,8 +1,8 @@
 using System;
 using System.Runtime.CompilerServices;
 using System.Linq.Expressions;
-using QuickGraph;
-using GraphSharp.Algorithms.Layout;
+using QuikGraph;
+using GraphShape.Algorithms.Layout;
 
 
 using TelreLix.UI.Common;
