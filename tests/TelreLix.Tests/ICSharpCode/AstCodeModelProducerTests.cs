@@ -102,6 +102,7 @@ namespace Sample.Shapes {
             Assert.Equal(Language.CSharp, circle.SourceCode.CodeLanguage);
             Assert.Contains("public class Circle : Shape", circle.SourceCode.Code);
             Assert.Equal(circle.SourceCode.Code.Split('\n').Length, circle.EndLine);
+            Assert.Equal(circle.EndLine, circle.GetFloatMetricValue("LOC"));
 
             Assert.Equal(1, shapes.GetFloatMetricValue("NOST"));
             Assert.Equal(3, shapes.GetFloatMetricValue("NOC"));

@@ -157,7 +157,10 @@ namespace TelreLix.Domain.CalculatedMetrics
                 nos += (int)method.GetFloatMetricValue("NOS");
             }
 
-            classDefinition.SetMetricValue("LOC", locAccu);
+            if (classDefinition.Methods.Count > 0)
+            {
+                classDefinition.SetMetricValue("LOC", locAccu);
+            }
 
             int weightedNumberOfStatements = classDefinition.Metrics.WeigthedNumberOfStatements;
             int weightedMethodCount = classDefinition.Metrics.WeightedMethodCount;
