@@ -5,6 +5,7 @@ using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.AstWalker;
 using TelreLix.Service.AstWalker.Roslyn;
+using TelreLix.Service.ImportExport.Famix;
 using Xunit;
 
 namespace TelreLix.Tests.Roslyn
@@ -51,6 +52,29 @@ namespace TelreLix.Tests.Roslyn
             Assert.Equal(3, canvas.GetFloatMetricValue("NOAM"));
             Assert.Equal(2, canvas.GetFloatMetricValue("NOPAM"));
             Assert.Equal(new float[] { 5, 3, 1, 1, 12 }, new[] { "TNOT", "TNOC", "TNOI", "TNOE", "TNOM" }.Select(a => sample.GetFloatMetricValue(a)));
+
+            // each derived type counted once; each element counted once in the system's totals
+            Assert.Equal(1, shape.GetFloatMetricValue("NOC"));
+            var system = model.Systems.Single();
+            Assert.Equal(model.TypeGroup.Count, system.TotalNumberOfTypes);
+            Assert.Equal(model.TypeGroup.Count(t => t.Type == TypeType.Class), system.TotalNumberOfClasses);
+            Assert.Equal(model.MethodGroup.Count, system.TotalNumberOfMethods);
+            Assert.Equal(model.NamespaceGroup.Count(n => n.ParentNameSpace != null), system.TotalNumberOfNamespaces);
+
+            // the model exports to Famix 2 and 3, methods with their signatures
+            Assert.Equal("TotalArea(Shape[])", totalArea.Signature);
+            var file = Path.Combine(Path.GetTempPath(), "telrelix-roslyn-" + Guid.NewGuid() + ".mse");
+            try
+            {
+                new ModelExporter(file, model).ExportCodeModelToFamix2(false);
+                Assert.Contains("(invokes 'Format(double)')", File.ReadAllText(file));
+                new ModelExporter(file, model).ExportCodeModelToFamix3(false, false);
+                Assert.Contains("(signature 'TotalArea(Shape[])')", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
     }
 }

@@ -33,7 +33,6 @@ namespace SolutionDiagnostic.Helper
                 Name = "_GenericTypes_",
             };
             System.AddNamespace(genericNamespaceDefinition);
-            System.TotalNumberOfNamespaces++;
             System.Owner.AddNamespaceToNamespaceGroup(genericNamespaceDefinition);
 
             return genericNamespaceDefinition;
@@ -54,7 +53,6 @@ namespace SolutionDiagnostic.Helper
                 Name = "GlobalNamespace"
             };
             System.AddNamespace(namespaceDefinition);
-            System.TotalNumberOfNamespaces++;
             System.Owner.AddNamespaceToNamespaceGroup(namespaceDefinition);
             return namespaceDefinition;
         }
@@ -99,6 +97,10 @@ namespace SolutionDiagnostic.Helper
             if (typeSymbol.BaseType != null)
             {
                 var baseTypeDefinition = ConnectTypeToSystem(typeSymbol.BaseType);
+                if (!baseTypeDefinition.DerivedTypes.Contains(typeDefinition))
+                {
+                    baseTypeDefinition.Metrics.NumberOfChildren++;
+                }
                 baseTypeDefinition.AddDerivedType(typeDefinition);
             }
 
