@@ -52,6 +52,7 @@ namespace TelreLix.Tests.Famix
             Assert.Same(shape, circle.BaseClass);
             Assert.Equal("src/Shape.cs", shape.FileName);
             Assert.Equal(2f, shape.GetFloatMetricValue("NOPA"));
+            Assert.Equal(0.5f, shape.GetFloatMetricValue("TCC"));
             Assert.Equal(2f, circle.GetFloatMetricValue("WMC"));
 
             Assert.Equal(MemberVisibility.Private, circle.Members.Single(f => f.Name == "radius").Visibility);
@@ -76,6 +77,7 @@ namespace TelreLix.Tests.Famix
             var shape = Type(model, "Demo.Core.Shape");
             var circle = Type(model, "Demo.Core.Circle");
             Assert.Same(shape, circle.BaseClass);
+            Assert.Equal(1f, shape.GetFloatMetricValue("NOC"));
             Assert.True(shape.IsAbstract);
             Assert.Equal(7f, shape.GetFloatMetricValue("WNOS"));
             Assert.Equal(0.5f, shape.GetFloatMetricValue("TCC"));
@@ -124,6 +126,10 @@ namespace TelreLix.Tests.Famix
                 // the regex parser's model (a system without a name) exports again
                 new ModelExporter(file, model).ExportCodeModelToFamix3(false, false);
                 Assert.Contains("(name 'Demo::Core')", File.ReadAllText(file));
+
+                // a constructor read without declaredType exports again
+                new ModelExporter(file, ImportRx("Shapes.RX.mse")).ExportCodeModelToFamix3(false, false);
+                Assert.Contains("(isConstructor true)", File.ReadAllText(file));
             }
             finally
             {

@@ -110,6 +110,16 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             return 0;
         }
 
+        public float RetrieveFloatMetricValueOrDefaultValue(string attrName)
+        {
+            var strValue = RetrieveStringValueOrEmpty(attrName);
+            if (float.TryParse(strValue, NumberStyles.Float, CultureInfo.InvariantCulture, out float result))
+            {
+                return result;
+            }
+            return 0;
+        }
+
         public MemberVisibility RetrieveMemberVisibility()
         {
             bool isPublic = RetrieveMetricBoolValueOrFalse("isPublic");

@@ -179,12 +179,12 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             typeDefinition.Metrics.NonCommentingLinesOfCode = famixData.RetrieveMetricValueOrDefaultValue("WLOC");
             typeMetrics.WeigthedNumberOfStatements = famixData.RetrieveMetricValueOrDefaultValue("WNOS");
             typeMetrics.WeightNumberOfConditionals = famixData.RetrieveMetricValueOrDefaultValue("WNOCond");
-            typeMetrics.WeightOfClass = (float)famixData.RetrieveMetricValueOrDefaultValue("WOC");
+            typeMetrics.WeightOfClass = famixData.RetrieveFloatMetricValueOrDefaultValue("WOC");
             typeMetrics.WeightedMethodCount = famixData.RetrieveMetricValueOrDefaultValue("WMC");
-            typeMetrics.AverageMethodWeight = (float)famixData.RetrieveMetricValueOrDefaultValue("AMW");
+            typeMetrics.AverageMethodWeight = famixData.RetrieveFloatMetricValueOrDefaultValue("AMW");
             typeMetrics.NumberOfMethods = famixData.RetrieveMetricValueOrDefaultValue("NOM");
             typeDefinition.IsDataClass = famixData.RetrieveMetricBoolValueOrFalse("DataClass");
-            typeMetrics.TightClassCohesion = (float)famixData.RetrieveMetricValueOrDefaultValue("TCC");
+            typeMetrics.TightClassCohesion = famixData.RetrieveFloatMetricValueOrDefaultValue("TCC");
             typeMetrics.NumberOfPublicAccessorMethods = famixData.RetrieveMetricValueOrDefaultValue("NOAM");
             typeMetrics.NumberOfPublicAttributes = famixData.RetrieveMetricValueOrDefaultValue("NOPA");
             //set clones
@@ -212,19 +212,19 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             typeDefinition.SetMetricValue("WNOS", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOS"));
 			typeDefinition.SetMetricValue("WNOC", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOCond"));
 			typeDefinition.SetMetricValue("WNOCmts", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOCmts"));
-			typeDefinition.SetMetricValue("WOC", (float)famixData.RetrieveMetricValueOrDefaultValue("WOC"));
+			typeDefinition.SetMetricValue("WOC", famixData.RetrieveFloatMetricValueOrDefaultValue("WOC"));
 			typeDefinition.SetMetricValue("ATFD", (float)famixData.RetrieveMetricValueOrDefaultValue("ATFD"));
 			typeDefinition.SetMetricValue("WMC", (float)famixData.RetrieveMetricValueOrDefaultValue("WMC"));
-			typeDefinition.SetMetricValue("AMW", (float)famixData.RetrieveMetricValueOrDefaultValue("AMW"));
+			typeDefinition.SetMetricValue("AMW", famixData.RetrieveFloatMetricValueOrDefaultValue("AMW"));
 			
-			typeDefinition.SetMetricValue("TCC", (float)famixData.RetrieveMetricValueOrDefaultValue("TCC"));
+			typeDefinition.SetMetricValue("TCC", famixData.RetrieveFloatMetricValueOrDefaultValue("TCC"));
 			typeDefinition.SetMetricValue("CRIX",(float) famixData.RetrieveMetricValueOrDefaultValue("CRIX"));
 			typeDefinition.SetMetricValue("NOAM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOAM"));
 			typeDefinition.SetMetricValue("NOPA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPA"));
 			typeDefinition.SetMetricValue("BUR", (float)famixData.RetrieveMetricValueOrDefaultValue("BUR"));
 			typeDefinition.SetMetricValue("BOvR", (float)famixData.RetrieveMetricValueOrDefaultValue("BOvR"));
 			
-			typeDefinition.SetMetricValue("AMW", (float)famixData.RetrieveMetricValueOrDefaultValue("AMW"));
+			typeDefinition.SetMetricValue("AMW", famixData.RetrieveFloatMetricValueOrDefaultValue("AMW"));
 			typeDefinition.SetMetricValue("NOM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOM"));
 			typeDefinition.SetMetricValue("NAS", (float)famixData.RetrieveMetricValueOrDefaultValue("NAS"));
 			typeDefinition.SetMetricValue("PNAS",(float) famixData.RetrieveMetricValueOrDefaultValue("PNAS"));

@@ -559,6 +559,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                         else
                         {
                             subclassDef.BaseClass = superclassDef;
+                            superclassDef.Metrics.NumberOfChildren++;
                             superclassDef.AddDerivedType(subclassDef);
                         }
                     }

@@ -651,7 +651,8 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			writer.WriteLine("\t(name '{0}')",famixName);
 			writer.WriteLine( "\t(parentType (ref: {0}))", methodDefinition.EnclosingType.FamixId );
 			writer.WriteLine( "\t(signature '{0}')", methodDefinition.Signature );
-			writer.WriteLine( "\t(declaredType (ref: {0}))", methodDefinition.ReturnType.FamixId );
+			if (methodDefinition.ReturnType != null)
+				writer.WriteLine( "\t(declaredType (ref: {0}))", methodDefinition.ReturnType.FamixId );
 			
 			if (methodDefinition.IsStatic) {
 				writer.WriteLine("\t(hasClassScope true)" );
