@@ -1,6 +1,7 @@
 // Stand-in for HelixToolkit.Wpf (not served by any registry): only the members TelreLix calls (the 3D code city, 009).
 // A viewport control with a fixed camera on the city, default lights, box meshes and lines drawn as thin quads.
 using System.Windows.Controls;
+using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
@@ -9,7 +10,8 @@ using System.Windows.Media.Media3D;
 
 namespace HelixToolkit.Wpf
 {
-    /// <summary>A control around a Viewport3D whose camera looks down at the city (about -500..500 in X and Y, heights up in Z).</summary>
+    /// <summary>A control around a Viewport3D whose camera looks down at the city (about -500..500 in X and Y, heights up in Z);
+    /// its transparent background makes clicks on empty space reach the control.</summary>
     [ContentProperty("Children")]
     public class HelixViewport3D : ContentControl
     {
@@ -18,7 +20,15 @@ namespace HelixToolkit.Wpf
         public HelixViewport3D()
         {
             viewport.Camera = new PerspectiveCamera(new Point3D(0, -1300, 1100), new Vector3D(0, 1300, -1100), new Vector3D(0, 0, 1), 60);
-            Content = viewport;
+            Content = new Border { Background = Brushes.Transparent, Child = viewport };
+        }
+
+        // zooms along the looking direction, as the toolkit's viewport does on the mouse wheel
+        protected override void OnMouseWheel(MouseWheelEventArgs e)
+        {
+            PerspectiveCamera camera = (PerspectiveCamera)viewport.Camera;
+            camera.Position += camera.LookDirection * (e.Delta / 1200.0);
+            base.OnMouseWheel(e);
         }
 
         public Visual3DCollection Children

@@ -213,7 +213,6 @@ namespace TelreLix.UI.Control.MetricTreemap3D
             cityCubeBuilder = new CityBuilder(modelToGlyphMapper, artifactToGlyphsMapping,config, "WMC");
 
             this.CleanUp();
-            this.lastClickedGlyph = null;
             this.currentModel = codeModelElement;
           
             INamedCodeModelElement namedCodeModelElement = codeModelElement as INamedCodeModelElement;
@@ -245,6 +244,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                     AbstractCubeGlyph clickedGlyph = lastClickedGlyph as AbstractCubeGlyph;
                     lastClickedElement = clickedGlyph.Node.VisualModelElement.CodeModelElement;
                 }
+                this.lastClickedGlyph = null;
 
                 IList<AbstractCubeGlyph> cubeGlyphs = this.cityCubeBuilder.CalculateCity(model);
 
@@ -258,6 +258,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                 if (lastClickedElement != null && artifactToGlyphsMapping.ContainsKey(lastClickedElement))
                 {
                     this.lastClickedGlyph = artifactToGlyphsMapping[lastClickedElement];
+                    this.lastClickedGlyph.SelectGlyph();
                     ShowAfferentCouplings(this.lastClickedGlyph,CancellationToken.None); 
                     ShowEfferentCouplings(this.lastClickedGlyph, CancellationToken.None);
                     ShowBaseTypes(this.lastClickedGlyph, CancellationToken.None);
@@ -457,7 +458,8 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                     }
                     finally
                     {
-                        Globals.EventService.ApplicationBusyEvent.Publish(this, false);
+                        _ = Task.WhenAll(taskShowBaseTypes ?? Task.CompletedTask, taskShowDerivedTypes ?? Task.CompletedTask, taskShowEfferentCouplings ?? Task.CompletedTask, taskShowAfferentCouplings ?? Task.CompletedTask)
+                            .ContinueWith(t => Globals.EventService.ApplicationBusyEvent.Publish(this, false), TaskScheduler.FromCurrentSynchronizationContext());
                     }
                     m_viewport3D.InvalidateVisual();
                 }

@@ -38,6 +38,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Visitor
         public TreeMap3DMetricsVisitor(string initialTypeMetricAbbreviation, VisualModelConfiguration config)
         {
             MetricDefinitionFactory martin1Factory = MetricDefinitionFactory.GetFactory();
+            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.CodeModel, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
             martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.System, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
             martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
             martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
