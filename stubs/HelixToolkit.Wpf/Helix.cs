@@ -1,5 +1,5 @@
 // Stand-in for HelixToolkit.Wpf (not served by any registry): only the members TelreLix calls (the 3D code city, 009).
-// A viewport control with a fixed camera on the city, default lights, box meshes and lines drawn as thin quads.
+// A viewport control with a camera on the city (mouse wheel zooms), default lights, box meshes and lines drawn as thin quads.
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Markup;

@@ -7,9 +7,10 @@ namespace TelreLix.UI.Control.MetricTreemap3D
     using TelreLix.UI.Common.VisualModel.Model;
 
     /// <summary>
-    /// The squarified treemap layout (Bruls, Huizing and van Wijk): each element gets a rectangle of its area
-    /// (the area metric written by the visitor); its sub items are laid out inside it, inset by the border,
-    /// in rows along the shorter side so that the rectangles stay close to squares. Elements without area get none.
+    /// The squarified treemap layout (Bruls, Huizing and van Wijk): each element gets a rectangle of its area (the area
+    /// sum the visitor wrote; a type counts at least 1, so types without area, such as interfaces by statements, still show;
+    /// a container counts the sum of its sub items). The sub items are laid out inside, inset by the border, in rows along
+    /// the shorter side so that the rectangles stay close to squares. Rectangles with no room for the border are reported.
     /// </summary>
     public class SquarifiedTreemapProducer
     {
@@ -28,30 +29,32 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                 callback.RectangleTooSmall = true;
             }
 
-            List<IVisualElement> items = element.SubItems.Where(i => Area(i) > 0).OrderByDescending(Area).ToList();
+            List<Tuple<IVisualElement, double>> items = element.SubItems.Select(i => new Tuple<IVisualElement, double>(i, Area(i)))
+                .Where(i => i.Item2 > 0).OrderByDescending(i => i.Item2).ToList();
             Rect free = new Rect(rect.X + border.Left, rect.Y + border.Top,
                 Math.Max(0, rect.Width - border.Left - border.Right), Math.Max(0, rect.Height - border.Top - border.Bottom));
-            double scale = free.Width * free.Height / items.Sum(Area);
+            double scale = free.Width * free.Height / items.Sum(i => i.Item2);
+            List<double> areas = items.Select(i => i.Item2 * scale).ToList();
             int next = 0;
             while (next < items.Count)
             {
                 // grow the row while its worst aspect ratio does not get worse
                 double side = Math.Min(free.Width, free.Height);
                 int end = next + 1;
-                while (end < items.Count && Worst(items, next, end + 1, scale, side) <= Worst(items, next, end, scale, side))
+                while (end < items.Count && Worst(areas, next, end + 1, side) <= Worst(areas, next, end, side))
                 {
                     end++;
                 }
 
-                double rowArea = items.Skip(next).Take(end - next).Sum(Area) * scale;
                 bool vertical = free.Width >= free.Height;
+                double rowArea = areas.Skip(next).Take(end - next).Sum();
                 double thickness = rowArea == 0 ? 0 : rowArea / (vertical ? free.Height : free.Width);
                 double offset = 0;
                 for (int i = next; i < end; i++)
                 {
-                    double length = thickness == 0 ? 0 : Area(items[i]) * scale / thickness;
+                    double length = thickness == 0 ? 0 : areas[i] / thickness;
                     Rect itemRect = vertical ? new Rect(free.X, free.Y + offset, thickness, length) : new Rect(free.X + offset, free.Y, length, thickness);
-                    AddRectangles(items[i], itemRect, level + 1, border, callback, result);
+                    AddRectangles(items[i].Item1, itemRect, level + 1, border, callback, result);
                     offset += length;
                 }
                 free = vertical ? new Rect(free.X + thickness, free.Y, Math.Max(0, free.Width - thickness), free.Height)
@@ -60,17 +63,17 @@ namespace TelreLix.UI.Control.MetricTreemap3D
             }
         }
 
-        // the largest aspect ratio of the items [from, to) laid out as one row along a side of the given length
-        private static double Worst(IList<IVisualElement> items, int from, int to, double scale, double side)
+        // the largest aspect ratio of the areas [from, to) laid out as one row along a side of the given length
+        private static double Worst(IList<double> areas, int from, int to, double side)
         {
-            IEnumerable<double> areas = items.Skip(from).Take(to - from).Select(i => Area(i) * scale);
-            double sum = areas.Sum();
-            return Math.Max(side * side * areas.Max() / (sum * sum), sum * sum / (side * side * areas.Min()));
+            IEnumerable<double> row = areas.Skip(from).Take(to - from);
+            double sum = row.Sum();
+            return Math.Max(side * side * row.Max() / (sum * sum), sum * sum / (side * side * row.Min()));
         }
 
         private static double Area(IVisualElement element)
         {
-            return element.AreaValue;
+            return element.IsType ? Math.Max(element.AreaValue, 1) : element.SubItems.Sum(Area);
         }
     }
 }
