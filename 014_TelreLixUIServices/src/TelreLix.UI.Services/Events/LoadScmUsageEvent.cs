@@ -23,7 +23,7 @@ namespace TelreLix.UI.Services.Events
 
         public void Publish( object sender )
         {
-            Publish( new LoadScmUsageEventArgs( sender ) );
+            base.Publish( new LoadScmUsageEventArgs( sender ) );
         }
     }
 }

@@ -16,7 +16,7 @@ namespace TelreLix.UI.Services.Events
     {
         public void Publish( object sender )
         {
-            Publish( new ApplicationEventArgs( this ) );
+            base.Publish( new ApplicationEventArgs( sender ) );
         }
 
 
