@@ -5,6 +5,7 @@ namespace TelreLix.UI
     using System.Threading.Tasks;
     using Microsoft.Win32;
     using TelreLix.Domain.Model;
+    using TelreLix.Domain.Model.Definition;
     using TelreLix.Service.AstWalker;
     using TelreLix.Service.AstWalker.ICSharpCode;
     using TelreLix.Service.AstWalker.Roslyn;
