@@ -5,7 +5,9 @@ using System.Text;
 using System.Windows.Controls;
 using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.Model;
+using TelreLix.UI.Common;
 using TelreLix.UI.Common.Contracts;
+using TelreLix.UI.Common.EventArgs;
 using TelreLix.UI.Control.PyramidalOverview;
 
 namespace TelreLix.UI.Control.Report
@@ -17,6 +19,13 @@ namespace TelreLix.UI.Control.Report
             InitializeComponent();
             var panel = new PyramidalOverviewPanel();
             PyramidalPresenter.Content = panel;
+            if (Globals.EventService != null)
+                Globals.EventService.CodeModelChangedEvent.Subscribe(HandleCodeModelChangedEvent);
+        }
+
+        private void HandleCodeModelChangedEvent(ICodeModelChangedEventArgs eventArgs)
+        {
+            LoadCodeModelElement(eventArgs.CodeModel);
         }
 
         public string TitleToolTip
