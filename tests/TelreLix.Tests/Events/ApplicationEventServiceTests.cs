@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Threading.Tasks;
+using System.Threading;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.UI.Common.EventArgs;
 using TelreLix.UI.Services;
@@ -31,7 +31,10 @@ namespace TelreLix.Tests.Events
         public void EventsReachTheirSubscribersWithSenderAndPayload()
         {
             // made where no synchronization context is current, so that the UI-thread subscribers are called at once
-            var eventService = Task.Run(() => new ApplicationEventService()).Result;
+            SynchronizationContext testContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            var eventService = new ApplicationEventService();
+            SynchronizationContext.SetSynchronizationContext(testContext);
             eventService.LoadAssemblyEvent.Subscribe(HandleLoadAssemblyEvent);
             eventService.NoCodeModelElementSelectionEvent.Subscribe(HandleNoCodeModelElementSelectionEvent);
             eventService.CodeModelChangedEvent.Subscribe(HandleCodeModelChangedEvent);
