@@ -1,9 +1,7 @@
 namespace TelreLix.UI
 {
     using System;
-    using System.Collections.Generic;
     using System.Collections.ObjectModel;
-    using System.Collections.Specialized;
     using System.ComponentModel;
     using System.Linq;
     using System.Windows;
@@ -99,12 +97,12 @@ namespace TelreLix.UI
             }
             panes.CollectionChanged += (sender, e) =>
             {
-                foreach (PaneViewModel pane in (IEnumerable<object>)e.OldItems ?? new object[0])
+                foreach (PaneViewModel pane in e.OldItems ?? new PaneViewModel[0])
                 {
                     pane.PropertyChanged -= paneChanged;
                     RemoveTab(pane, tabs);
                 }
-                foreach (PaneViewModel pane in (IEnumerable<object>)e.NewItems ?? new object[0])
+                foreach (PaneViewModel pane in e.NewItems ?? new PaneViewModel[0])
                 {
                     pane.PropertyChanged += paneChanged;
                     Show(pane, tabs);
