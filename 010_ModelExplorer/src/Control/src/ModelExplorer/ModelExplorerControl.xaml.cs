@@ -69,6 +69,10 @@ namespace TelreLix.UI.Control.ModelExplorer
         {
             foreach (var systemDefinitionViewModel in systemDefinitionViewModels)
             {
+                systemDefinitionViewModel.TryDeSelect();
+            }
+            foreach (var systemDefinitionViewModel in systemDefinitionViewModels)
+            {
                 if (systemDefinitionViewModel.TrySelect(codeModelElement, false))
                 {
                     return;
