@@ -7,6 +7,7 @@ using Microsoft.CodeAnalysis.CSharp;
 using Microsoft.CodeAnalysis.CSharp.Syntax;
 using Microsoft.CodeAnalysis.MSBuild;
 using SolutionDiagnostic.Helper;
+using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.CodeModel.Factory;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
@@ -138,12 +139,12 @@ namespace TelreLix.Service.AstWalker.Roslyn
             {
                 if (node is MemberDeclarationSyntax || node is VariableDeclaratorSyntax || node is ParameterSyntax || node is TypeParameterSyntax)
                 {
-                    ConnectDeclaredSymbol(semanticModel.GetDeclaredSymbol(node));
+                    ConnectDeclaredSymbol(semanticModel.GetDeclaredSymbol(node), node);
                 }
                 base.Visit(node);
             }
 
-            private void ConnectDeclaredSymbol(ISymbol symbol)
+            private void ConnectDeclaredSymbol(ISymbol symbol, SyntaxNode node)
             {
                 switch (symbol)
                 {
@@ -154,7 +155,9 @@ namespace TelreLix.Service.AstWalker.Roslyn
                         connectionHandler.ConnectTypeParameterToSystem(typeParameterSymbol);
                         break;
                     case INamedTypeSymbol typeSymbol:
-                        connectionHandler.ConnectTypeToSystem(typeSymbol).IsStub = false;
+                        var typeDefinition = connectionHandler.ConnectTypeToSystem(typeSymbol);
+                        typeDefinition.IsStub = false;
+                        StoreSourceCode(typeDefinition, node);
                         break;
                     case IMethodSymbol methodSymbol:
                         connectionHandler.ConnectMethodToSystem(methodSymbol);
@@ -173,6 +176,21 @@ namespace TelreLix.Service.AstWalker.Roslyn
                         connectionHandler.ConnectLocalVariableToSystem(localSymbol);
                         break;
                 }
+            }
+
+            // the file and lines of a type's first declaration; a partial type's code holds all its declarations
+            private static void StoreSourceCode(ITypeDefinition typeDefinition, SyntaxNode declaration)
+            {
+                if (typeDefinition.SourceCode != null)
+                {
+                    typeDefinition.SourceCode.Code += Environment.NewLine + Environment.NewLine + declaration;
+                    return;
+                }
+                var lineSpan = declaration.GetLocation().GetLineSpan();
+                typeDefinition.SourceCode = new SourceCode { Code = declaration.ToString(), CodeLanguage = Language.CSharp, SourceOfCode = Source.AstVisitor };
+                typeDefinition.FileName = lineSpan.Path;
+                typeDefinition.StartLine = lineSpan.StartLinePosition.Line + 1;
+                typeDefinition.EndLine = lineSpan.EndLinePosition.Line + 1;
             }
 
             private static bool IsAnonymousFunction(ISymbol symbol)

@@ -47,6 +47,11 @@ namespace TelreLix.Tests.Roslyn
             Assert.Equal(MemberVisibility.Protected, shape.Members.Single(f => f.Name == "name").Visibility);
             Assert.Equal(2, canvas.Properties.Count);
 
+            // a type's source and lines; a partial type's code holds each of its declarations
+            Assert.Equal(("Canvas.cs", 5, 25), (Path.GetFileName(canvas.FileName), canvas.StartLine, canvas.EndLine));
+            Assert.StartsWith("public partial class Canvas", canvas.SourceCode.Code);
+            Assert.Contains("private static string Format", canvas.SourceCode.Code);
+
             // Count get/set and the indexer's get, each counted once
             Assert.Equal(6, canvas.GetFloatMetricValue("NOM"));
             Assert.Equal(3, canvas.GetFloatMetricValue("NOAM"));

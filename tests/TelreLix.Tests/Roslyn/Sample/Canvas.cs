@@ -2,7 +2,7 @@ using Sample.Shapes;
 
 namespace Sample.Drawing;
 
-public class Canvas
+public partial class Canvas
 {
     private Shape[] shapes = new Shape[0];
 
@@ -22,6 +22,9 @@ public class Canvas
     }
 
     public string Describe(IShape shape) => Format(shape.Area());
+}
 
+public partial class Canvas
+{
     private static string Format(double value) => value.ToString();
 }
