@@ -8,7 +8,7 @@ namespace TelreLix.UI.Control.DetailPane
     using TelreLix.UI.Common.EventArgs;
 
     /// <summary>
-    /// The metric list (AllMetrics()) of the system, namespace or type selected anywhere.
+    /// The metric list (MetricDetails) of the system, namespace or type selected anywhere.
     /// </summary>
     public class ArtefactDetailPane : UserControl, IToolPaneContract
     {
@@ -44,7 +44,7 @@ namespace TelreLix.UI.Control.DetailPane
         private void ShowMetrics(ICodeModelElement codeModelElement)
         {
             var element = codeModelElement as AbstractCodeModelElement;
-            metricDataGrid.ItemsSource = element != null ? element.AllMetrics() : null;
+            metricDataGrid.ItemsSource = element != null ? MetricDetails.Of(element) : null;
         }
 
         public string ContentId

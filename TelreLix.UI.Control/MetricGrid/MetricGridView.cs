@@ -10,7 +10,7 @@ namespace TelreLix.UI.Control.MetricGrid
     using TelreLix.UI.Common.EventArgs;
 
     /// <summary>
-    /// A grid of the loaded element's types (rows) with their metric values (columns, from AllMetrics()).
+    /// A grid of the loaded element's types (rows) with their metric values (columns, by name, from MetricDetails).
     /// </summary>
     public class MetricGridView : UserControl, IDocumentPaneContract
     {
@@ -38,17 +38,13 @@ namespace TelreLix.UI.Control.MetricGrid
             var rows = LoadedNamespaces.Of(codeModelElement)
                 .SelectMany(n => n.Types)
                 .OfType<AbstractCodeModelElement>()
-                .Select(t => t.AllMetrics())
+                .Select(t => MetricDetails.Of(t).GroupBy(d => d.ShortName).ToDictionary(g => g.Key, g => g.First().ValueAsString))
                 .ToList();
 
             metricDataGrid.Columns.Clear();
-            if (rows.Count > 0)
+            foreach (var name in rows.SelectMany(r => r.Keys).Distinct())
             {
-                for (int i = 0; i < rows[0].Count; i++)
-                {
-                    metricDataGrid.Columns.Add(
-                        new DataGridTextColumn { Header = rows[0][i].ShortName, Binding = new Binding("[" + i + "].ValueAsString") });
-                }
+                metricDataGrid.Columns.Add(new DataGridTextColumn { Header = name, Binding = new Binding("[" + name + "]") });
             }
             metricDataGrid.ItemsSource = rows;
         }
