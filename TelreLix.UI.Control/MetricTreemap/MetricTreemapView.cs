@@ -10,10 +10,11 @@ namespace TelreLix.UI.Control.MetricTreemap
     using TelreLix.UI.Common.EventArgs;
     using TelreLix.UI.Common.VisualModel.Model;
     using TelreLix.UI.Control.MetricTreemap3D;
+    using TelreLix.UI.Control.MetricTreemap3D.Visitor;
 
     /// <summary>
-    /// The 2D metric treemap of the loaded element: PolyMetricViewMetricsVisitor sums the areas, 009's
-    /// SquarifiedTreemapProducer lays out the visual model, and each rectangle is filled with its visual element's colour.
+    /// The 2D metric treemap of the loaded element: 009's TreeMap3DMetricsVisitor sums the areas and sets each kind's colour range,
+    /// 009's SquarifiedTreemapProducer lays out the visual model, and each rectangle is filled with its visual element's colour.
     /// </summary>
     public class MetricTreemapView : UserControl, IDocumentPaneContract, ITooSmallCallback
     {
@@ -43,7 +44,7 @@ namespace TelreLix.UI.Control.MetricTreemap
             Dissipate();
 
             var config = VisualModelConfiguration.CreateDefaultConfiguration();
-            new PolyMetricViewMetricsVisitor(config.TypeAreaMetricName, config).VisitElement(codeModelElement);
+            new TreeMap3DMetricsVisitor(config.TypeAreaMetricName, config) { Configuration = config }.VisitElement(codeModelElement);
             var root = VisualElementWrapperBuilder.BuildWrapperForElement(codeModelElement, config);
             currentElementName = root.CodeModelElement.Name;
 
