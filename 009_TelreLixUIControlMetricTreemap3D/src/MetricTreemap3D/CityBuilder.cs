@@ -294,7 +294,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                 double depth = 0 + elem.Item2.Level * 1;
 
-                double metricHeightValue = elem.Item2.HeightValue;
+                double metricHeightValue = Math.Max(elem.Item2.HeightValue, 1); // a least height, so that a type of metric 0 stands above its platform
 
                 Rect3D cube = new Rect3D(new Point3D(left, top, depth), new Size3D(width, higth, metricHeightValue));
                 AbstractCubeGlyph cubeGlyph = CreateGlyph(cube, elem.Item2.Name, elem.Item2);
