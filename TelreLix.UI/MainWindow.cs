@@ -11,6 +11,7 @@ namespace TelreLix.UI
     using TelreLix.UI.Common.Extensions;
     using TelreLix.UI.Common.ViewModel;
     using TelreLix.UI.Control.Report;
+    using TelreLix.UI.Control.StartPane;
     using ViewExtensionService = TelreLix.UI.Services.ViewExtensionService.ViewExtensionService;
 
     /// <summary>
@@ -65,6 +66,7 @@ namespace TelreLix.UI
 
             Follow(viewExtensionService.ToolPaneViewModels, toolTabs);
             Follow(viewExtensionService.DocumentPaneViewModels, documentTabs);
+            documentTabs.SelectedItem = documentTabs.Items.Cast<TabItem>().FirstOrDefault(t => ((PaneViewModel)t.Tag).Content is StartPaneControl);
         }
 
         private void ResetLayout()
@@ -95,6 +97,7 @@ namespace TelreLix.UI
                 pane.PropertyChanged += paneChanged;
                 Show(pane, tabs);
             }
+            UpdateVisibility(tabs);
             panes.CollectionChanged += (sender, e) =>
             {
                 foreach (PaneViewModel pane in e.OldItems ?? new PaneViewModel[0])

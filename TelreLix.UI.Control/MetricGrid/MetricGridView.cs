@@ -1,5 +1,6 @@
 namespace TelreLix.UI.Control.MetricGrid
 {
+    using System.ComponentModel;
     using System.Linq;
     using System.Windows.Controls;
     using System.Windows.Data;
@@ -12,6 +13,7 @@ namespace TelreLix.UI.Control.MetricGrid
     /// <summary>
     /// A grid of the loaded element's types (rows) with their metric values (columns, by name, from MetricDetails).
     /// </summary>
+    [DisplayName("Metric Grid")]
     public class MetricGridView : UserControl, IDocumentPaneContract
     {
         private readonly DataGrid metricDataGrid = new DataGrid { AutoGenerateColumns = false, IsReadOnly = true };

@@ -1,5 +1,6 @@
 namespace TelreLix.UI.Control.MetricTreemap
 {
+    using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Media;
@@ -16,6 +17,7 @@ namespace TelreLix.UI.Control.MetricTreemap
     /// The 2D metric treemap of the loaded element: 009's TreeMap3DMetricsVisitor sums the areas and sets each kind's colour range,
     /// 009's SquarifiedTreemapProducer lays out the visual model, and each rectangle is filled with its visual element's colour.
     /// </summary>
+    [DisplayName("Metric Treemap")]
     public class MetricTreemapView : UserControl, IDocumentPaneContract, ITooSmallCallback
     {
         private readonly Canvas treemapCanvas = new Canvas { Width = 1000, Height = 700 };

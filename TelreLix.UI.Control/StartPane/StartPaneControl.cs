@@ -1,5 +1,6 @@
 namespace TelreLix.UI.Control.StartPane
 {
+    using System.ComponentModel;
     using System.Windows;
     using System.Windows.Controls;
     using TelreLix.Domain.Model;
@@ -9,6 +10,7 @@ namespace TelreLix.UI.Control.StartPane
     /// <summary>
     /// The start page: offers the program's loads by publishing their Load* events.
     /// </summary>
+    [DisplayName("Start")]
     public class StartPaneControl : UserControl, IDocumentPaneContract
     {
         public StartPaneControl()

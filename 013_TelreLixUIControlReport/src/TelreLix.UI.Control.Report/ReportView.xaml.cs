@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Windows.Controls;
@@ -12,6 +13,7 @@ using TelreLix.UI.Control.PyramidalOverview;
 
 namespace TelreLix.UI.Control.Report
 {
+    [DisplayName("Report")]
     public partial class ReportView : UserControl, IDocumentPaneContract, ICodeModelElementLoader
     {
         public ReportView()
