@@ -26,7 +26,7 @@ namespace TelreLix.UI.Control
 
         private static MetricDetail Detail(MetricValue value)
         {
-            return new MetricDetail { ShortName = value.Definition.Abbreviation, LongName = value.Definition.Name, ValueAsString = value.ValueAsString };
+            return new MetricDetail { ShortName = value.Definition.Abbreviation, LongName = value.Definition.Name, Description = value.Definition.Description, ValueAsString = value.ValueAsString };
         }
     }
 }
