@@ -33,7 +33,7 @@ namespace TelreLix.UI.Common.VisualModel
             }
             AddRow(BoundCheckBox("Base types", "ShowBaseTypes"), BoundCheckBox("Derived types", "ShowDerivedTypes"));
             AddRow(BoundCheckBox("Efferent", "ShowEfferentCouplings"), BoundCheckBox("Afferent", "ShowAfferentCouplings"), BoundCheckBox("Violations", "ShowViolations"));
-            AddRow(new Label { Content = "Line thickness", Width = 160 }, BoundTextBox("LineThickness", null));
+            AddRow(new Label { Content = "Line thickness", Width = 160 }, BoundTextBox("LineThickness"));
 
             Button ok = new Button { Content = "OK", IsDefault = true, Width = 80, Margin = new Thickness(4) };
             ok.Click += (sender, e) =>
@@ -85,14 +85,10 @@ namespace TelreLix.UI.Common.VisualModel
             return comboBox;
         }
 
-        private static TextBox BoundTextBox(string path, string enabledPath)
+        private static TextBox BoundTextBox(string path)
         {
             TextBox textBox = new TextBox { Width = 100, Margin = new Thickness(4, 0, 4, 0) };
             textBox.SetBinding(TextBox.TextProperty, new Binding(path));
-            if (enabledPath != null)
-            {
-                textBox.SetBinding(IsEnabledProperty, new Binding(enabledPath));
-            }
             return textBox;
         }
     }
