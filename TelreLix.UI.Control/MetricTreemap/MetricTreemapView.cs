@@ -46,7 +46,7 @@ namespace TelreLix.UI.Control.MetricTreemap
             Dissipate();
 
             var config = VisualModelConfiguration.CreateDefaultConfiguration();
-            new TreeMap3DMetricsVisitor(config.TypeAreaMetricName, config) { Configuration = config }.VisitElement(codeModelElement);
+            new TreeMap3DMetricsVisitor(config.TypeAreaMetricName, config).VisitElement(codeModelElement);
             var root = VisualElementWrapperBuilder.BuildWrapperForElement(codeModelElement, config);
             currentElementName = root.CodeModelElement.Name;
 

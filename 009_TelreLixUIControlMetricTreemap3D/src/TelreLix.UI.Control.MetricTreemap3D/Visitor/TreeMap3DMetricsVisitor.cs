@@ -47,6 +47,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Visitor
             martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
             martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
             TypeMetricAbbreviation = initialTypeMetricAbbreviation;
+            Configuration = config;
 
             // class 
             ClassMetricHighValue = -999999.0f;
