@@ -1,5 +1,8 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
 using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.CodeModel.Factory;
 using TelreLix.Domain.Model;
@@ -115,6 +118,20 @@ namespace TelreLix.Tests.Domain
             Assert.Contains(intType, type.AccessedTypes);
             Assert.Contains(type, intType.AccessingTypes);
             Assert.Contains(type.AllMetrics(), d => d.ShortName == "NOPRA" && d.LongName == "Number Of Private Attributes");
+        }
+
+        [Fact]
+        public void ModelNamesItsLanguageAndANamespaceSerializes()
+        {
+            RegisterProfile();
+            var model = new CodeModel();
+            model.AddSystemDefinition(new SystemDefinition(model) { Language = "C#" });
+            model.AddSystemDefinition(new SystemDefinition(model));
+            Assert.Equal("heterogenous", model.SourceLanguage);
+
+            var stream = new MemoryStream();
+            new DataContractSerializer(typeof(NamespaceDefinition)).WriteObject(stream, new NamespaceDefinition { FullQualifiedName = "A" });
+            Assert.Contains("<FullQualifiedName>A</FullQualifiedName>", Encoding.UTF8.GetString(stream.ToArray()));
         }
 
         [Fact]

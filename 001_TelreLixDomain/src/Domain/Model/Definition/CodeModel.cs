@@ -87,7 +87,7 @@ namespace TelreLix.Domain.Model.Definition
                         var oldVal = this.sourceLanguage;
                         this.sourceLanguage = system.Language;
 
-                        if (oldVal != null && (!this.sourceLanguage.Equals(oldVal)))
+                        if (oldVal != null && (!oldVal.Equals(this.sourceLanguage)))
                         {
                             this.sourceLanguage = "heterogenous";
                             break;

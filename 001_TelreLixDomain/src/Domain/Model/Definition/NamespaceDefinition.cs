@@ -143,6 +143,8 @@ namespace TelreLix.Domain.Model.Definition
         public virtual int NumberOfTypes
         {
             get => this.Types.Count;
+
+            set { }
         }
 
         [DataMember]

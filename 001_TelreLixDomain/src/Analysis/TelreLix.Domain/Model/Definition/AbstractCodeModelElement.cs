@@ -1,9 +1,11 @@
 namespace TelreLix.Domain.Model.Definition {
 	using System.Collections;
 	using System.Collections.Generic;
+	using System.Runtime.Serialization;
 	using TelreLix.Domain.CodeModel;
 	using TelreLix.Domain.CodeModel.Factory;
 
+	[DataContract(IsReference = true)]
 	public abstract class AbstractCodeModelElement : ICodeModelElement {
 		private IDictionary<string, MetricValue> values = new Dictionary<string, MetricValue>();
 

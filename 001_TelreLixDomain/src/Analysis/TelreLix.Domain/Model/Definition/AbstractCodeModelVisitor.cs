@@ -20,7 +20,7 @@ namespace TelreLix.Domain.Model.Definition {
 		public virtual void Visit(IMethodDefinition methodDefinition) {
 		}
 
-		public void Visit(IParameterDefinition parameterDefinition) {
+		public virtual void Visit(IParameterDefinition parameterDefinition) {
 		}
 
 		public virtual void Visit(IFieldDefinition memberDefinition) {
