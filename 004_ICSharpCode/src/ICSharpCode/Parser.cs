@@ -68,6 +68,8 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                                           ParseMethodDefinitionInformer methodInformer) {
             DateTime startTime = DateTime.Now;
             this.namespaceInformer = namespaceInformer;
+            this.typeInformer = typeInformer;
+            this.methodInformer = methodInformer;
             MetricDefinitionFactory.GetFactory().ClearFactory();
             new MetricDefinitions();
             TypeTable.Clear();
@@ -87,7 +89,7 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
 
             foreach (var assemblyPath in assemblyContainer.AssemblyPaths) {
                 try {
-                    var modulDefinition = new PEFile(assemblyPath, PEStreamOptions.Default, MetadataReaderOptions.Default);
+                    using var modulDefinition = new PEFile(assemblyPath, PEStreamOptions.Default, MetadataReaderOptions.Default);
 
                     var decompiler = new CSharpDecompiler(assemblyPath, new global::ICSharpCode.Decompiler.DecompilerSettings());
 
@@ -156,6 +158,9 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
             foreach (var typeDefinitionHandle in namespaceDefinition.TypeDefinitions) {
                 var typeDefinition = currentMetadatReader.GetTypeDefinition(typeDefinitionHandle);
                 var astTypeDefinition = typeCreator.FindOrCreateType(typeDefinition);
+                if (typeInformer != null) {
+                    typeInformer(this, astTypeDefinition.FullQualifiedName + " finished anlysis at " + DateTime.Now.ToShortTimeString());
+                }
             }
             LeaveDefinition("Visit(INamespaceDefinition), Namespace ' " + astNamespaceDefinition.Name);
             if (namespaceInformer != null) {

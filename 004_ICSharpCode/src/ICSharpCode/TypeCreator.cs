@@ -112,7 +112,9 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
         public ITypeDefinition FindOrCreateType(TypeReference astTypeDef) {
             var astTypeName = currentMetadataReader.GetString(astTypeDef.Name);
             var namepaceName = currentMetadataReader.GetString(astTypeDef.Namespace);
-            var typeName = namepaceName + "." + astTypeName;
+            var typeName = astTypeDef.ResolutionScope.Kind == HandleKind.TypeReference
+                ? ((TypeReferenceHandle)astTypeDef.ResolutionScope).GetFullTypeName(currentMetadataReader).ReflectionName + "+" + astTypeName
+                : (namepaceName.Length == 0 ? astTypeName : namepaceName + "." + astTypeName);
 
             LOGGER.Debug("FindOrCreateType Type is '" + typeName);
             var typeDef = TypeTable.FindOrCreateTypeByFullQualifiedName(typeName, typeFactory);

@@ -130,6 +130,35 @@ namespace Sample.Shapes {
         }
 
         [Fact]
+        public void ReferencedTypesAreNamedAsTheirDefinitions()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "TelreLixReferences-" + Guid.NewGuid())).FullName;
+            string otherPath = Path.Combine(folder, "Other.dll");
+            string userPath = Path.Combine(folder, "User.dll");
+            var references = new List<MetadataReference> { MetadataReference.CreateFromFile(typeof(object).Assembly.Location) };
+            var options = new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary);
+            var other = CSharpCompilation.Create("Other", new[] { CSharpSyntaxTree.ParseText(
+                "public class Top { } namespace Lib { public class A { public class Inner { } } public class B { public class Inner { } } }") }, references, options);
+            references.Add(other.ToMetadataReference());
+            var user = CSharpCompilation.Create("User", new[] { CSharpSyntaxTree.ParseText(
+                "namespace Use { public class X : Top { } public class Y : Lib.A.Inner { } public class Z : Lib.B.Inner { } }") }, references, options);
+            try
+            {
+                Assert.True(other.Emit(otherPath).Success && user.Emit(userPath).Success);
+
+                var model = Load(userPath, otherPath);
+
+                Assert.Same(Type(model, "Top"), Type(model, "Use.X").BaseClass);
+                Assert.Same(Type(model, "Lib.A+Inner"), Type(model, "Use.Y").BaseClass);
+                Assert.Same(Type(model, "Lib.B+Inner"), Type(model, "Use.Z").BaseClass);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void PathThatIsNotAnAssemblyIsSkipped()
         {
             File.WriteAllText(textPath, "no assembly");
