@@ -12,6 +12,9 @@ namespace Microsoft.Cci
 
         /// <summary>Adds a folder to search referenced assemblies in; the stand-in resolves no references.</summary>
         public virtual void AddLibPath(string path) { }
+
+        /// <summary>Releases the loaded files; the stand-in holds none.</summary>
+        public virtual void Dispose() { }
     }
 
     public class PdbReader

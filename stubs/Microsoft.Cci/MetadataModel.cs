@@ -63,7 +63,7 @@ namespace Microsoft.Cci
     public interface INamedTypeDefinition : ITypeDefinition { }
     public interface INamespaceTypeReference : ITypeReference { IUnitNamespaceReference ContainingUnitNamespace { get; } }
     public interface INamespaceTypeDefinition { }
-    public interface INestedTypeReference { }
+    public interface INestedTypeReference { ITypeReference ContainingType { get; } }
     public interface INestedTypeDefinition : ITypeDefinitionMember { }
     public interface IArrayTypeReference : ITypeReference { ITypeReference ElementType { get; } }
     public interface IArrayType : ITypeDefinition, IArrayTypeReference { }

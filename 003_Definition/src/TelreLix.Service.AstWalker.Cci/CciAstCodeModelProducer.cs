@@ -101,12 +101,13 @@ public class CciAstCodeModelProducer : ICodeModelProducer
             LOGGER.Debug("Parsing Assembly " + assembly.Name.Value);
 
             PdbReader pdbReader  = null;
+            Stream pdbStream = null;
             if (assemblyContainer.UsePDB)
             {
                 string pdbPath =  System.IO.Path.ChangeExtension(assembly.Location, "pdb");
                 if (File.Exists(pdbPath))
                 {
-                    Stream pdbStream = File.OpenRead(pdbPath);
+                    pdbStream = File.OpenRead(pdbPath);
                     pdbReader = new PdbReader(pdbStream, host);
                     LOGGER.Debug("PDB Stream found for "+pdbPath);
                 }
@@ -121,6 +122,7 @@ public class CciAstCodeModelProducer : ICodeModelProducer
                 if (pdbReader != null)
                 {
                     pdbReader.Dispose();
+                    pdbStream.Dispose();
                 }
                 DateTime endAssembly = DateTime.Now;
                 if (codeModelInformer != null)
@@ -135,6 +137,7 @@ public class CciAstCodeModelProducer : ICodeModelProducer
             }
            
         }
+        host.Dispose();
 
         astConverter.Model.CreationTime = DateTime.Now;
 

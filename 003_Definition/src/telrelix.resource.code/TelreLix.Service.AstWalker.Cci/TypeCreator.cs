@@ -305,6 +305,14 @@ namespace TelreLix.Service.AstWalker.Cci
 
                 typeDefinition.EnclosingType = containingType;
             }
+            else if (astTypeReferenceDef is INestedTypeReference)
+            {
+                INestedTypeReference nestedTypeReference = astTypeReferenceDef as INestedTypeReference;
+
+                TypeDefinition containingType = FindOrCreateTypeByInternalKey(nestedTypeReference.ContainingType);
+
+                containingType.AddNestedTypeDefinition(typeDefinition);
+            }
             else if (astTypeReferenceDef is IGenericTypeInstanceReference)
             {
                 IGenericTypeInstanceReference typeReference = astTypeReferenceDef as IGenericTypeInstanceReference;
