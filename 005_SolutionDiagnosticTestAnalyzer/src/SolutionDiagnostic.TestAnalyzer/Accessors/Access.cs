@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace SolutionDiagnostic.TestAnalyzer.Accessors
 {
@@ -13,6 +14,10 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
         protected void ClearDictionary()
         {
             Dictionary.Clear();
+        }
+        protected void AddToDictionary(string key, IEnumerable<string> names)
+        {
+            Dictionary[key] = Dictionary.TryGetValue(key, out IEnumerable<string> known) && known != null ? known.Concat(names).ToList() : names;
         }
     }
 }

@@ -20,12 +20,12 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                     var names = new List<string>();
                     ISymbol symbol = semanticModel.GetDeclaredSymbol(d);
                     int numberOfMembers = d.Members.Count;
-                    var membersSignatures = d.Members.Select(m => $" \n       -> {semanticModel.GetDeclaredSymbol(m)}");
+                    var membersSignatures = d.Members.Select(m => $" \n       -> {(m is BaseFieldDeclarationSyntax field ? string.Join(", ", field.Declaration.Variables.Select(v => semanticModel.GetDeclaredSymbol(v))) : semanticModel.GetDeclaredSymbol(m))}");
                     var concatedMembers = string.Join("", membersSignatures.ToArray());
                     var finalString = $"{symbol?.MetadataName} is a {d.Keyword} and has {numberOfMembers} members: {concatedMembers}";
                     names.Add(finalString);
 
-                    var key = symbol?.ContainingNamespace.MetadataName;
+                    var key = symbol?.ContainingNamespace.ToDisplayString();
                     if (Dictionary.ContainsKey(key))
                     {
                         List<string> temp = Dictionary[key].ToList();

@@ -15,12 +15,12 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
             tree.GetRoot().DescendantNodes().OfType<EnumDeclarationSyntax>().ToList().ForEach(@enum => {
                 var names = new List<string>();
                 ISymbol symbol = sem.GetDeclaredSymbol(@enum);
-                string key = symbol.Name;
+                string key = symbol.ToDisplayString();
 
                 @enum.Members.ToList().ForEach(member => {
                     names.Add(member.Identifier.Text);
                 });
-                Dictionary.Add(key, names);
+                AddToDictionary(key, names);
             });
 
         }

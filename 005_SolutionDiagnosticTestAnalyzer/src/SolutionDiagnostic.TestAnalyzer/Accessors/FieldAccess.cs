@@ -35,9 +35,9 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                     //Semantic structure of a class
                     ISymbol type = sem.GetDeclaredSymbol(cls);
 
-                    string key = type.Name;
+                    string key = type.ToDisplayString();
 
-                    Dictionary.Add(key, names);                                                                 //add to the dictionary the name and accesses of the class to which the node belongs
+                    AddToDictionary(key, names);                                                                //add to the dictionary the name and accesses of the class to which the node belongs
                 }
             });
         }

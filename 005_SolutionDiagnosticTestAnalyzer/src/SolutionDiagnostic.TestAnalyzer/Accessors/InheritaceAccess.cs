@@ -16,12 +16,12 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
             {
                 List<string> names = new List<string>();
                 ISymbol symbol = sem.GetDeclaredSymbol(@class);
-                string key = symbol.Name;
+                string key = symbol.ToDisplayString();
 
                 if (@class.BaseList == null)
                 {
                     names.Add("none");
-                    this.Dictionary.Add(key, names);
+                    AddToDictionary(key, names);
                 }
                 else
                 {
@@ -31,11 +31,11 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                         TypeInfo typeInfo = sem.GetTypeInfo(simpleBase.Type);
                         if (typeInfo.Type.ContainingNamespace != null)
                         {
-                            string name = typeInfo.Type.ContainingNamespace.Name + "." + typeInfo.Type.Name;
+                            string name = typeInfo.Type.ContainingNamespace.ToDisplayString() + "." + typeInfo.Type.Name;
                             names.Add(name);                               
                         }
                     }
-                    this.Dictionary.Add(key, names);
+                    AddToDictionary(key, names);
                 }                
             });
         }

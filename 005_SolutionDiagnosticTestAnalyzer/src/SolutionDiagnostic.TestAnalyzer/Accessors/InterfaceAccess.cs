@@ -16,7 +16,7 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                 {
                     List<string> names = new List<string>();
 
-                    string intfName = sem.GetDeclaredSymbol(@interface)?.Name;                                  //take the name of the interface (symbol name)
+                    string intfName = sem.GetDeclaredSymbol(@interface)?.ToDisplayString();                     //take the name of the interface (symbol name)
                         @interface.DescendantNodes().OfType<MethodDeclarationSyntax>()                          //we decode all syntax nodes of the interface and we search for MethodDeclarationSyntax objects with which we work
                         .ToList<MethodDeclarationSyntax>()
                         .ForEach(method =>
@@ -33,7 +33,7 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
 
                         });
 
-                    Dictionary.Add(intfName, names);                                                            //we add in dictionary the key (name of the interface) and the value (accesses of the interface)
+                    AddToDictionary(intfName, names);                                                           //we add in dictionary the key (name of the interface) and the value (accesses of the interface)
                 });
         }
     }

@@ -17,8 +17,8 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                 var names = new List<string>();
 
                 ISymbol symbol = sem.GetDeclaredSymbol(@class);
-                string key = symbol.Name;
-                this.Dictionary.Add(key, null);
+                string key = symbol.ToDisplayString();
+                this.Dictionary.TryAdd(key, null);
 
                 var classChildren = @class.DescendantNodes().OfType<MethodDeclarationSyntax>().ToList();
                 classChildren.ForEach(method => {
@@ -31,12 +31,12 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
 
                     var invocations = method.DescendantNodes().OfType<InvocationExpressionSyntax>().ToList();
                     invocations.ForEach(invocation => {
-                        methodSB.Append("         -> " + invocation?.Parent + "\n");
+                        methodSB.Append("         -> " + invocation?.Expression + "\n");
                     });
                     string methodSig = methodSB.ToString();
                     names.Add(methodSig);
                 });
-                Dictionary[key] = names;
+                AddToDictionary(key, names);
             });
         }
     }

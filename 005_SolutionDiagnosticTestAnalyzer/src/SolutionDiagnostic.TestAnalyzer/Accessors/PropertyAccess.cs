@@ -28,9 +28,9 @@ namespace SolutionDiagnostic.TestAnalyzer.Accessors
                         names.Add(name);
                     });
 
-                string key = sem.GetDeclaredSymbol(class_)?.Name;
+                string key = sem.GetDeclaredSymbol(class_)?.ToDisplayString();
 
-                Dictionary.Add(key, names);
+                AddToDictionary(key, names);
             });
         }
     }

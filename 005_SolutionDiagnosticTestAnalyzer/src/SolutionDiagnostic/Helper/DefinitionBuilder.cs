@@ -220,7 +220,7 @@ namespace SolutionDiagnostic.Helper
                     throw new NotImplementedException();
             }
 
-            typeDef.IsGeneric = false;
+            typeDef.IsGeneric = symbol is INamedTypeSymbol namedType && namedType.IsGenericType;
             typeDef.Name = name;
             typeDef.FullQualifiedName = fullQualifiedName;
             typeDef.Type = InfoConverter.GetTypeKind(symbol.TypeKind);

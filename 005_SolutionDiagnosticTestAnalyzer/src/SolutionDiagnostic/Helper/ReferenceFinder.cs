@@ -43,7 +43,7 @@ namespace SolutionDiagnostic.Helper
             while (!(currentNode is BaseNamespaceDeclarationSyntax) && currentNode.Parent != null)
             {
                 currentNode = currentNode.Parent;
-                var symbol = semModel.GetSymbolInfo(currentNode).Symbol ?? semModel.GetDeclaredSymbol(currentNode);
+                var symbol = semModel.GetDeclaredSymbol(currentNode);
                 if (symbol is ITypeSymbol)
                 {
                     return symbol;

@@ -259,9 +259,6 @@ namespace TelreLix.Service.AstWalker.Roslyn.Visitor
             {
                 methodDefinition.Accept(this);
             }
-            classDefinition.SetMetricValue("AMW", classDefinition.Metrics
-                .AverageMethodWeight);
-
             classDefinition.SetMetricValue("BC", classDefinition.Metrics
                 .BranchCoverage);
 
@@ -288,9 +285,6 @@ namespace TelreLix.Service.AstWalker.Roslyn.Visitor
 
             classDefinition.SetMetricValue("NOS", classDefinition.Metrics
                 .NumberOfILStatements);
-
-            classDefinition.SetMetricValue("NOM", classDefinition.Metrics
-                .NumberOfMethods);
 
             classDefinition.SetMetricValue("NOMA", classDefinition.Metrics
                 .NumberOfMethodsAdded);
@@ -336,6 +330,12 @@ namespace TelreLix.Service.AstWalker.Roslyn.Visitor
                         .WeightedMethodCount / classDefinition.Metrics
                         .NumberOfMethods)
                     : 0;
+
+            classDefinition.SetMetricValue("AMW", classDefinition.Metrics
+                .AverageMethodWeight);
+
+            classDefinition.SetMetricValue("NOM", classDefinition.Metrics
+                .NumberOfMethods);
 
             int couplingValue = classDefinition.Metrics
                     .CouplingBetweenObjectClasses;
