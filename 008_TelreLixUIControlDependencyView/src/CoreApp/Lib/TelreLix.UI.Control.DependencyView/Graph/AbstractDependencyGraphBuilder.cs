@@ -97,7 +97,8 @@ namespace TelreLix.UI.Control.DependencyView.Graph
 
             var implInterfaceInterfaces = new List<ITypeDefinition>(); // list of interfaces that inherit from the interface
             foreach (var sourceImplementedInterface in implInterfaces) // alle implementierten interfaces
-                implInterfaceInterfaces.AddRange(sourceImplementedInterface.ImplementedInterfaces);
+                if (sourceImplementedInterface.ImplementedInterfaces != null)
+                    implInterfaceInterfaces.AddRange(sourceImplementedInterface.ImplementedInterfaces);
 
             // suche nach doppeltem Eintrag und lösche ihn - das interface kann man in einer anderen Art und weise erreichen
             foreach (var implInterfaceInterface in implInterfaceInterfaces)
