@@ -97,6 +97,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                 (newGlyph != null && lastClickedGlyph != null && newGlyph != lastClickedGlyph))
             {
                 lastClickedGlyph.UnselectGlyph();
+                CancelCurrentTask();
                 RemoveDependencies(true);
             }
             lastClickedGlyph = null;
@@ -682,7 +683,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                                 modelToGlyphMapper.AddMapping(lineGlyph);
                                 afferentCouplingGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
                        }
                         catch (KeyNotFoundException knf)
                         {
@@ -806,7 +807,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                             baseTypeGlyphs.Add(lineGlyph);
                         }
-                        ));
+                        ), DispatcherPriority.Send, cancellationToken);
                     }
 
                 }
@@ -838,7 +839,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                                 baseTypeGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
 
                         }
                     }
@@ -965,7 +966,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                             }
                             
                         } }
-                    ));
+                    ), DispatcherPriority.Send, cancellationToken);
                 }
 
                 if (selectedType.ImplementingTypes != null && selectedType.ImplementingTypes.Count > 0)
@@ -986,7 +987,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                                 derivedTypeGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
 
                         }
                     }
@@ -1115,7 +1116,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                                 modelToGlyphMapper.AddMapping(lineGlyph);
                                 efferentCouplingGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
                         }
                         catch (KeyNotFoundException knf)
                         {
@@ -1169,6 +1170,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                         this.config = configuration;
                         if (selectedOwnerElement != null && artifactToGlyphsMapping.ContainsKey(selectedOwnerElement))
                         {
+                            CancelCurrentTask();
                             RemoveAfferentCouplings();
                             RemoveEfferentCouplings();
                             RemoveBaseTypes();
@@ -1396,6 +1398,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
         private void CleanUp()
         {
+            CancelCurrentTask();
             foreach (ModelVisual3D model in modelToGlyphMapper.AllGlyphs)
             {
                 m_viewport3D.Children.Remove(model);
