@@ -113,7 +113,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                 if (model is ICodeModel)
                 {
                     visualModelRoot = new CodeModelWrapper(model as ICodeModel, config);
-                    MaxHeight = (model as ICodeModel).TypeGroup.Max((t) => t.GetFloatMetricValue(config.TypeHeightMetricName));
+                    MaxHeight = (model as ICodeModel).TypeGroup.Max((t) => (float?)t.GetFloatMetricValue(config.TypeHeightMetricName)) ?? 0;
 
                 }
                 else if (model is INamespaceDefinition)
@@ -122,7 +122,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                     NamespaceDefinition ns = new NamespaceDefinition();
                     ns.AddNameSpaceDefinition(nSpace);
                     visualModelRoot = new NamespaceDefinitionWrapper(ns, config);
-                    MaxHeight = model.Owner.TypeGroup.Max((t) => t.GetFloatMetricValue(config.TypeHeightMetricName));
+                    MaxHeight = model.Owner.TypeGroup.Max((t) => (float?)t.GetFloatMetricValue(config.TypeHeightMetricName)) ?? 0;
                 }
 
                 double rectangleWidth = 1000;
