@@ -133,6 +133,10 @@ namespace TelreLix.UI.Control.PolyMetricView
         {
             Double offsetLeft = Canvas.GetLeft(this);
             Double offsetTop = Canvas.GetTop(this);
+            if (Double.IsNaN(offsetLeft))
+                offsetLeft = 0;
+            if (Double.IsNaN(offsetTop))
+                offsetTop = 0;
             Canvas.SetLeft(this, 0);
             Canvas.SetTop(this, 0);
             parentCanvas.Height = this.DesiredSize.Height;
