@@ -49,10 +49,10 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
             if (hasControlPoints)
             {
                 for (int i = 0; i < edgeControlPoints.Length; i++)
-                    edgeSegments[i] = new LineSegment(edgeControlPoints[i], true);
+                    edgeSegments[i] = new LineSegment(edgeControlPoints[edgeControlPoints.Length - 1 - i], true);
             }
 
-            Point nextPoint = hasControlPoints ? edgeControlPoints[edgeControlPoints.Length - 1] : endPoint;
+            Point nextPoint = hasControlPoints ? edgeControlPoints[0] : endPoint;
             Vector vector = nextPoint - startPoint;
             vector = vector / vector.Length * 5;
             Vector vector2 = new Vector(-vector.Y, vector.X) * 0.3;
