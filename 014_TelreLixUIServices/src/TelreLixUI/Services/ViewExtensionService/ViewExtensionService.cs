@@ -218,12 +218,13 @@ namespace TelreLix.UI.Services.ViewExtensionService
       reportBuilder.AppendLine("Living Types:");
       foreach (var weakReference in createdPanes)
       {
-        if (weakReference.IsAlive)
+        var target = weakReference.Target;
+        if (target != null)
         {
-          if (!DocumentPaneViewModels.Contains(weakReference.Target))
+          if (!DocumentPaneViewModels.Contains(target))
           {
-            reportBuilder.AppendLine(weakReference.Target.ToString());
-            treemapDissipator.Add(weakReference.Target as DocumentPaneViewModel);
+            reportBuilder.AppendLine(target.ToString());
+            treemapDissipator.Add(target as DocumentPaneViewModel);
           }
         }
       }
