@@ -82,8 +82,10 @@ namespace TelreLix.UI.Control.Report
                     ReportTextBlock.Text = reportString;
 
                 }
-                catch (Exception)
+                catch (Exception e)
                 {
+                    HeaderTextBlock.Text = string.Format("CodeModel could not be loaded: {0}", e.Message);
+                    ReportTextBlock.Text = string.Empty;
                 }
             }
             else
