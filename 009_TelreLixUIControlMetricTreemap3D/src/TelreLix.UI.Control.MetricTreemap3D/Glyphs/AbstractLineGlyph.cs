@@ -74,7 +74,8 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
         private static Point3DCollection GetCurvePoints(Point3D p0, Point3D p3, double height)
         {
             var length = CalculateDirectionVector(p0, p3);
-            length.Normalize();
+            if (length.Length > 0)
+                length.Normalize();
 
             double tempX = length.X / 5;
             double tempY = length.Y / 5;
