@@ -978,12 +978,13 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                         if (artifactToGlyphsMapping.ContainsKey(implementingTypes))
                         {
+                            bool isViolation = config.ShowViolations == true && accessedTypesRuleAnalyser.ViolatesRules(implementingTypes, selectedType);
 
                             Dispatcher.Invoke(new System.Action(() =>
                             {
                                 AbstractCubeGlyph implementingTypeGlyph = artifactToGlyphsMapping[implementingTypes] as AbstractCubeGlyph;
 
-                                AbstractLineGlyph lineGlyph = DrawLineGlyph(clickedCubeGlyph, sourcePoint, implementingTypeGlyph, config.DerivedTypeColor, config.LineThickness);
+                                AbstractLineGlyph lineGlyph = DrawLineGlyph(clickedCubeGlyph, sourcePoint, implementingTypeGlyph, isViolation ? config.ViolationColor : config.DerivedTypeColor, isViolation ? 2 * config.LineThickness : config.LineThickness);
 
                                 derivedTypeGlyphs.Add(lineGlyph);
                             }
