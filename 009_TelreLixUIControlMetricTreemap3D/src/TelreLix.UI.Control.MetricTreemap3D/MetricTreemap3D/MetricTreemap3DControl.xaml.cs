@@ -97,6 +97,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                 (newGlyph != null && lastClickedGlyph != null && newGlyph != lastClickedGlyph))
             {
                 lastClickedGlyph.UnselectGlyph();
+                CancelCurrentTask();
                 RemoveDependencies(true);
             }
             lastClickedGlyph = null;
@@ -682,7 +683,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                                 modelToGlyphMapper.AddMapping(lineGlyph);
                                 afferentCouplingGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
                        }
                         catch (KeyNotFoundException knf)
                         {
@@ -806,7 +807,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                             baseTypeGlyphs.Add(lineGlyph);
                         }
-                        ));
+                        ), DispatcherPriority.Send, cancellationToken);
                     }
 
                 }
@@ -838,7 +839,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                                 baseTypeGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
 
                         }
                     }
@@ -965,7 +966,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                             }
                             
                         } }
-                    ));
+                    ), DispatcherPriority.Send, cancellationToken);
                 }
 
                 if (selectedType.ImplementingTypes != null && selectedType.ImplementingTypes.Count > 0)
@@ -977,16 +978,17 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                         if (artifactToGlyphsMapping.ContainsKey(implementingTypes))
                         {
+                            bool isViolation = config.ShowViolations == true && accessedTypesRuleAnalyser.ViolatesRules(implementingTypes, selectedType);
 
                             Dispatcher.Invoke(new System.Action(() =>
                             {
                                 AbstractCubeGlyph implementingTypeGlyph = artifactToGlyphsMapping[implementingTypes] as AbstractCubeGlyph;
 
-                                AbstractLineGlyph lineGlyph = DrawLineGlyph(clickedCubeGlyph, sourcePoint, implementingTypeGlyph, config.DerivedTypeColor, config.LineThickness);
+                                AbstractLineGlyph lineGlyph = DrawLineGlyph(clickedCubeGlyph, sourcePoint, implementingTypeGlyph, isViolation ? config.ViolationColor : config.DerivedTypeColor, isViolation ? 2 * config.LineThickness : config.LineThickness);
 
                                 derivedTypeGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
 
                         }
                     }
@@ -1115,7 +1117,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                                 modelToGlyphMapper.AddMapping(lineGlyph);
                                 efferentCouplingGlyphs.Add(lineGlyph);
                             }
-                            ));
+                            ), DispatcherPriority.Send, cancellationToken);
                         }
                         catch (KeyNotFoundException knf)
                         {
@@ -1169,6 +1171,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
                         this.config = configuration;
                         if (selectedOwnerElement != null && artifactToGlyphsMapping.ContainsKey(selectedOwnerElement))
                         {
+                            CancelCurrentTask();
                             RemoveAfferentCouplings();
                             RemoveEfferentCouplings();
                             RemoveBaseTypes();
@@ -1396,6 +1399,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
         private void CleanUp()
         {
+            CancelCurrentTask();
             foreach (ModelVisual3D model in modelToGlyphMapper.AllGlyphs)
             {
                 m_viewport3D.Children.Remove(model);
