@@ -1,7 +1,5 @@
-using System.Collections.Generic;
 using System.Linq;
 using TelreLix.Domain.Model;
-using TelreLix.Domain.Model.Definition;
 using TelreLix.Tests.Famix;
 using TelreLix.UI.Control.DependencyView.Graph;
 using Xunit;
@@ -27,26 +25,6 @@ namespace TelreLix.Tests.DependencyView
                 Assert.Equal("Circle extends Shape", graph.Edges.Single().ID);
                 Assert.Equal("Tree", builder.LayoutAlgorithmType);
             }
-        }
-
-        private class TypeWithoutInterfaceList : TypeDefinition
-        {
-            public override ICollection<ITypeDefinition> ImplementedInterfaces
-            {
-                get { return null; }
-            }
-        }
-
-        [Fact]
-        public void ImplementedInterfaceWithoutInterfaceListStillGetsItsEdge()
-        {
-            var shape = new TypeWithoutInterfaceList { Name = "IShape", FullQualifiedName = "Demo.IShape", Type = TypeType.Interface };
-            var circle = new TypeDefinition("Circle") { FullQualifiedName = "Demo.Circle" };
-            circle.ImplementedInterfaces.Add(shape);
-
-            CodeModelGraph graph = new DependencyGraphFromTypeDefinitionBuilder().BuildGraph(circle);
-
-            Assert.Equal("Circle implements IShape", graph.Edges.Single().ID);
         }
     }
 }

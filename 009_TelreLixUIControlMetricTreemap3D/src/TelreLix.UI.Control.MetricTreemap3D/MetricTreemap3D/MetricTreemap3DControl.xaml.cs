@@ -978,11 +978,11 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                         if (artifactToGlyphsMapping.ContainsKey(implementingTypes))
                         {
-                            bool isViolation = config.ShowViolations == true && accessedTypesRuleAnalyser.ViolatesRules(implementingTypes, selectedType);
 
                             Dispatcher.Invoke(new System.Action(() =>
                             {
                                 AbstractCubeGlyph implementingTypeGlyph = artifactToGlyphsMapping[implementingTypes] as AbstractCubeGlyph;
+                                bool isViolation = config.ShowViolations == true && accessedTypesRuleAnalyser.ViolatesRules(implementingTypes, selectedType);
 
                                 AbstractLineGlyph lineGlyph = DrawLineGlyph(clickedCubeGlyph, sourcePoint, implementingTypeGlyph, isViolation ? config.ViolationColor : config.DerivedTypeColor, isViolation ? 2 * config.LineThickness : config.LineThickness);
 
