@@ -3,7 +3,9 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.Model;
+using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.ImportExport.Famix;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser;
 using TelreLix.Service.ImportExport.Importer.Famix;
@@ -134,6 +136,31 @@ namespace TelreLix.Tests.Famix
             finally
             {
                 File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void Famix3ExportWritesGeneratedSourceOfATypeInTheGlobalNamespace()
+        {
+            var model = ImportS3("Shapes.S3.mse");
+            var program = new TypeDefinition("Program") { FullQualifiedName = "Program", SourceCode = new SourceCode { Code = "class Program { }" } };
+            model.Systems[0].Namespaces.Single(n => n.FullQualifiedName == "_DEFAULT_").AddTypeDefinition(program);
+
+            var dir = Path.Combine(Path.GetTempPath(), "telrelix-famix3-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                new ModelExporter(Path.Combine(dir, "model.mse"), model).ExportCodeModelToFamix3(false, false);
+                // the exporter joins the paths with a backslash
+                var exported = Regex.Match(File.ReadAllText(Path.Combine(dir, "model.mse")), @"\(fileName '(GeneratedSource[^']*Program\.cs)'\)").Groups[1].Value;
+                Assert.Equal("class Program { }", File.ReadAllText(dir + "\\" + exported).Trim());
+            }
+            finally
+            {
+                foreach (var entry in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(dir) + "*"))
+                {
+                    if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
+                }
             }
         }
 

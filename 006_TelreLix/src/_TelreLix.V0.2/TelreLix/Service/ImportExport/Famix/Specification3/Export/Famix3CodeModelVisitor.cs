@@ -438,7 +438,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			try {
 				string fullQualifiedName = classDefinition.FullQualifiedName;
 				int pos = fullQualifiedName.LastIndexOf('.');
-				string filePath = fullQualifiedName.Substring(0, pos);
+				string filePath = pos < 0 ? "" : fullQualifiedName.Substring(0, pos);
 				
 				filePath = filePath.Replace(".", "\\");
 				
