@@ -459,10 +459,10 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 				theFileNameExport = theFileNameExport.Replace("<", "_");
 				theFileNameExport = theFileNameExport.Replace(">", "_");
 				
-				StreamWriter sw = File.CreateText(theFileName);
-				sw.WriteLine(classDefinition.SourceCode.Code);
-				sw.Flush();
-				sw.Close();
+				using (StreamWriter sw = File.CreateText(theFileName)) {
+					sw.WriteLine(classDefinition.SourceCode.Code);
+					sw.Flush();
+				}
 				
 			} catch (Exception e) {
 				LOGGER.Error("could not write generated source, reason: " + e.Message , e);
