@@ -102,6 +102,24 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
+        public void RegexParserBuildsMissingParentNamespaceAndReadsNamesHoldingAttributeKeywords()
+        {
+            var model = new Famix3Parser().Parse(
+                "(\n(FAMIX.Namespace (id: 2) (name 'Demo::Core'))\n" +
+                "(FAMIX.Class (id: 10) (name 'Shape') (container (ref: 2)))\n" +
+                "(FAMIX.Class (id: 11) (name 'containerList'))\n" +
+                "(FAMIX.Method (id: 30) (name 'declaredTypeChanged') (parentType (ref: 10)))\n)");
+
+            var core = model.NamespaceGroup.Single(n => n.FullQualifiedName == "Demo.Core");
+            Assert.Equal("Demo", core.ParentNameSpace.FullQualifiedName);
+            Assert.Equal("DummyNamespace", core.ParentNameSpace.ParentNameSpace.Name);
+            Assert.Equal("containerList", Type(model, "DummyNamespace.containerList").Name);
+            var method = Type(model, "Demo.Core.Shape").Methods.Single();
+            Assert.Equal("declaredTypeChanged", method.Name);
+            Assert.Null(method.ReturnType);
+        }
+
+        [Fact]
         public void Famix3ExportIsReadBackByRegexParser()
         {
             var file = Path.Combine(Path.GetTempPath(), "telrelix-famix3-" + Guid.NewGuid() + ".mse");

@@ -27,6 +27,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
             if (!contentString.Contains(CONTAINER)) return null;
 
             string containerId = Regex.Match(contentString, CONTAINER_PATTERN).ToString().Trim();
+            if (containerId.Length == 0) return null;
             containerId = containerId.Substring(1, containerId.Length - 2).Trim();
 
             try
@@ -46,6 +47,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
             if (!contentString.Contains(PARENT_TYPE)) return null;
 
             string parentTypeId = Regex.Match(contentString, PARENT_TYPE_PATTERN).ToString().Trim();
+            if (parentTypeId.Length == 0) return null;
             parentTypeId = parentTypeId.Substring(1, parentTypeId.Length - 2).Trim();
 
             try
@@ -103,6 +105,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
             if (!contentString.Contains(typeOfRef)) return null;
 
             string typeId = Regex.Match(contentString, patternOfRef).ToString().Trim();
+            if (typeId.Length == 0) return null;
             typeId = typeId.Substring(1, typeId.Length - 2).Trim();
             try
             {

@@ -182,9 +182,12 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                         var newParentNamespaceDef = new NamespaceDefinition
                         {
                             FullQualifiedName = parentName,
-                            Name = parentName
+                            Name = parentName,
+                            FamixId = MaxFamixId
                         };
-                        dummyNamespace.AddNameSpaceDefinition(namespaceDef);
+                        dummyNamespace.AddNameSpaceDefinition(newParentNamespaceDef);
+                        newParentNamespaceDef.AddNameSpaceDefinition(namespaceDef);
+                        resultModel.AddNamespaceToNamespaceGroup(newParentNamespaceDef);
                     }
                 }
                 resultModel.AddNamespaceToNamespaceGroup(namespaceDef);
