@@ -183,10 +183,11 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
-        public void Famix2ExportWritesElementsWithWellFormedNumbers()
+        public void Famix2ExportWritesElementsWithWellFormedNumbersFlagsAndBooleans()
         {
             var model = ImportS3("Shapes.S3.mse");
             var circle = Type(model, "Demo.Core.Circle");
+            circle.IsDataClass = true;
             circle.SetMetricValue("LOC", 12.5f);
             circle.Methods.Single().SetMetricValue("LOC", 6.5f);
             circle.Metrics.AverageMethodWeight = 1.5f;
@@ -207,6 +208,11 @@ namespace TelreLix.Tests.Famix
                 Assert.Contains("(LOC 6.50)", text);
                 Assert.Contains("(AMW 1.50)", text);
                 Assert.DoesNotMatch(new Regex(@"\d+\.\d+\.\d|\d,\d"), text);
+                Assert.Contains("(DataClass true)", text);
+                Assert.DoesNotMatch(new Regex(@"(GodClass|BrainClass|RefusedParentBequest|TraditionBreaker) true"), text);
+                Assert.Contains("(hasClassScope false)", text);
+                Assert.Contains("(isConstructor false)", text);
+                Assert.DoesNotMatch(new Regex(@" (True|False)\)"), text);
             }
             finally
             {

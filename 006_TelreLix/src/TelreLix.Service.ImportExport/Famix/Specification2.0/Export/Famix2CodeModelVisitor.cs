@@ -194,11 +194,11 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t(stub {0})", classDefinition.IsStub ? "true" : "false");
 			writer.WriteLine("\t(startLine {0})", classDefinition.StartLine);
 			writer.WriteLine("\t(endLine {0})", classDefinition.EndLine);
-			writer.WriteLine("\t({0} {1})", "GodClass", classDefinition.IsDataClass ? "true" : "false");
+			writer.WriteLine("\t({0} false)", "GodClass");
 			writer.WriteLine("\t({0} {1})", "DataClass", classDefinition.IsDataClass ? "true" : "false");
-			writer.WriteLine("\t({0} {1})", "BrainClass", classDefinition.IsDataClass ? "true" : "false");
-			writer.WriteLine("\t({0} {1})", "RefusedParentBequest", classDefinition.IsDataClass ? "true" : "false");
-			writer.WriteLine("\t({0} {1})", "TraditionBreaker", classDefinition.IsDataClass ? "true" : "false");
+			writer.WriteLine("\t({0} false)", "BrainClass");
+			writer.WriteLine("\t({0} false)", "RefusedParentBequest");
+			writer.WriteLine("\t({0} false)", "TraditionBreaker");
 			writer.WriteLine("\t(WLOC {0})", string.Format(enUsCultureInfo, "{0:F2}", classDefinition.GetFloatMetricValue("LOC")));
 			writer.WriteLine("\t(WNOS {0}.0)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.WeigthedNumberOfStatements);
 			writer.WriteLine("\t(WNOCond {0}.0)", classDefinition.IsInterface ? 0 : classDefinition.Metrics.WeightNumberOfConditionals);
@@ -310,7 +310,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t(id: {0})", fieldDefinition.FamixId);
 			writer.WriteLine("\t(name '{0}')", replaceDot(fieldDefinition.Name));
 			writer.WriteLine("\t(belongsTo (idref: {0}))", fieldDefinition.EnclosingType.FamixId);
-			writer.WriteLine("\t(hasClassScope {0})", fieldDefinition.IsStatic);
+			writer.WriteLine("\t(hasClassScope {0})", fieldDefinition.IsStatic ? "true" : "false");
 			writer.WriteLine("\t(accessControlQualifier {0})", fieldDefinition.Visibility);
 			writer.WriteLine("\t(NMAV " + "0.0)");
 			writer.WriteLine(")");
@@ -331,9 +331,9 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("\t(accessControlQualifier {0})", methodDefinition.Visibility);
 			writer.WriteLine("\t(name '{0}')", replaceDot(methodDefinition.Name));
 			writer.WriteLine("\t(belongsTo (idref: {0}))", methodDefinition.EnclosingType.FamixId);
-			writer.WriteLine("\t(hasClassScope {0})", methodDefinition.IsStatic);
-			writer.WriteLine("\t(isAbstract {0})", methodDefinition.IsAbstract);
-			writer.WriteLine("\t(isConstructor {0})", methodDefinition.IsConstructor);
+			writer.WriteLine("\t(hasClassScope {0})", methodDefinition.IsStatic ? "true" : "false");
+			writer.WriteLine("\t(isAbstract {0})", methodDefinition.IsAbstract ? "true" : "false");
+			writer.WriteLine("\t(isConstructor {0})", methodDefinition.IsConstructor ? "true" : "false");
 
 			if (methodDefinition.IsPropertyGetter || methodDefinition.IsPropertySetter)
 			{
