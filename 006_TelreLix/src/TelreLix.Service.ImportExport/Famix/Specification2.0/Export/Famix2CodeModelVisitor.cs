@@ -325,7 +325,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification2.Export
 			writer.WriteLine("(FAMIX.Method");
 			// inside of the brackets is a space ->id:
 			writer.WriteLine("\t(id: {0})", methodDefinition.FamixId);
-			writer.WriteLine("\t(fileName '{0}')", (methodDefinition.FileName != null) && (methodDefinition.FileName != null) ? methodDefinition.EnclosingType.FileName : "_unknown_path\\_unknown_file");
+			writer.WriteLine("\t(fileName '{0}')", (methodDefinition.EnclosingType != null) && (methodDefinition.EnclosingType.FileName != null) ? methodDefinition.EnclosingType.FileName : "_unknown_path\\_unknown_file");
 			writer.WriteLine("\t(startLine {0} )", methodDefinition.StartLine);
 			writer.WriteLine("\t(endLine {0} )", methodDefinition.EndLine);
 			writer.WriteLine("\t(accessControlQualifier {0})", methodDefinition.Visibility);
