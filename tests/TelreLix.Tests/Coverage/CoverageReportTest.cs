@@ -43,6 +43,7 @@ namespace TelreLix.Tests.Coverage
             Assert.Equal(60f, method("Double").GetFloatMetricValue("LC"));
             Assert.Equal(25f, method("Double").Metrics.BranchCoverage);
             Assert.Equal(100f, circle.Methods.Single(m => m.Name == "Scale").GetFloatMetricValue("LC"));
+            Assert.Equal(0f, circle.Methods.Single(m => m.Name == "ScaleAll").Metrics.LineCoverage);
         }
     }
 }
