@@ -43,7 +43,7 @@ namespace TelreLix.Tools.CoverageReportParser {
 
       var classesElement = module.Element("Classes");
 
-      if (!classesElement.IsEmpty) {
+      if (classesElement.HasElements) {
 
         float allCoverage = 0.0f;
         float allBranchCoverage = 0.0f;
