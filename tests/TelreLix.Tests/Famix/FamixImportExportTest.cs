@@ -68,6 +68,27 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
+        public void S3ParameterizedTypeIsTheGenericInstanceOfItsClassAndExports()
+        {
+            var model = ImportS3("Generic.S3.mse");
+            var box = model.NamespaceGroup.Single(n => n.FullQualifiedName == "Demo").Types.Single(t => t.Name == "Box");
+            var field = Type(model, "Demo.Shelf").Members.Single();
+            Assert.Same(field.Type, box.GenericInstances.Single());
+            Assert.True(field.Type.IsGenericTypeInstance);
+
+            var file = Path.Combine(Path.GetTempPath(), "telrelix-famix3-" + Guid.NewGuid() + ".mse");
+            try
+            {
+                new ModelExporter(file, model).ExportCodeModelToFamix3(false, false);
+                Assert.Contains("(FAMIX.ParameterizedType", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void RegexParserBuildsModelWithTotalsAndDisharmonies()
         {
             var model = ImportRx("Shapes.RX.mse");

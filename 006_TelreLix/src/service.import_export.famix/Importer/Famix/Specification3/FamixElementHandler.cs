@@ -397,7 +397,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             var clonedFamixTypeDefinition = (FamixImportTypeDefinition)parameterizableClassBuilder.Clone();
 
             //now save the typedefinition as generic type argument. We need to set it to null because multiple typedefinitions required
-            parameterizableClassBuilder.GenericInstances.Add(typeDefinition);
+            parameterizableClassBuilder.GenericInstances.Add(clonedFamixTypeDefinition);
 
             //set the defined attribute to true;
             clonedFamixTypeDefinition.IsGenericTypeInstance = true;

@@ -231,7 +231,10 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 				writer.WriteLine("\t(parameterizableClass (ref: {0}))", classDefinition.FamixId);
 				writer.Write("\t(arguments ");
 				foreach (ITypeDefinition genericArgument in typeInstance.GenericTypeArguments) {
-					writer.Write("(ref: {0}) ", genericArgument.FamixId);
+					// the Famix 3 importer leaves an instance's arguments unresolved (null)
+					if (genericArgument != null) {
+						writer.Write("(ref: {0}) ", genericArgument.FamixId);
+					}
 				}
 				writer.WriteLine(")");
 				writer.WriteLine(")");
