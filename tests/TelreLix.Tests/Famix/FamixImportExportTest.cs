@@ -68,6 +68,13 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
+        public void S3LexerKeepsTheLineBreakInsideAString()
+        {
+            var lexer = new Lexer { TextReader = new StringReader("(FAMIX.Comment (content 'first line\nsecond line'))") };
+            Assert.Contains("first line\nsecond line", lexer.Cast<object>());
+        }
+
+        [Fact]
         public void S3ParameterizedTypeIsTheGenericInstanceOfItsClassAndExports()
         {
             var model = ImportS3("Generic.S3.mse");

@@ -104,6 +104,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
                                     {
                                         return false;
                                     }
+                                    this.completeString.Append("\n"); // the string goes on in the next line
                                 }
                             }
 
