@@ -35,7 +35,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
             
             if (line != null)
             {
-                string[] tokenArray = System.Text.RegularExpressions.Regex.Split(line, "(\\(|\\)|\\ |')");
+                string[] tokenArray = System.Text.RegularExpressions.Regex.Split(line, "(\\(|\\)|\\ |\\t|')");
                 List<string> tokens = new List<string>(tokenArray);
                 this.enumerator = tokens.GetEnumerator();
             }
