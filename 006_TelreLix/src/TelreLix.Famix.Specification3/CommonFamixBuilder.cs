@@ -182,7 +182,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
                     {
                         Console.WriteLine(bb.InnerException.ToString());
                     }
-                    throw bb;
+                    throw;
                 }
             }
         }
