@@ -59,8 +59,14 @@ namespace TelreLix.Service.ImportExport.Famix
 
         private void ExportCodeModel(StreamWriter writer, AbstractFamixCodeModelExporter visitor)
         {
-            codeModel.Accept(visitor);
-            writer.Close();
+            try
+            {
+                codeModel.Accept(visitor);
+            }
+            finally
+            {
+                writer.Close();
+            }
         }
     }
 }
