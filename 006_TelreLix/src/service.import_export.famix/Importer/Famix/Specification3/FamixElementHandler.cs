@@ -289,7 +289,10 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             fielDefinition.Type= (ITypeDefinition)famixData.CodeModelElementFromRefDict("declaredType");
             fielDefinition.IsStatic = famixData.RetrieveMetricBoolValueOrFalse("hasClassScope");
             fielDefinition.Visibility = famixData.RetrieveMemberVisibility();
-            fielDefinition.EnclosingType.AddFieldDefinitionWithTypeDependency(fielDefinition);
+            if (fielDefinition.EnclosingType != null)
+            {
+                fielDefinition.EnclosingType.AddFieldDefinitionWithTypeDependency(fielDefinition);
+            }
             return fielDefinition;
         }
         public IParameterDefinition CreateFamixParameter()
