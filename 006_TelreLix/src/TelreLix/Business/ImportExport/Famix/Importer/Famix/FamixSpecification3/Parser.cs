@@ -405,6 +405,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
                             {
                                 parserStatus.LineNumber = this.MSELexer.LineNumber;
                                 parserStatus.Info = "Duplicate id - " + serialId.ToString();
+                                throw new Exception(parserStatus.ToString());
                             }
                             if (maxId < serialId)
                             {
