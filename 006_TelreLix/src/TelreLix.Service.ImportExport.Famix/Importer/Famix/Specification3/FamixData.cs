@@ -161,7 +161,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
         {
             var attrName = "name";
             var name = RetrieveStringValueOrEmpty(attrName);
-            if (name != null)
+            if (attributes.ContainsKey(attrName))
             {
                 name = name.Replace("_", ":");
                 name = name.Replace("::", ".");
