@@ -7,6 +7,7 @@ using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.ImportExport.Famix;
+using TelreLix.Service.ImportExport.Famix.Importer.Famix.Model;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser;
 using TelreLix.Service.ImportExport.Importer.Famix;
 using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
@@ -93,6 +94,25 @@ namespace TelreLix.Tests.Famix
             {
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void ImportedCodeModelsCompareEverySystem()
+        {
+            Func<string[], FamixImportCodeModel> model = namespaceNames =>
+            {
+                var codeModel = new FamixImportCodeModel();
+                foreach (var name in namespaceNames)
+                {
+                    var system = new FamixImportSystemDefinition(codeModel);
+                    system.AddNamespace(new FamixImportNamespaceDefinition(name, name[0]));
+                    codeModel.AddSystemDefinition(system);
+                }
+                return codeModel;
+            };
+
+            Assert.False(model(new[] { "A", "B" }).Equals(model(new[] { "A", "C" })));
+            Assert.True(model(new[] { "A", "B" }).Equals(model(new[] { "B", "A" })));
         }
 
         [Fact]

@@ -23,9 +23,9 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Model
         {
           foreach (ISystemDefinition system in Systems)
           {
-            if (system.Equals(other.Systems.First()))
+            if (other.Systems.Any(x => system.Equals(x)))
             {
-              return true;
+              continue;
             }
             DumpFalseMessage("System Definition failed.");
             return false;
