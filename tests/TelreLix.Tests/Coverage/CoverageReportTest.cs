@@ -44,6 +44,8 @@ namespace TelreLix.Tests.Coverage
             Assert.Equal(25f, method("Double").Metrics.BranchCoverage);
             Assert.Equal(100f, circle.Methods.Single(m => m.Name == "Scale").GetFloatMetricValue("LC"));
             Assert.Equal(0f, circle.Methods.Single(m => m.Name == "ScaleAll").Metrics.LineCoverage);
+            // a method read without declaredType has no return type to compare
+            Assert.Equal(90f, circle.Methods.Single(m => m.Name == "Draw").GetFloatMetricValue("LC"));
         }
     }
 }

@@ -51,7 +51,7 @@ namespace TelreLix.Tools.CoverageReportParser {
         }
 
         var methoddefinition = currentTypeDefinition.Methods
-          .Where(m => m.Name.Equals(method.PureName) && m.ReturnType.FullQualifiedName.StartsWith(returntype));
+          .Where(m => m.Name.Equals(method.PureName) && (m.ReturnType == null || m.ReturnType.FullQualifiedName.StartsWith(returntype)));
 
         int amount = methoddefinition.Count();
         if (amount == 1) {
