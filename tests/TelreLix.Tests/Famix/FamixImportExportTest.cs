@@ -3,8 +3,11 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using TelreLix.Domain.CodeModel;
 using TelreLix.Domain.Model;
+using TelreLix.Domain.Model.Definition;
 using TelreLix.Service.ImportExport.Famix;
+using TelreLix.Service.ImportExport.Famix.Importer.Famix.Model;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser;
 using TelreLix.Service.ImportExport.Importer.Famix;
 using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
@@ -66,6 +69,53 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
+        public void S3LexerKeepsTheLineBreakInsideAString()
+        {
+            var lexer = new Lexer { TextReader = new StringReader("(FAMIX.Comment (content 'first line\nsecond line'))") };
+            Assert.Contains("first line\nsecond line", lexer.Cast<object>());
+        }
+
+        [Fact]
+        public void S3ParameterizedTypeIsTheGenericInstanceOfItsClassAndExports()
+        {
+            var model = ImportS3("Generic.S3.mse");
+            var box = model.NamespaceGroup.Single(n => n.FullQualifiedName == "Demo").Types.Single(t => t.Name == "Box");
+            var field = Type(model, "Demo.Shelf").Members.Single();
+            Assert.Same(field.Type, box.GenericInstances.Single());
+            Assert.True(field.Type.IsGenericTypeInstance);
+
+            var file = Path.Combine(Path.GetTempPath(), "telrelix-famix3-" + Guid.NewGuid() + ".mse");
+            try
+            {
+                new ModelExporter(file, model).ExportCodeModelToFamix3(false, false);
+                Assert.Contains("(FAMIX.ParameterizedType", File.ReadAllText(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ImportedCodeModelsCompareEverySystem()
+        {
+            Func<string[], FamixImportCodeModel> model = namespaceNames =>
+            {
+                var codeModel = new FamixImportCodeModel();
+                foreach (var name in namespaceNames)
+                {
+                    var system = new FamixImportSystemDefinition(codeModel);
+                    system.AddNamespace(new FamixImportNamespaceDefinition(name, name[0]));
+                    codeModel.AddSystemDefinition(system);
+                }
+                return codeModel;
+            };
+
+            Assert.False(model(new[] { "A", "B" }).Equals(model(new[] { "A", "C" })));
+            Assert.True(model(new[] { "A", "B" }).Equals(model(new[] { "B", "A" })));
+        }
+
+        [Fact]
         public void RegexParserBuildsModelWithTotalsAndDisharmonies()
         {
             var model = ImportRx("Shapes.RX.mse");
@@ -97,6 +147,24 @@ namespace TelreLix.Tests.Famix
             Assert.Equal(4f, demo.GetFloatMetricValue("TNOM"));
             Assert.Equal(2f, core.GetFloatMetricValue("NOT"));
             Assert.Equal(7f, model.Systems[0].GetFloatMetricValue("TNOS"));
+        }
+
+        [Fact]
+        public void RegexParserBuildsMissingParentNamespaceAndReadsNamesHoldingAttributeKeywords()
+        {
+            var model = new Famix3Parser().Parse(
+                "(\n(FAMIX.Namespace (id: 2) (name 'Demo::Core'))\n" +
+                "(FAMIX.Class (id: 10) (name 'Shape') (container (ref: 2)))\n" +
+                "(FAMIX.Class (id: 11) (name 'containerList'))\n" +
+                "(FAMIX.Method (id: 30) (name 'declaredTypeChanged') (parentType (ref: 10)))\n)");
+
+            var core = model.NamespaceGroup.Single(n => n.FullQualifiedName == "Demo.Core");
+            Assert.Equal("Demo", core.ParentNameSpace.FullQualifiedName);
+            Assert.Equal("DummyNamespace", core.ParentNameSpace.ParentNameSpace.Name);
+            Assert.Equal("containerList", Type(model, "DummyNamespace.containerList").Name);
+            var method = Type(model, "Demo.Core.Shape").Methods.Single();
+            Assert.Equal("declaredTypeChanged", method.Name);
+            Assert.Null(method.ReturnType);
         }
 
         [Fact]
@@ -138,10 +206,36 @@ namespace TelreLix.Tests.Famix
         }
 
         [Fact]
-        public void Famix2ExportWritesElementsWithWellFormedNumbers()
+        public void Famix3ExportWritesGeneratedSourceOfATypeInTheGlobalNamespace()
+        {
+            var model = ImportS3("Shapes.S3.mse");
+            var program = new TypeDefinition("Program") { FullQualifiedName = "Program", SourceCode = new SourceCode { Code = "class Program { }" } };
+            model.Systems[0].Namespaces.Single(n => n.FullQualifiedName == "_DEFAULT_").AddTypeDefinition(program);
+
+            var dir = Path.Combine(Path.GetTempPath(), "telrelix-famix3-" + Guid.NewGuid());
+            Directory.CreateDirectory(dir);
+            try
+            {
+                new ModelExporter(Path.Combine(dir, "model.mse"), model).ExportCodeModelToFamix3(false, false);
+                // the exporter joins the paths with a backslash
+                var exported = Regex.Match(File.ReadAllText(Path.Combine(dir, "model.mse")), @"\(fileName '(GeneratedSource[^']*Program\.cs)'\)").Groups[1].Value;
+                Assert.Equal("class Program { }", File.ReadAllText(dir + "\\" + exported).Trim());
+            }
+            finally
+            {
+                foreach (var entry in Directory.GetFileSystemEntries(Path.GetTempPath(), Path.GetFileName(dir) + "*"))
+                {
+                    if (Directory.Exists(entry)) Directory.Delete(entry, true); else File.Delete(entry);
+                }
+            }
+        }
+
+        [Fact]
+        public void Famix2ExportWritesElementsWithWellFormedNumbersFlagsAndBooleans()
         {
             var model = ImportS3("Shapes.S3.mse");
             var circle = Type(model, "Demo.Core.Circle");
+            circle.IsDataClass = true;
             circle.SetMetricValue("LOC", 12.5f);
             circle.Methods.Single().SetMetricValue("LOC", 6.5f);
             circle.Metrics.AverageMethodWeight = 1.5f;
@@ -162,6 +256,11 @@ namespace TelreLix.Tests.Famix
                 Assert.Contains("(LOC 6.50)", text);
                 Assert.Contains("(AMW 1.50)", text);
                 Assert.DoesNotMatch(new Regex(@"\d+\.\d+\.\d|\d,\d"), text);
+                Assert.Contains("(DataClass true)", text);
+                Assert.DoesNotMatch(new Regex(@"(GodClass|BrainClass|RefusedParentBequest|TraditionBreaker) true"), text);
+                Assert.Contains("(hasClassScope false)", text);
+                Assert.Contains("(isConstructor false)", text);
+                Assert.DoesNotMatch(new Regex(@" (True|False)\)"), text);
             }
             finally
             {

@@ -289,7 +289,10 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             fielDefinition.Type= (ITypeDefinition)famixData.CodeModelElementFromRefDict("declaredType");
             fielDefinition.IsStatic = famixData.RetrieveMetricBoolValueOrFalse("hasClassScope");
             fielDefinition.Visibility = famixData.RetrieveMemberVisibility();
-            fielDefinition.EnclosingType.AddFieldDefinitionWithTypeDependency(fielDefinition);
+            if (fielDefinition.EnclosingType != null)
+            {
+                fielDefinition.EnclosingType.AddFieldDefinitionWithTypeDependency(fielDefinition);
+            }
             return fielDefinition;
         }
         public IParameterDefinition CreateFamixParameter()
@@ -397,7 +400,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             var clonedFamixTypeDefinition = (FamixImportTypeDefinition)parameterizableClassBuilder.Clone();
 
             //now save the typedefinition as generic type argument. We need to set it to null because multiple typedefinitions required
-            parameterizableClassBuilder.GenericInstances.Add(typeDefinition);
+            parameterizableClassBuilder.GenericInstances.Add(clonedFamixTypeDefinition);
 
             //set the defined attribute to true;
             clonedFamixTypeDefinition.IsGenericTypeInstance = true;

@@ -231,7 +231,10 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 				writer.WriteLine("\t(parameterizableClass (ref: {0}))", classDefinition.FamixId);
 				writer.Write("\t(arguments ");
 				foreach (ITypeDefinition genericArgument in typeInstance.GenericTypeArguments) {
-					writer.Write("(ref: {0}) ", genericArgument.FamixId);
+					// the Famix 3 importer leaves an instance's arguments unresolved (null)
+					if (genericArgument != null) {
+						writer.Write("(ref: {0}) ", genericArgument.FamixId);
+					}
 				}
 				writer.WriteLine(")");
 				writer.WriteLine(")");
@@ -438,7 +441,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			try {
 				string fullQualifiedName = classDefinition.FullQualifiedName;
 				int pos = fullQualifiedName.LastIndexOf('.');
-				string filePath = fullQualifiedName.Substring(0, pos);
+				string filePath = pos < 0 ? "" : fullQualifiedName.Substring(0, pos);
 				
 				filePath = filePath.Replace(".", "\\");
 				
@@ -459,10 +462,10 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 				theFileNameExport = theFileNameExport.Replace("<", "_");
 				theFileNameExport = theFileNameExport.Replace(">", "_");
 				
-				StreamWriter sw = File.CreateText(theFileName);
-				sw.WriteLine(classDefinition.SourceCode.Code);
-				sw.Flush();
-				sw.Close();
+				using (StreamWriter sw = File.CreateText(theFileName)) {
+					sw.WriteLine(classDefinition.SourceCode.Code);
+					sw.Flush();
+				}
 				
 			} catch (Exception e) {
 				LOGGER.Error("could not write generated source, reason: " + e.Message , e);
