@@ -910,14 +910,11 @@ namespace TelreLix.Service.AstWalker.Cci {
 
         private void AddCustomAttributes(ITypeDefinition typeDefinition, Domain.Model.Definition.TypeDefinition currentTypeDefinition)
         {
-            var enumerable = typeDefinition.Attributes;
-            foreach (ICustomAttribute item in enumerable)
+            foreach (ICustomAttribute item in typeDefinition.Attributes)
             {
                 Domain.Model.IAttribute attribute = new Domain.Model.Attribute();
 
-                var type = item.Type;
-                var typeDef =  typeCreator.FindOrCreateTypeByInternalKey(type);
-                attribute.TypeDefinition = typeDef;
+                attribute.TypeDefinition = typeCreator.FindOrCreateTypeByInternalKey(item.Type);
                 currentTypeDefinition.AddAttribute(attribute);
             }
         }
@@ -970,8 +967,7 @@ namespace TelreLix.Service.AstWalker.Cci {
 
         private TelreLix.Domain.Model.Definition.TypeDefinition FindOrCreateTypeDefinition(INamedTypeDefinition namedType)
         {
-            var typedef = typeCreator.FindOrCreateTypeByInternalKey(namedType);
-            return typedef;
+            return typeCreator.FindOrCreateTypeByInternalKey(namedType);
         }
 
         private void GetLocations(ITypeDefinition typeDefinition)

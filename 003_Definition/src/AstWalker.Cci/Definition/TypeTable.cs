@@ -66,7 +66,7 @@ namespace TelreLix.Service.AstWalker.Cci.Definition
             if (knownTypes.ContainsKey(key))
             {
                 LOGGER.Debug("GetTypeByInternalKey(uint key) mit " + key + " gefunden hat den Name :" + knownTypes[key].Name);
-                return (CciTypeDefinition)knownTypes[key];
+                return knownTypes[key];
             }
             else
             {
