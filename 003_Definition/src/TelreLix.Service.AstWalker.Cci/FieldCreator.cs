@@ -22,7 +22,7 @@ public class FieldCreator : AbstractModelArtifactCreator
     /// </summary>
     /// <param name="astFieldDefinition">IFieldDefinition</param>
     /// <returns>CciFieldDefinition</returns>
-    public CciFieldDefinition FindOrCreateFieldDefinitionByInternalkey(Microsoft.Cci.IFieldDefinition astFieldDefinition)
+    public CciFieldDefinition FindOrCreateFieldDefinitionByInternalKey(Microsoft.Cci.IFieldDefinition astFieldDefinition)
     {
         LOGGER.Debug("FindOrCreateFieldDefinitionByInternalKey "+astFieldDefinition.Name.Value+" id  "+astFieldDefinition.InternedKey.ToString()+" FQName:  "+typeCreator.GetFullQualifiedTypeName(astFieldDefinition.Type.ResolvedType));
         CciFieldDefinition field = FieldTable.FindOrCreateFieldDefinition(astFieldDefinition.InternedKey);

@@ -84,7 +84,7 @@ namespace TelreLix.Service.AstWalker.Cci {
         public override void TraverseChildren( Microsoft.Cci.IFieldDefinition fieldDefinition)
         {
             EnterDefinition( "Visit(IFieldDefinition) " + fieldDefinition.Name.Value);
-             TelreLix.Domain.Model.Definition.FieldDefinition currentField = fieldCreator.FindOrCreateFieldDefinitionByInternalkey(fieldDefinition);
+             TelreLix.Domain.Model.Definition.FieldDefinition currentField = fieldCreator.FindOrCreateFieldDefinitionByInternalKey(fieldDefinition);
             base.TraverseChildren(fieldDefinition);
             LeaveDefinition( "Visit(IFieldDefinition) " + fieldDefinition.Name.Value + "visibility " + fieldDefinition.Visibility.ToString());
         }
@@ -99,7 +99,7 @@ namespace TelreLix.Service.AstWalker.Cci {
             EnterDefinition( "Visit(IFfieldReference) " + fieldReference.Name.Value);
             if (currentMethod != null)
             {
-                TelreLix.Domain.Model.Definition.FieldDefinition fieldDefinition = fieldCreator.FindOrCreateFieldDefinitionByInternalkey(fieldReference.ResolvedField);
+                TelreLix.Domain.Model.Definition.FieldDefinition fieldDefinition = fieldCreator.FindOrCreateFieldDefinitionByInternalKey(fieldReference.ResolvedField);
                 currentMethod.AddAccessedMember(fieldDefinition);
             }
             else
