@@ -1,5 +1,5 @@
 // Stand-in for Microsoft CCI's CodeTraverser (CCI is served by no registry).
-// It has the TraverseChildren virtuals that 003_Definition's Walker overrides; they visit nothing further,
+// It has the TraverseChildren virtuals that the Walker of TelreLix.Service.AstWalker.Cci overrides; they visit nothing further,
 // because the stand-in's namespace roots are empty.
 namespace Microsoft.Cci
 {

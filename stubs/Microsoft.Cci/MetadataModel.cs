@@ -1,5 +1,5 @@
 // Stand-in for Microsoft CCI's metadata and code model interfaces (CCI is served by no registry).
-// It declares only the interfaces and members that 003_Definition uses; no metadata is read.
+// It declares only the interfaces and members that TelreLix.Service.AstWalker.Cci uses; no metadata is read.
 using System.Collections.Generic;
 
 namespace Microsoft.Cci
