@@ -84,7 +84,7 @@ namespace TelreLix.Service.AstWalker.Cci {
         public override void TraverseChildren( Microsoft.Cci.IFieldDefinition fieldDefinition)
         {
             EnterDefinition( "Visit(IFieldDefinition) " + fieldDefinition.Name.Value);
-             TelreLix.Domain.Model.Definition.FieldDefinition currentField = fieldCreator.FindOrCreateFieldDefinitionByInternalkey(fieldDefinition);
+             TelreLix.Domain.Model.Definition.FieldDefinition currentField = fieldCreator.FindOrCreateFieldDefinitionByInternalKey(fieldDefinition);
             base.TraverseChildren(fieldDefinition);
             LeaveDefinition( "Visit(IFieldDefinition) " + fieldDefinition.Name.Value + "visibility " + fieldDefinition.Visibility.ToString());
         }
@@ -99,7 +99,7 @@ namespace TelreLix.Service.AstWalker.Cci {
             EnterDefinition( "Visit(IFfieldReference) " + fieldReference.Name.Value);
             if (currentMethod != null)
             {
-                TelreLix.Domain.Model.Definition.FieldDefinition fieldDefinition = fieldCreator.FindOrCreateFieldDefinitionByInternalkey(fieldReference.ResolvedField);
+                TelreLix.Domain.Model.Definition.FieldDefinition fieldDefinition = fieldCreator.FindOrCreateFieldDefinitionByInternalKey(fieldReference.ResolvedField);
                 currentMethod.AddAccessedMember(fieldDefinition);
             }
             else
@@ -910,14 +910,11 @@ namespace TelreLix.Service.AstWalker.Cci {
 
         private void AddCustomAttributes(ITypeDefinition typeDefinition, Domain.Model.Definition.TypeDefinition currentTypeDefinition)
         {
-            var enumerable = typeDefinition.Attributes;
-            foreach (ICustomAttribute item in enumerable)
+            foreach (ICustomAttribute item in typeDefinition.Attributes)
             {
                 Domain.Model.IAttribute attribute = new Domain.Model.Attribute();
 
-                var type = item.Type;
-                var typeDef =  typeCreator.FindOrCreateTypeByInternalKey(type);
-                attribute.TypeDefinition = typeDef;
+                attribute.TypeDefinition = typeCreator.FindOrCreateTypeByInternalKey(item.Type);
                 currentTypeDefinition.AddAttribute(attribute);
             }
         }
@@ -970,8 +967,7 @@ namespace TelreLix.Service.AstWalker.Cci {
 
         private TelreLix.Domain.Model.Definition.TypeDefinition FindOrCreateTypeDefinition(INamedTypeDefinition namedType)
         {
-            var typedef = typeCreator.FindOrCreateTypeByInternalKey(namedType);
-            return typedef;
+            return typeCreator.FindOrCreateTypeByInternalKey(namedType);
         }
 
         private void GetLocations(ITypeDefinition typeDefinition)
