@@ -192,7 +192,7 @@ namespace TelreLix.UI.Control.MetricTreemap
             }
 
             //save it in the code model!
-            namespaceDefinition.SetMetricValue(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, (float)(areaSum));
+            namespaceDefinition.SetMetricValue(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, areaSum);
 
 
             LOGGER.Debug("Create metrics for VisualModel (at namespace layer): Value is " + (areaSum).ToString());
@@ -236,7 +236,7 @@ namespace TelreLix.UI.Control.MetricTreemap
             areaSum += classDefinition.GetFloatMetricValue(Configuration.TypeAreaMetricName);
 
             //save the area metrics
-            classDefinition.SetMetricValue(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, (float)areaSum);
+            classDefinition.SetMetricValue(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, areaSum);
 
             LOGGER.Debug("Create metrics for VisualModel (at type layer): Value is " + classDefinition.GetFloatMetricValue(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME).ToString());
         }
