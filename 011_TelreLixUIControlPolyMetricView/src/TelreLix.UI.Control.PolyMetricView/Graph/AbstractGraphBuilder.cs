@@ -32,22 +32,20 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
             {
                 if (LayoutAlgorithmType == "Tree")
                 {
-                    var parameters = new SimpleTreeLayoutParameters
+                    return new SimpleTreeLayoutParameters
                     {
                         SpanningTreeGeneration = SpanningTreeGeneration.DFS,
                         Direction = LayoutDirection.BottomToTop,
                         LayerGap = 20,
                     };
-                    return parameters;
                 }
                 if (LayoutAlgorithmType == "Sugiyama")
                 {
-                    var parameters = new SugiyamaLayoutParameters
+                    return new SugiyamaLayoutParameters
                     {
                         LayerGap = 100,
                         SliceGap = 100,
                     };
-                    return parameters;
                 }
                 return null;
             }
@@ -55,18 +53,16 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
 
         protected CodeModelVertex BuildVisualElementVertex(IVisualElement visualElement)
         {
-            var vertex = new CodeModelVertex(visualElement)
+            return new CodeModelVertex(visualElement)
             {
                 ID = GetNextVertexId()
             };
-            return vertex;
         }
 
         protected CodeModelEdge BuildNewGraphEdge(CodeModelVertex from, CodeModelVertex to)
         {
             var edgeName = String.Format("{0}-{1} Connected", from.TypeName, to.TypeName);
-            var newEdge = new CodeModelEdge(edgeName, from, to);
-            return newEdge;
+            return new CodeModelEdge(edgeName, from, to);
         }
 
         private string GetNextVertexId()

@@ -59,8 +59,7 @@ namespace TelreLix.UI.Control.PolyMetricView.Graph
 
         private IVisualElement WrapTypeDefinition(ICodeModelElement codeModelElement)
         {
-            IVisualElement visualElement = VisualElementWrapperBuilder.BuildWrapperForElement(codeModelElement, VisualModelConfiguration);
-            return visualElement;
+            return VisualElementWrapperBuilder.BuildWrapperForElement(codeModelElement, VisualModelConfiguration);
         }
     }
 }
