@@ -87,7 +87,6 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
         }
 
         public override void VisitTypeDeclaration(TypeDeclaration typeDeclaration) {
-            var rhs_token = typeDeclaration.ClassType;
             base.VisitTypeDeclaration(typeDeclaration);
         }
     }

@@ -203,7 +203,6 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                     superClass = FindOrCreateType(typeReference);
                 } else {
                     var typeSpec = currentMetadataReader.GetTypeSpecification((TypeSpecificationHandle)baseType);
-                    var t = typeSpec.ToString();
                     superClass = FindOrCreateType(typeSpec);
                 }
                 LOGGER.Debug("Type '" + currentTypeDefinition.FullQualifiedName + "' is derived from '" + superClass?.FullQualifiedName + "'");
