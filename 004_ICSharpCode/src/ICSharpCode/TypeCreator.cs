@@ -99,8 +99,8 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                     typeDef = FindOrCreateType(typeReference);
                 } else if (genericType.Kind == HandleKind.TypeDefinition) {
                     var handle = (TypeDefinitionHandle)genericType;
-                    var typeReference = currentMetadataReader.GetTypeDefinition(handle);
-                    typeDef = FindOrCreateType(typeReference);
+                    var typeDefinition = currentMetadataReader.GetTypeDefinition(handle);
+                    typeDef = FindOrCreateType(typeDefinition);
                 } else {
                     throw new System.Exception("geht nicht");
                 }
@@ -199,8 +199,8 @@ namespace TelreLix.Service.AstWalker.ICSharpCode {
                     superClass = FindOrCreateType(typeReference);
                 } else if (baseType.Kind == HandleKind.TypeDefinition) {
                     var handle = (TypeDefinitionHandle)baseType;
-                    var typeReference = currentMetadataReader.GetTypeDefinition(handle);
-                    superClass = FindOrCreateType(typeReference);
+                    var baseTypeDefinition = currentMetadataReader.GetTypeDefinition(handle);
+                    superClass = FindOrCreateType(baseTypeDefinition);
                 } else {
                     var typeSpec = currentMetadataReader.GetTypeSpecification((TypeSpecificationHandle)baseType);
                     superClass = FindOrCreateType(typeSpec);
