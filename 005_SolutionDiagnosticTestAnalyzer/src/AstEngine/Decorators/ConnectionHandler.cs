@@ -185,14 +185,14 @@ namespace SolutionDiagnostic.Helper
         public IPropertyDefinition ConnectPropertyToSystem(IPropertySymbol propertySymbol)
         {
             // Add Owner of property to system
-            var containinTypeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(propertySymbol.ContainingType);
-            var containinTypeDefinition = ConnectTypeToSystem(containinTypeSymbol);
+            var containingTypeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(propertySymbol.ContainingType);
+            var containingTypeDefinition = ConnectTypeToSystem(containingTypeSymbol);
 
             propertySymbol = SymbolConverter<IPropertySymbol>.GetSymbol(propertySymbol);
             var propertyDefinition = Builder.GetPropertyDefinitionOrCreateNew(propertySymbol);
-            containinTypeDefinition.AddPropertyDefinition(propertyDefinition);
+            containingTypeDefinition.AddPropertyDefinition(propertyDefinition);
 
-            var internalTypeDefinition = (TypeDefinition)containinTypeDefinition;
+            var internalTypeDefinition = (TypeDefinition)containingTypeDefinition;
 
             ConnectPropertySetterToSystem(propertySymbol, internalTypeDefinition);
             ConnectPropertyGetterToSystem(propertySymbol, internalTypeDefinition);
