@@ -134,12 +134,12 @@ namespace SolutionDiagnostic.Helper
         {
             var symbolConvention = new Helper.SymbolConventions.LocalSymbolConvention();
             if (this.System == null || symbol == null) throw new ArgumentNullException();
-            LocalVariableDefinition localVaribaleDef = new LocalVariableDefinition();
-            localVaribaleDef.Name = symbolConvention.GetName(symbol);
-            localVaribaleDef.IsConstant = symbol.IsConst;
-            localVaribaleDef.Owner = this.System.Owner;
-            Storage.AddDefinition(symbol, localVaribaleDef);
-            return localVaribaleDef;
+            LocalVariableDefinition localVariableDefinition = new LocalVariableDefinition();
+            localVariableDefinition.Name = symbolConvention.GetName(symbol);
+            localVariableDefinition.IsConstant = symbol.IsConst;
+            localVariableDefinition.Owner = this.System.Owner;
+            Storage.AddDefinition(symbol, localVariableDefinition);
+            return localVariableDefinition;
         }
 
         protected PropertyDefinition CreatePropertyDefinition(IPropertySymbol symbol)
