@@ -91,8 +91,8 @@ namespace TelreLix.Service.AstWalker.Roslyn
                 High = 122
             };
 
-            ICodeModelVisitor dispharmonyVisitor = new TelreLix.Domain.CodeModel.Visitor.DisharmonyVisitor(config);
-            dispharmonyVisitor.Visit(model);
+            ICodeModelVisitor disharmonyVisitor = new TelreLix.Domain.CodeModel.Visitor.DisharmonyVisitor(config);
+            disharmonyVisitor.Visit(model);
 
             var endTime = DateTime.Now;
             LOGGER.Info(string.Format("Filling CodeModel finished at {0}. Creation took {1}", endTime, (endTime - startTime)));
