@@ -273,7 +273,7 @@ namespace SolutionDiagnostic.Helper
 
         public ITypeDefinition ConnectTypeParameterToSystem(ITypeParameterSymbol typeParameterSymbol)
         {
-            var typeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(typeParameterSymbol as ITypeSymbol);
+            var typeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(typeParameterSymbol);
             var typeDefinition = ConnectTypeToSystem(typeSymbol);
             switch (typeParameterSymbol.ContainingSymbol)
             {
