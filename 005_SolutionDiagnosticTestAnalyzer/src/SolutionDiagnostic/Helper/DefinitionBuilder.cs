@@ -25,8 +25,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, namespaceSymbol);
             if (!Storage.ContainsDefinition(namespaceSymbol))
             {
-                var namespaceDefinition = CreateNamespaceDefinition(namespaceSymbol);
-                return namespaceDefinition;
+                return CreateNamespaceDefinition(namespaceSymbol);
             }
             else
             {
@@ -39,8 +38,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, typeSymbol);
             if (!Storage.ContainsDefinition(typeSymbol))
             {
-                var typeDefinition = CreateTypeDefinition(typeSymbol);
-                return typeDefinition;
+                return CreateTypeDefinition(typeSymbol);
             }
             else
             {
@@ -53,8 +51,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, methodSymbol);
             if (!Storage.ContainsDefinition(methodSymbol))
             {
-                var methodDefinition = CreateMethodDefinition(methodSymbol);
-                return methodDefinition;
+                return CreateMethodDefinition(methodSymbol);
             }
             else
             {
@@ -67,8 +64,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, parameterSymbol);
             if (!Storage.ContainsDefinition(parameterSymbol))
             {
-                var parameterDefinition = CreateParameterDefinition(parameterSymbol);
-                return parameterDefinition;
+                return CreateParameterDefinition(parameterSymbol);
             }
             else
             {
@@ -81,8 +77,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, propertySymbol);
             if (!Storage.ContainsDefinition(propertySymbol))
             {
-                var propertyDefinition = CreatePropertyDefinition(propertySymbol);
-                return propertyDefinition;
+                return CreatePropertyDefinition(propertySymbol);
             }
             else
             {
@@ -95,8 +90,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, fieldSymbol);
             if (!Storage.ContainsDefinition(fieldSymbol))
             {
-                var fieldDefinition = CreateFieldDefinition(fieldSymbol);
-                return fieldDefinition;
+                return CreateFieldDefinition(fieldSymbol);
             }
             else
             {
@@ -109,8 +103,7 @@ namespace SolutionDiagnostic.Helper
             CheckParams(Storage, localSymbol);
             if (!Storage.ContainsDefinition(localSymbol))
             {
-                var variableDefinition = CreateLocalVariableDefinition(localSymbol);
-                return variableDefinition;
+                return CreateLocalVariableDefinition(localSymbol);
             }
             else
             {
