@@ -185,14 +185,14 @@ namespace SolutionDiagnostic.Helper
         public IPropertyDefinition ConnectPropertyToSystem(IPropertySymbol propertySymbol)
         {
             // Add Owner of property to system
-            var containinTypeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(propertySymbol.ContainingType);
-            var containinTypeDefinition = ConnectTypeToSystem(containinTypeSymbol);
+            var containingTypeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(propertySymbol.ContainingType);
+            var containingTypeDefinition = ConnectTypeToSystem(containingTypeSymbol);
 
             propertySymbol = SymbolConverter<IPropertySymbol>.GetSymbol(propertySymbol);
             var propertyDefinition = Builder.GetPropertyDefinitionOrCreateNew(propertySymbol);
-            containinTypeDefinition.AddPropertyDefinition(propertyDefinition);
+            containingTypeDefinition.AddPropertyDefinition(propertyDefinition);
 
-            var internalTypeDefinition = (TypeDefinition)containinTypeDefinition;
+            var internalTypeDefinition = (TypeDefinition)containingTypeDefinition;
 
             ConnectPropertySetterToSystem(propertySymbol, internalTypeDefinition);
             ConnectPropertyGetterToSystem(propertySymbol, internalTypeDefinition);
@@ -273,7 +273,7 @@ namespace SolutionDiagnostic.Helper
 
         public ITypeDefinition ConnectTypeParameterToSystem(ITypeParameterSymbol typeParameterSymbol)
         {
-            var typeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(typeParameterSymbol as ITypeSymbol);
+            var typeSymbol = SymbolConverter<ITypeSymbol>.GetSymbol(typeParameterSymbol);
             var typeDefinition = ConnectTypeToSystem(typeSymbol);
             switch (typeParameterSymbol.ContainingSymbol)
             {
