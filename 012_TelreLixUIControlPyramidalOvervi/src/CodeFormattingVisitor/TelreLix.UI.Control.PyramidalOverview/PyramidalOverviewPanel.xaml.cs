@@ -29,8 +29,8 @@ namespace TelreLix.UI.Control.PyramidalOverview
 
 		private void CreateTooltip()
 		{
-			this.AhhLabel.ToolTip = new CodeModelToolTip(Tooltips.AndcLabel, Tooltips.AndcText);
-			this.NopAhhLabel.ToolTip = new CodeModelToolTip(Tooltips.AhhLabel, Tooltips.AhhText);
+			this.AndcLabel.ToolTip = new CodeModelToolTip(Tooltips.AndcLabel, Tooltips.AndcText);
+			this.AhhLabel.ToolTip = new CodeModelToolTip(Tooltips.AhhLabel, Tooltips.AhhText);
 			this.NopLabel.ToolTip = new CodeModelToolTip(Tooltips.NopLabel, Tooltips.NopText);
 			this.NocLabel.ToolTip = new CodeModelToolTip(Tooltips.NocLabel, Tooltips.NocText);
 			this.NomLabel.ToolTip = new CodeModelToolTip(Tooltips.NomLabel, Tooltips.NomText);
@@ -76,8 +76,8 @@ namespace TelreLix.UI.Control.PyramidalOverview
 				this.LocNomLabel.Content = pyramidalOverviewValues.OperationStructuring;
 				this.CycloLocLabel.Content = pyramidalOverviewValues.IntrinsicMethodComplexity;
 
-				this.AhhLabel.Content = pyramidalOverviewValues.AverageNumberOfDerivedClasses;
-				this.NopAhhLabel.Content = pyramidalOverviewValues.AverageHierarchyHeight;
+				this.AndcLabel.Content = pyramidalOverviewValues.AverageNumberOfDerivedClasses;
+				this.AhhLabel.Content = pyramidalOverviewValues.AverageHierarchyHeight;
 
                 this.CallsMiddleLabel.Content = pyramidalOverviewValues.NumberofOperationCalls;
 
