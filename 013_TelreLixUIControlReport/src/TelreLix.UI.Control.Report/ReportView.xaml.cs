@@ -19,8 +19,7 @@ namespace TelreLix.UI.Control.Report
         public ReportView()
         {
             InitializeComponent();
-            var panel = new PyramidalOverviewPanel();
-            PyramidalPresenter.Content = panel;
+            PyramidalPresenter.Content = new PyramidalOverviewPanel();
             if (Globals.EventService != null)
                 Globals.EventService.CodeModelChangedEvent.Subscribe(HandleCodeModelChangedEvent);
         }
@@ -77,9 +76,7 @@ namespace TelreLix.UI.Control.Report
 
                     ((PyramidalOverviewPanel)PyramidalPresenter.Content).ModelLoaded(codeModel);
 
-                    string reportString = firstSystem != null ? BuildReport(firstSystem) : string.Empty;
-
-                    ReportTextBlock.Text = reportString;
+                    ReportTextBlock.Text = firstSystem != null ? BuildReport(firstSystem) : string.Empty;
 
                 }
                 catch (Exception e)
