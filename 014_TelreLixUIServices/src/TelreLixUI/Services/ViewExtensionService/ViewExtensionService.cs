@@ -198,9 +198,7 @@ namespace TelreLix.UI.Services.ViewExtensionService
       sb.AppendLine("TreemapDissipator:");
       sb.AppendLine(treemapDissipator.GetReport());
       
-      var report = sb.ToString();
-
-      return report;
+      return sb.ToString();
     }
 
     private void CreateDocumentPaneReport(StringBuilder reportBuilder)
