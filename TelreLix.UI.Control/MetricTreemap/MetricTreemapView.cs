@@ -69,7 +69,7 @@ namespace TelreLix.UI.Control.MetricTreemap
         }
 
         /// <summary>
-        /// Lets go of the drawn rectangles (called by 014's TreemapDissipator).
+        /// Lets go of the drawn rectangles (called by the TreemapDissipator of TelreLix.UI.Services).
         /// </summary>
         public void Dissipate()
         {
