@@ -6,14 +6,14 @@ namespace TelreLix.UI.Control
     using TelreLix.Domain.Model.Definition;
 
     /// <summary>
-    /// An element's metric list: AllMetrics(), where the metric value that the loaders computed (AllMetrics2) stands in
+    /// An element's metric list: AllMetrics(), where the metric value that the loaders computed (MetricValues) stands in
     /// for the entry of the same short name, followed by the other computed values.
     /// </summary>
     internal static class MetricDetails
     {
         internal static IList<MetricDetail> Of(AbstractCodeModelElement element)
         {
-            var computed = element.AllMetrics2.ToDictionary(v => v.Definition.Abbreviation);
+            var computed = element.MetricValues.ToDictionary(v => v.Definition.Abbreviation);
             var details = new List<MetricDetail>();
             foreach (var detail in element.AllMetrics())
             {

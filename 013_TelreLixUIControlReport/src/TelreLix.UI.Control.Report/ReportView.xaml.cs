@@ -97,7 +97,7 @@ namespace TelreLix.UI.Control.Report
         private string BuildReport(ISystemDefinition firstSystem)
         {
             List<MetricValue> metricValues =
-                firstSystem.AllMetrics2.ToList();
+                firstSystem.MetricValues.ToList();
 
             StringBuilder sb = new StringBuilder();
             foreach (var metricValue in metricValues)

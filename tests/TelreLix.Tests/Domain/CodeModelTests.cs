@@ -51,7 +51,7 @@ namespace TelreLix.Tests.Domain
             Assert.Equal(7, type.GetFloatMetricValue("WMC"));
             Assert.Equal(3, method.GetFloatMetricValue("CC"));
             Assert.True(type.GetBoolMetricValue("LATE"));
-            Assert.Equal("7", type.AllMetrics2.Single(v => v.Definition.Abbreviation == "WMC").ValueAsString);
+            Assert.Equal("7", type.MetricValues.Single(v => v.Definition.Abbreviation == "WMC").ValueAsString);
             Assert.Throws<MetricValueException>(() => method.GetFloatMetricValue("WMC"));
             Assert.Throws<MetricValueException>(() => type.SetMetricValue("XYZ", 1));
             Assert.Throws<MetricValueException>(() => type.GetBoolMetricValue("XYZ"));

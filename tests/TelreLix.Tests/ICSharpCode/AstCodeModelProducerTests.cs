@@ -108,8 +108,8 @@ namespace Sample.Shapes {
             Assert.Equal(3, shapes.GetFloatMetricValue("NOC"));
             Assert.Equal(1, shapes.GetFloatMetricValue("NOI"));
             Assert.Equal(1, shapes.GetFloatMetricValue("NODC"));
-            Assert.Contains(circle.AllMetrics2, v => v.Definition.Abbreviation == "DataClass");
-            Assert.Contains(circle.AllMetrics2, v => v.Definition.Abbreviation == "NOBM");
+            Assert.Contains(circle.MetricValues, v => v.Definition.Abbreviation == "DataClass");
+            Assert.Contains(circle.MetricValues, v => v.Definition.Abbreviation == "NOBM");
 
             Assert.Contains(messages, m => m.StartsWith("Parsing Assembly '" + assemblyPath));
             Assert.Contains(namespaceMessages, m => m.StartsWith("Shapes start"));

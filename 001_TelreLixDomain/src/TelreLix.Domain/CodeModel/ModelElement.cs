@@ -21,7 +21,7 @@ namespace TelreLix.Domain.Model
         int FamixId { get; set; }
         TelreLix.Domain.CodeModel.MetricLayer Layer { get; }
 
-        ICollection<TelreLix.Domain.CodeModel.MetricValue> AllMetrics2 { get; }
+        ICollection<TelreLix.Domain.CodeModel.MetricValue> MetricValues { get; }
         void SetMetricValue(string abbreviation, float value);
         float GetFloatMetricValue(string abbreviation);
         float GetFloatMetricValue(string abbreviation, float valueIfUnknown);

@@ -33,7 +33,7 @@ namespace TelreLix.Domain.Model.Definition {
 			get; set;
 		}
 
-		public ICollection<MetricValue> AllMetrics2 {
+		public ICollection<MetricValue> MetricValues {
 			get { return values.Values; }
 		}
 		#endregion Properties
