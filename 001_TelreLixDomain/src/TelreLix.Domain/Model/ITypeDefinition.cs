@@ -255,7 +255,7 @@ namespace TelreLix.Domain.Model
         TypeType Type { get; set; }
         ITypeMetrics Metrics { get; set; }
 
-        string SourceCode2 { get; set; }
+        string SourceCodeText { get; set; }
 
         SourceCode SourceCode { get; set; }
 

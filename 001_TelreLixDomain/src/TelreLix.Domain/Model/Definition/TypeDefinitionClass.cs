@@ -633,7 +633,7 @@ namespace TelreLix.Domain.Model.Definition
             set => metrics = value;
         }
         public override MetricLayer Layer => MetricLayer.Type;
-        public string SourceCode2 { get; set; }
+        public string SourceCodeText { get; set; }
         public SourceCode SourceCode { get; set; }
         #endregion
 	}
