@@ -136,8 +136,8 @@ namespace TelreLix.Domain.CalculatedMetrics
             classDefinition.SetMetricValue("TCC", classDefinition.Metrics.TightClassCohesion);
             classDefinition.SetMetricValue("WOC", classDefinition.Metrics.WeightOfClass);
             classDefinition.SetMetricValue("WMC", classDefinition.Metrics.WeightedMethodCount);
-            classDefinition.SetMetricValue("WNOC", (float)classDefinition.Metrics.WeightNumberOfConditionals);
-            classDefinition.SetMetricValue("WNOS", (float)classDefinition.Metrics.WeigthedNumberOfStatements);
+            classDefinition.SetMetricValue("WNOC", classDefinition.Metrics.WeightNumberOfConditionals);
+            classDefinition.SetMetricValue("WNOS", classDefinition.Metrics.WeigthedNumberOfStatements);
 
         }
 
