@@ -112,9 +112,7 @@ namespace TelreLix.Domain.Model.Definition
 
         public override IList<MetricDetail> AllMetrics()
         {
-            IList<MetricDetail> result = new List<MetricDetail>();
-
-            return result;
+            return new List<MetricDetail>();
         }
 
         public ICodeModelTotals Totals => this.totals;

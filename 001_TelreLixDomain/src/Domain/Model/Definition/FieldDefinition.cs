@@ -29,9 +29,7 @@ namespace TelreLix.Domain.Model.Definition
 
         public override IList<MetricDetail> AllMetrics()
         {
-            IList<MetricDetail> result = new List<MetricDetail>();
-
-            return result;
+            return new List<MetricDetail>();
         }
 
         public override TelreLix.Domain.CodeModel.MetricLayer Layer => TelreLix.Domain.CodeModel.MetricLayer.Field;

@@ -312,9 +312,7 @@ namespace TelreLix.Domain.Model.Definition
 
         public override IList<MetricDetail> AllMetrics()
         {
-            IList<MetricDetail> result = new List<MetricDetail>();
-
-            return result;
+            return new List<MetricDetail>();
         }
 
         public virtual float FanOut { get; set; }

@@ -53,8 +53,7 @@ namespace TelreLix.Domain.Model.Definition {
 		}
 
 		public override IList<MetricDetail> AllMetrics() {
-			IList<MetricDetail> metricDetail = new List<MetricDetail>();
-			return metricDetail;
+			return new List<MetricDetail>();
 		}
 
 		public override MetricLayer Layer {

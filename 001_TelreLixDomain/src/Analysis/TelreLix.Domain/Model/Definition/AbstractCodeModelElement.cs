@@ -117,8 +117,7 @@ namespace TelreLix.Domain.Model.Definition {
 			MetricDefinitionFactory metricDefinitionFactory = MetricDefinitionFactory.GetFactory();
 
 			MetricDefinition metricDefinition = metricDefinitionFactory.GetDefinitionsOfLayer(Layer)[abbreviation];
-			MetricValue dynamicMetricValue = new MetricValue(metricDefinition);
-			return dynamicMetricValue;
+			return new MetricValue(metricDefinition);
 		}
 
 		public virtual void AddBidirectional(ICodeModelElement element) {
