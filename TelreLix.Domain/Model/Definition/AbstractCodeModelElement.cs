@@ -33,7 +33,7 @@ namespace TelreLix.Domain.Model.Definition {
 			get; set;
 		}
 
-		public ICollection<MetricValue> AllMetrics2 {
+		public ICollection<MetricValue> MetricValues {
 			get { return values.Values; }
 		}
 		#endregion Properties
@@ -117,8 +117,7 @@ namespace TelreLix.Domain.Model.Definition {
 			MetricDefinitionFactory metricDefinitionFactory = MetricDefinitionFactory.GetFactory();
 
 			MetricDefinition metricDefinition = metricDefinitionFactory.GetDefinitionsOfLayer(Layer)[abbreviation];
-			MetricValue dynamicMetricValue = new MetricValue(metricDefinition);
-			return dynamicMetricValue;
+			return new MetricValue(metricDefinition);
 		}
 
 		public virtual void AddBidirectional(ICodeModelElement element) {
