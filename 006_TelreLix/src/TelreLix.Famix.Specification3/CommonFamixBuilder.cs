@@ -11,7 +11,7 @@ using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
 
 namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
 {
-    public class CommonFamixBuilder : TrashFamixDataDelegate, IMseBuilder
+    public class CommonFamixBuilder : FamixDataDelegate, IMseBuilder
     {
 
         private ICodeModelElement codeModelElement; // For Singleton, but not all

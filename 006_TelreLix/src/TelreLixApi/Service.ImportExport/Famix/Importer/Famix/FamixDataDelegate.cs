@@ -5,11 +5,11 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix
     using TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3;
     using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
 
-    public class TrashFamixDataDelegate
+    public class FamixDataDelegate
     {
         protected FamixData famixData;
 
-        public TrashFamixDataDelegate()
+        public FamixDataDelegate()
         {
             famixData = new FamixData();
         }
