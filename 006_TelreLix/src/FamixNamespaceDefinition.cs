@@ -2,7 +2,7 @@ using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
 using TelreLix.Domain.Model;
 using TelreLix.Domain.Model.Definition;
 
-namespace TelreLix.Famix.Importer.Implemenetation
+namespace TelreLix.Famix.Importer.Implementation
 {
     /// <summary>
     /// Subclass just to be able to set FamixBuilder

@@ -1,6 +1,6 @@
 using log4net;
 using log4net.Config;
-using TelreLix.Famix.Importer.Implemenetation;
+using TelreLix.Famix.Importer.Implementation;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.Model;
 using TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3;
 using TelreLix.Service.ImportExport.Importer.Famix.Specification3;

@@ -2,7 +2,7 @@ using TelreLix.Service.ImportExport.Importer.Famix.Specification3;
 using TelreLix.Domain.Model;
 
 
-namespace TelreLix.Famix.Importer.Implemenetation
+namespace TelreLix.Famix.Importer.Implementation
 {
     public class FamixImplFactory
     {
