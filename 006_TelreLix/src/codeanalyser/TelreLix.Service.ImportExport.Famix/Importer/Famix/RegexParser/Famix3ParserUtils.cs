@@ -32,9 +32,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
 
             try
             {
-                int containerRefId = int.Parse(containerId.Split(':')[1].Trim().Replace(")", ""));
-
-                return containerRefId;
+                return int.Parse(containerId.Split(':')[1].Trim().Replace(")", ""));
             }
             catch (Exception)
             {
@@ -52,8 +50,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
 
             try
             {
-                int parenetTypeRefId = int.Parse(parentTypeId.Split(':')[1].Trim().Replace(")", ""));
-                return parenetTypeRefId;
+                return int.Parse(parentTypeId.Split(':')[1].Trim().Replace(")", ""));
             }
             catch (Exception)
             {
@@ -70,8 +67,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
 
             try
             {
-                int refId = int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
-                return refId;
+                return int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
             }
             catch (Exception)
             {
@@ -87,8 +83,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
             typeId = typeId.Substring(1, typeId.Length - 2).Trim();
             try
             {
-                int refId = int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
-                return refId;
+                return int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
             }
             catch (Exception)
             {
@@ -109,8 +104,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser.Util
             typeId = typeId.Substring(1, typeId.Length - 2).Trim();
             try
             {
-                int refId = int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
-                return refId;
+                return int.Parse(typeId.Split(':')[1].Trim().Replace(")", ""));
             }
             catch (Exception)
             {

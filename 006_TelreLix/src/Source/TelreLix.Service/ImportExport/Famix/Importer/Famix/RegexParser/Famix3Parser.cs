@@ -114,8 +114,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
         public ICodeModel ParseFile(string fileName)
         {
             var modelContent = File.ReadAllText(fileName);
-            var result = Parse(modelContent);
-            return result;
+            return Parse(modelContent);
         }
 
         private ICodeModel BuildModel(IDictionary<int, FamixImportNamespaceDefinition> namespaceDefinitions,
@@ -205,8 +204,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
             idString = idString.Trim();
             try
             {
-                var intId = int.Parse(idString.Split(':')[1]);
-                return intId;
+                return int.Parse(idString.Split(':')[1]);
             }
             catch (Exception)
             {
@@ -267,8 +265,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
                 var name = match.ToString().Trim();
                 try
                 {
-                    var cleanedValue = name.Substring(key.Length + 1, name.Length - key.Length - 2).Trim();
-                    return cleanedValue;
+                    return name.Substring(key.Length + 1, name.Length - key.Length - 2).Trim();
                 }
                 catch (Exception e)
                 {
@@ -311,15 +308,13 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.RegexParser
          */
         public static int GetIntFromContentString(string key, string definitionContent, int defaultValue)
         {
-            float floatValue = GetFloatFromContentString(key, definitionContent, defaultValue);
-            return (int)floatValue;
+            return (int)GetFloatFromContentString(key, definitionContent, defaultValue);
         }
 
         private string findDefinition(string content)
         {
             var endIndex = findEndOfDefinition(content);
-            var result = content.Substring(0, endIndex);
-            return result;
+            return content.Substring(0, endIndex);
         }
 
         private int findEndOfDefinition(string content)
