@@ -38,8 +38,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
         /// <returns></returns>
         public ICodeModelElement CodeModelElementFromRefDict(string attributeName)
         {
-            var builder = IMseBuilderFromRefDict(attributeName);
-            return builder?.GetCodeModelElement;
+            return IMseBuilderFromRefDict(attributeName)?.GetCodeModelElement;
         }
 
         private void AddAttribute(ValueNode.ValueNodeEnum refEnum, string attributeName, string refWhatever)
@@ -84,8 +83,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             List<ValueNode> valueNodes = null;
             if (attributes.TryGetValue(attrName, out valueNodes))
             {
-                var valueNode = valueNodes[0];
-                return valueNode.Value;
+                return valueNodes[0].Value;
             }
             return "";
         }

@@ -157,7 +157,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
                     var pckageName = packageDefinitiond.Name;
                     var fullqualifiedName = typeDefinition.FullQualifiedName;
                     
-                    typeDefinition.ParentPackage = (PackageDefinition)packageDefinitiond;
+                    typeDefinition.ParentPackage = packageDefinitiond;
                 }
           
             }
@@ -209,42 +209,42 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
         {
 
             typeDefinition.Metrics.NonCommentingLinesOfCode = famixData.RetrieveMetricValueOrDefaultValue("WLOC");
-            typeDefinition.SetMetricValue("WNOS", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOS"));
-			typeDefinition.SetMetricValue("WNOC", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOCond"));
-			typeDefinition.SetMetricValue("WNOCmts", (float)famixData.RetrieveMetricValueOrDefaultValue("WNOCmts"));
+            typeDefinition.SetMetricValue("WNOS", famixData.RetrieveMetricValueOrDefaultValue("WNOS"));
+			typeDefinition.SetMetricValue("WNOC", famixData.RetrieveMetricValueOrDefaultValue("WNOCond"));
+			typeDefinition.SetMetricValue("WNOCmts", famixData.RetrieveMetricValueOrDefaultValue("WNOCmts"));
 			typeDefinition.SetMetricValue("WOC", famixData.RetrieveFloatMetricValueOrDefaultValue("WOC"));
-			typeDefinition.SetMetricValue("ATFD", (float)famixData.RetrieveMetricValueOrDefaultValue("ATFD"));
-			typeDefinition.SetMetricValue("WMC", (float)famixData.RetrieveMetricValueOrDefaultValue("WMC"));
+			typeDefinition.SetMetricValue("ATFD", famixData.RetrieveMetricValueOrDefaultValue("ATFD"));
+			typeDefinition.SetMetricValue("WMC", famixData.RetrieveMetricValueOrDefaultValue("WMC"));
 			typeDefinition.SetMetricValue("AMW", famixData.RetrieveFloatMetricValueOrDefaultValue("AMW"));
 			
 			typeDefinition.SetMetricValue("TCC", famixData.RetrieveFloatMetricValueOrDefaultValue("TCC"));
-			typeDefinition.SetMetricValue("CRIX",(float) famixData.RetrieveMetricValueOrDefaultValue("CRIX"));
-			typeDefinition.SetMetricValue("NOAM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOAM"));
-			typeDefinition.SetMetricValue("NOPA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPA"));
-			typeDefinition.SetMetricValue("BUR", (float)famixData.RetrieveMetricValueOrDefaultValue("BUR"));
-			typeDefinition.SetMetricValue("BOvR", (float)famixData.RetrieveMetricValueOrDefaultValue("BOvR"));
+			typeDefinition.SetMetricValue("CRIX",famixData.RetrieveMetricValueOrDefaultValue("CRIX"));
+			typeDefinition.SetMetricValue("NOAM", famixData.RetrieveMetricValueOrDefaultValue("NOAM"));
+			typeDefinition.SetMetricValue("NOPA", famixData.RetrieveMetricValueOrDefaultValue("NOPA"));
+			typeDefinition.SetMetricValue("BUR", famixData.RetrieveMetricValueOrDefaultValue("BUR"));
+			typeDefinition.SetMetricValue("BOvR", famixData.RetrieveMetricValueOrDefaultValue("BOvR"));
 			
 			typeDefinition.SetMetricValue("AMW", famixData.RetrieveFloatMetricValueOrDefaultValue("AMW"));
-			typeDefinition.SetMetricValue("NOM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOM"));
-			typeDefinition.SetMetricValue("NAS", (float)famixData.RetrieveMetricValueOrDefaultValue("NAS"));
-			typeDefinition.SetMetricValue("PNAS",(float) famixData.RetrieveMetricValueOrDefaultValue("PNAS"));
-			typeDefinition.SetMetricValue("NProtM", (float)famixData.RetrieveMetricValueOrDefaultValue("NProtM"));
-			typeDefinition.SetMetricValue("LOC", (float)famixData.RetrieveMetricValueOrDefaultValue("LOC"));
-			typeDefinition.SetMetricValue("CBO", (float)famixData.RetrieveMetricValueOrDefaultValue("CBO"));
-			typeDefinition.SetMetricValue("DIT", (float)famixData.RetrieveMetricValueOrDefaultValue("DIT"));
-			typeDefinition.SetMetricValue("CW", (float)famixData.RetrieveMetricValueOrDefaultValue("CW"));
-			typeDefinition.SetMetricValue("LCOM",(float) famixData.RetrieveMetricValueOrDefaultValue("LCOM"));
-			typeDefinition.SetMetricValue("LCC", (float)famixData.RetrieveMetricValueOrDefaultValue("LCC"));
-			typeDefinition.SetMetricValue("NOACCM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOACCM"));
-			typeDefinition.SetMetricValue("NOVRM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOVRM"));
-			typeDefinition.SetMetricValue("RFC", (float)famixData.RetrieveMetricValueOrDefaultValue("RFC"));
-			typeDefinition.SetMetricValue("SPIDX",(float) famixData.RetrieveMetricValueOrDefaultValue("SPIDX"));
-			typeDefinition.SetMetricValue("NOA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOA"));
-			typeDefinition.SetMetricValue("NOC", (float)famixData.RetrieveMetricValueOrDefaultValue("NOCHLD"));
-			typeDefinition.SetMetricValue("NOPRA", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPRTA"));
-			typeDefinition.SetMetricValue("NOPRM",(float) famixData.RetrieveMetricValueOrDefaultValue("NOPRTM"));
-			typeDefinition.SetMetricValue("NOPA", (float)famixData.RetrieveMetricValueOrDefaultValue(famixData.Attributes.ContainsKey("NOPUBA") ? "NOPUBA" : "NOPA"));
-			typeDefinition.SetMetricValue("NOPM", (float)famixData.RetrieveMetricValueOrDefaultValue("NOPUBM"));
+			typeDefinition.SetMetricValue("NOM", famixData.RetrieveMetricValueOrDefaultValue("NOM"));
+			typeDefinition.SetMetricValue("NAS", famixData.RetrieveMetricValueOrDefaultValue("NAS"));
+			typeDefinition.SetMetricValue("PNAS",famixData.RetrieveMetricValueOrDefaultValue("PNAS"));
+			typeDefinition.SetMetricValue("NProtM", famixData.RetrieveMetricValueOrDefaultValue("NProtM"));
+			typeDefinition.SetMetricValue("LOC", famixData.RetrieveMetricValueOrDefaultValue("LOC"));
+			typeDefinition.SetMetricValue("CBO", famixData.RetrieveMetricValueOrDefaultValue("CBO"));
+			typeDefinition.SetMetricValue("DIT", famixData.RetrieveMetricValueOrDefaultValue("DIT"));
+			typeDefinition.SetMetricValue("CW", famixData.RetrieveMetricValueOrDefaultValue("CW"));
+			typeDefinition.SetMetricValue("LCOM",famixData.RetrieveMetricValueOrDefaultValue("LCOM"));
+			typeDefinition.SetMetricValue("LCC", famixData.RetrieveMetricValueOrDefaultValue("LCC"));
+			typeDefinition.SetMetricValue("NOACCM", famixData.RetrieveMetricValueOrDefaultValue("NOACCM"));
+			typeDefinition.SetMetricValue("NOVRM", famixData.RetrieveMetricValueOrDefaultValue("NOVRM"));
+			typeDefinition.SetMetricValue("RFC", famixData.RetrieveMetricValueOrDefaultValue("RFC"));
+			typeDefinition.SetMetricValue("SPIDX",famixData.RetrieveMetricValueOrDefaultValue("SPIDX"));
+			typeDefinition.SetMetricValue("NOA", famixData.RetrieveMetricValueOrDefaultValue("NOA"));
+			typeDefinition.SetMetricValue("NOC", famixData.RetrieveMetricValueOrDefaultValue("NOCHLD"));
+			typeDefinition.SetMetricValue("NOPRA", famixData.RetrieveMetricValueOrDefaultValue("NOPRTA"));
+			typeDefinition.SetMetricValue("NOPRM",famixData.RetrieveMetricValueOrDefaultValue("NOPRTM"));
+			typeDefinition.SetMetricValue("NOPA", famixData.RetrieveMetricValueOrDefaultValue(famixData.Attributes.ContainsKey("NOPUBA") ? "NOPUBA" : "NOPA"));
+			typeDefinition.SetMetricValue("NOPM", famixData.RetrieveMetricValueOrDefaultValue("NOPUBM"));
 			
 		}
 		
@@ -426,8 +426,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
             }
 
             //get the return type
-            var returnType = (ITypeDefinition)famixData.CodeModelElementFromRefDict("declaredType");
-            method.ReturnType = returnType;
+            method.ReturnType = (ITypeDefinition)famixData.CodeModelElementFromRefDict("declaredType");
 
             //now get the signature
             method.Signature = famixData.RetrieveStringValueOrEmpty("signature");

@@ -19,9 +19,7 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
 
         public void AddValueNode(ValueNode.ValueNodeEnum valueNodeEnum, string value)
         {
-            ValueNode valueNode = new ValueNode(valueNodeEnum, value);
-
-            AddValueNode(valueNode);
+            AddValueNode(new ValueNode(valueNodeEnum, value));
         }
 
         public void AddValueNode(ValueNode valueNode)
