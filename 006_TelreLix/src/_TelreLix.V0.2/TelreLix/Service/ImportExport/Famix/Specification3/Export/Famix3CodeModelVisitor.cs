@@ -148,9 +148,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 	        if (!String.IsNullOrEmpty(namespaceDefinition.Name)) {
 				writer.WriteLine("\t(id: {0})", namespaceDefinition.FamixId);
 				
-				string famixName = replaceDot(namespaceDefinition.FullQualifiedName);
-				
-				writer.WriteLine("\t(name '{0}')",famixName);
+				writer.WriteLine("\t(name '{0}')",replaceDot(namespaceDefinition.FullQualifiedName));
 				writer.WriteLine( ")" );
 				
 	        } else {
@@ -336,8 +334,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			}
 			
 			writer.WriteLine("\t(id: {0})", typeDefinition.FamixId);
-			string famixName = replaceDot(typeDefinition.Name);
-			writer.WriteLine("\t(name '{0}')",famixName);
+			writer.WriteLine("\t(name '{0}')",replaceDot(typeDefinition.Name));
 			
 			currentFileAnchorId = FamixIdGenerator.GetNextFamixId();
 			writer.WriteLine("\t(sourceAnchor (ref: {0}))", currentFileAnchorId);
@@ -384,8 +381,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			
 			writer.WriteLine( "(FAMIX.Enum" );
 			writer.WriteLine("\t(id: {0})", typeDefinition.FamixId);
-			string famixName = replaceDot(typeDefinition.Name);
-			writer.WriteLine("\t(name '{0}')",famixName);
+			writer.WriteLine("\t(name '{0}')",replaceDot(typeDefinition.Name));
 			int id = 0;
 			if(typeDefinition.IsInnerClass) {
 				id = typeDefinition.EnclosingType.FamixId;
@@ -592,8 +588,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 				writer.WriteLine("\t(candidates (ref: {0}))", methodDependency.CalledMethod.FamixId);
 				
 				writer.WriteLine("\t(receiver (ref: {0}))", methodDependency.CalledMethod.EnclosingType.FamixId);
-				string signature = methodDependency.CalledMethod.Signature.Replace(".", "::");
-				writer.WriteLine("\t(signature '{0}')", signature);
+				writer.WriteLine("\t(signature '{0}')", methodDependency.CalledMethod.Signature.Replace(".", "::"));
 				writer.WriteLine(")");
 			}
 		}
@@ -608,16 +603,13 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			if (fieldDefinition.EnclosingType.IsEnum && fieldDefinition.IsStatic && fieldDefinition.Visibility == MemberVisibility.Public) {
 				writer.WriteLine("(FAMIX.EnumValue");
 				writer.WriteLine("\t(id: {0})", fieldDefinition.FamixId);
-				string name = replaceDot(fieldDefinition.Name);
-				
-				writer.WriteLine("\t(name '{0}')", name);
+				writer.WriteLine("\t(name '{0}')", replaceDot(fieldDefinition.Name));
 				writer.WriteLine("\t(parentEnum (ref: {0}))", fieldDefinition.EnclosingType.FamixId );
 				writer.WriteLine(")");
 			} else {
 				writer.WriteLine( "(FAMIX.Attribute" );
 				writer.WriteLine("\t(id: {0})", fieldDefinition.FamixId);
-				string famixName = replaceDot(fieldDefinition.Name);
-				writer.WriteLine("\t(name '{0}')",famixName);
+				writer.WriteLine("\t(name '{0}')",replaceDot(fieldDefinition.Name));
 				writer.WriteLine("\t(parentType (ref: {0}))", fieldDefinition.EnclosingType.FamixId );
 				writer.WriteLine("\t(declaredType (ref: {0}))", fieldDefinition.Type.FamixId );
 				
@@ -650,8 +642,7 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 			ExportModifiers(methodDefinition);
 
 			// write the detail element "(name 'xyz') "
-			String famixName = replaceDot(methodDefinition.Name);
-			writer.WriteLine("\t(name '{0}')",famixName);
+			writer.WriteLine("\t(name '{0}')",replaceDot(methodDefinition.Name));
 			writer.WriteLine( "\t(parentType (ref: {0}))", methodDefinition.EnclosingType.FamixId );
 			writer.WriteLine( "\t(signature '{0}')", methodDefinition.Signature );
 			if (methodDefinition.ReturnType != null)
