@@ -12,7 +12,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
 
     public class FamixImportTypeDefinition : TypeDefinition
     {
-        private PackageDefinition pd = null;
+        private PackageDefinition parentPackage = null;
 
         public FamixImportTypeDefinition() : base()
         {
@@ -271,7 +271,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
 
         public new PackageDefinition ParentPackage
         {
-            get { return pd; }
+            get { return parentPackage; }
 
             set
             {
@@ -280,7 +280,7 @@ namespace TelreLix.Service.ImportExport.Famix.Importer.Famix.Specification3
                     Console.WriteLine("Erwischt");
                 }
 
-                pd = value;
+                parentPackage = value;
             }
         }
     }
