@@ -771,10 +771,10 @@ namespace TelreLix.Service.ImportExport.Famix.Specification3.Export
 		/// <param name="accessedParameters">Parameters which are accessed invlude read and writes</param>
 		/// <param name="methodId">Method identifier.</param>
 		private void ExportParameterAccesses(ICollection<IParameterDefinition> accessedParameters, int methodId) {
-			foreach (IParameterDefinition localVariable in accessedParameters) {
+			foreach (IParameterDefinition parameter in accessedParameters) {
 				writer.WriteLine( "(FAMIX.Access" );
 				writer.WriteLine("\t(id: {0})", FamixIdGenerator.GetNextFamixId());
-				writer.WriteLine("\t(variable (ref: {0}))", localVariable.FamixId );
+				writer.WriteLine("\t(variable (ref: {0}))", parameter.FamixId );
 				writer.WriteLine("\t(accessor (ref: {0}))", methodId );
 				writer.WriteLine( ")" );
 			}
