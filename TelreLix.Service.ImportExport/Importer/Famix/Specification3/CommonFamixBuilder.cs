@@ -173,14 +173,14 @@ namespace TelreLix.Service.ImportExport.Importer.Famix.Specification3
                         return this.codeModelElement;
                     }
                 }
-                catch (Exception bb)
+                catch (Exception exception)
                 {
                     Console.WriteLine("Unknown Exception: " + this.ToString());
-                    Console.WriteLine(bb.StackTrace.ToString());
+                    Console.WriteLine(exception.StackTrace.ToString());
                     Console.WriteLine("Inner:");
-                    if (bb.InnerException != null)
+                    if (exception.InnerException != null)
                     {
-                        Console.WriteLine(bb.InnerException.ToString());
+                        Console.WriteLine(exception.InnerException.ToString());
                     }
                     throw;
                 }
