@@ -531,15 +531,15 @@ namespace TelreLix.UI.Control.MetricTreemap3D
             // Get the position of the mouse relative to this window
             Point mousePositionRelativeToWindow = e.GetPosition(this.m_viewport3D);
 
-            AbstractGlyph outputString = this.GetHitTestResult(mousePositionRelativeToWindow);
+            AbstractGlyph glyph = this.GetHitTestResult(mousePositionRelativeToWindow);
 
 
-            if (lastMovedOverGlyph != outputString)
+            if (lastMovedOverGlyph != glyph)
             {
-                lastMovedOverGlyph = outputString;
-                if (outputString is AbstractCubeGlyph)
+                lastMovedOverGlyph = glyph;
+                if (glyph is AbstractCubeGlyph)
                 {
-                    AbstractCubeGlyph cubeGlyph = outputString as AbstractCubeGlyph;
+                    AbstractCubeGlyph cubeGlyph = glyph as AbstractCubeGlyph;
                     if (cubeGlyph.Node.VisualModelElement.CodeModelElement is SystemDefinition)
                     {
                         Globals.EventService.SystemDefinitionMouseOverEvent.Publish(this, cubeGlyph.Node.VisualModelElement.CodeModelElement as SystemDefinition);
