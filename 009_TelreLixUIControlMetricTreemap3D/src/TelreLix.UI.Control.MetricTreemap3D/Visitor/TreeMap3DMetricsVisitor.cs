@@ -37,15 +37,15 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Visitor
 
         public TreeMap3DMetricsVisitor(string initialTypeMetricAbbreviation, VisualModelConfiguration config)
         {
-            MetricDefinitionFactory martin1Factory = MetricDefinitionFactory.GetFactory();
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.CodeModel, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.System, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Method, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.System, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
-            martin1Factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
+            MetricDefinitionFactory factory = MetricDefinitionFactory.GetFactory();
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.CodeModel, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.System, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_AREA_METRIC_NAME, "treemapMetric", "", MetricLayer.Method, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "0");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.System, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Namespace, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
+            factory.CreateDefinitionWithoutException(VisualModelConstants.VISUAL_MODEL_HEIGHT_METRIC_NAME, "treemapMetric", "", MetricLayer.Class, MetricType.BytecodeDependent, MetricDimension.NumberOfAssociations, "1");
             TypeMetricAbbreviation = initialTypeMetricAbbreviation;
             Configuration = config;
 
