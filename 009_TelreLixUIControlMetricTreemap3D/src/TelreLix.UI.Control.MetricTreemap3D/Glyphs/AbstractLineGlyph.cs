@@ -73,13 +73,13 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
         /// <param name="height">Height of the Curve</param>
         private static Point3DCollection GetCurvePoints(Point3D p0, Point3D p3, double height)
         {
-            var length = CalculateDirectionVector(p0, p3);
-            if (length.Length > 0)
-                length.Normalize();
+            var direction = CalculateDirectionVector(p0, p3);
+            if (direction.Length > 0)
+                direction.Normalize();
 
-            double tempX = length.X / 5;
-            double tempY = length.Y / 5;
-            double tempZ = length.Z / 5;
+            double tempX = direction.X / 5;
+            double tempY = direction.Y / 5;
+            double tempZ = direction.Z / 5;
 
             // The two points in between to be used as reference points for the bezier curve.
             Point3D p1 = new Point3D(p0.X + tempX, p0.Y + tempY, p0.Z + tempZ + height);
