@@ -289,14 +289,14 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
                 double top = elem.Item1.Top;
                 double left = elem.Item1.Left;
-                double higth = elem.Item1.Height + elem.Item1.Top - top;
+                double height = elem.Item1.Height + elem.Item1.Top - top;
                 double width = elem.Item1.Width + elem.Item1.Left - left;
 
                 double depth = 0 + elem.Item2.Level * 1;
 
                 double metricHeightValue = Math.Max(elem.Item2.HeightValue, 1); // a least height, so that a type of metric 0 stands above its platform
 
-                Rect3D cube = new Rect3D(new Point3D(left, top, depth), new Size3D(width, higth, metricHeightValue));
+                Rect3D cube = new Rect3D(new Point3D(left, top, depth), new Size3D(width, height, metricHeightValue));
                 AbstractCubeGlyph cubeGlyph = CreateGlyph(cube, elem.Item2.Name, elem.Item2);
                 glyphs.Add(cubeGlyph);
 
