@@ -22,7 +22,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
             }
         }
 
-        public static GlyphConfiguration StrcutGlyphConfiguration
+        public static GlyphConfiguration StructGlyphConfiguration
         {
             get {
                 return structGlyphConfiguration;
