@@ -251,7 +251,6 @@ namespace TelreLix.UI.Control.MetricTreemap3D
 
             if (source.VisualModelElement.CodeModelElement is TypeDefinition)
             {
-                TypeDefinition codeModelType = source.VisualModelElement.CodeModelElement as TypeDefinition;
                 retValue = new TypeGlyph(cube, tooltip, source);
             }
             else if (source.VisualModelElement.CodeModelElement is NamespaceDefinition)

@@ -28,9 +28,7 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
         {
             get
             {
-                Brush result = DefaultGlyphConfig.SOLID_GREEN;
-
-                return result;
+                return DefaultGlyphConfig.SOLID_GREEN;
             }
         }
     }
