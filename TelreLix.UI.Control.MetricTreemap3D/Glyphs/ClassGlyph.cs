@@ -1,21 +1,21 @@
 using HelixToolkit.Wpf;
-using TelreLix.Domain.Model.Definition;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
 
 namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
 {
-    public class StructGlyph : AbstractCubeGlyph
+    public class ClassGlyph : AbstractCubeGlyph
     {
-        public StructGlyph(Rect3D cube, string name, TreeMapNode source) : base(cube, name, source)
+        public ClassGlyph(Rect3D cube, string name, TreeMapNode source) : base(cube,name,source)
         {
         }
 
         public override Brush GlyphBrush
         {
-            get {
-                Brush solidBrush = Node.VisualModelElement.ColorBrush;
-                if ((Node.VisualModelElement.CodeModelElement as TypeDefinition).IsStub)
+            get
+            {
+                var solidBrush = Node.VisualModelElement.ColorBrush;
+                if ((Node.VisualModelElement.CodeModelElement as TelreLix.Domain.Model.Definition.TypeDefinition).IsStub)
                 {
                     solidBrush.Opacity = this.STUB_OPACITY;
                 }
@@ -28,10 +28,9 @@ namespace TelreLix.UI.Control.MetricTreemap3D.Glyphs
         {
             get
             {
-                Brush result = DefaultGlyphConfig.SOLID_GREEN;
-
-                return result;
+                return DefaultGlyphConfig.SOLID_GREEN;
             }
         }
+
     }
 }
