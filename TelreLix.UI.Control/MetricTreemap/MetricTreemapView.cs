@@ -14,8 +14,8 @@ namespace TelreLix.UI.Control.MetricTreemap
     using TelreLix.UI.Control.MetricTreemap3D.Visitor;
 
     /// <summary>
-    /// The 2D metric treemap of the loaded element: 009's TreeMap3DMetricsVisitor sums the areas and sets each kind's colour range,
-    /// 009's SquarifiedTreemapProducer lays out the visual model, and each rectangle is filled with its visual element's colour.
+    /// The 2D metric treemap of the loaded element: the code city's TreeMap3DMetricsVisitor sums the areas and sets each kind's colour range,
+    /// the code city's SquarifiedTreemapProducer lays out the visual model, and each rectangle is filled with its visual element's colour.
     /// </summary>
     [DisplayName("Metric Treemap")]
     public class MetricTreemapView : UserControl, IDocumentPaneContract, ITooSmallCallback

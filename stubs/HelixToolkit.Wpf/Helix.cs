@@ -1,4 +1,4 @@
-// Stand-in for HelixToolkit.Wpf (not served by any registry): only the members TelreLix calls (the 3D code city, 009).
+// Stand-in for HelixToolkit.Wpf (not served by any registry): only the members TelreLix calls (the 3D code city, TelreLix.UI.Control.MetricTreemap3D).
 // A viewport control with a camera on the city (mouse wheel zooms), default lights, box meshes and lines drawn as thin quads.
 using System.Windows.Controls;
 using System.Windows.Input;
